@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG;
+using DG.Tweening;
+using TMPro;
+
+public class SharedDailyRoulettePortion : MonoBehaviour {
+
+	public TextMeshProUGUI coinsReward = null;
+	public Image coins = null;
+
+	public void setUp(int numberOfCoins, int priceOrder) {
+		coinsReward.text = "x" + numberOfCoins.ToString ();
+		coins.sprite = Resources.Load<Sprite>("Sprites/Icons/img_coin_" + priceOrder.ToString() + "_55");
+	}
+
+}
