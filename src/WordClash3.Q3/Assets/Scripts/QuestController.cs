@@ -203,7 +203,7 @@ public class QuestController
 			case QuestType.LEVELS_PLAYED_STANDARD_MODE:
 			{
 
-				if (type == Level.LevelType.standard)
+				if (type == Level.LevelType.normal)
 				{
 					q.incrementProgress(1);
 				}				
@@ -258,7 +258,7 @@ public class QuestController
 			// Levels Completed STANDARD MODE
 			case QuestType.LEVELS_COMPLETED_STANDARD_MODE:
 			{
-				if (type == Level.LevelType.standard && completed)
+				if (type == Level.LevelType.normal && completed)
 				{
 					q.incrementProgress(1);
 				}				
@@ -312,7 +312,7 @@ public class QuestController
 			// Levels Won STANDARD MODE
 			case QuestType.LEVELS_WON_STANDARD_MODE:
 			{
-				if (type == Level.LevelType.standard && completed)
+				if (type == Level.LevelType.normal && completed)
 				{
 					q.incrementProgress(1);
 				}				

@@ -1,0 +1,246 @@
+// The start of the game on this machine: does Unity's part and no more. It builds the scenes that the game
+// loads (Scenes.cs), runs the frames on game time, prints what a player would see change, and takes typed
+// input, one line each:
+//   tap <Script>[#n | [field=value,...]].<method> [args...]   a tap on a public method of a script in the scene
+//   look                                                      the visible panels and their texts
+//   board                                                     the board's letters as a grid, and the words to find
+//   wait <seconds>                                            let game time pass
+//   quit
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using DoozyUI;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        Console.OutputEncoding = Encoding.UTF8;
+        start();
+        string line;
+        while (!Engine.quitRequested && (line = Console.ReadLine()) != null) command(line);
+        PlayerPrefs.Save();
+    }
+
+    // Builds the first scene, as a phone starts the game.
+    public static void start()
+    {
+        string seed = Environment.GetEnvironmentVariable("WORDSEARCH_SEED");
+        if (!string.IsNullOrEmpty(seed)) UnityEngine.Random.InitState(int.Parse(seed));
+
+        Engine.sceneBuilder = Scenes.build;
+        Engine.sceneLoaded += name => Console.WriteLine("[scene] " + name);
+        UIElement.changed += Panels.onChanged;
+
+        SceneManager.LoadScene("PreStart");
+        Engine.runFrame();
+    }
+
+    public static void command(string line)
+    {
+        line = line.Trim();
+        if (line.Length == 0 || line.StartsWith("#")) return;
+        Console.WriteLine("> " + line);
+        try { run(line); }
+        catch (Exception e) { Console.WriteLine("error: " + (e is TargetInvocationException && e.InnerException != null ? e.InnerException : e).Message); }
+    }
+
+    static void run(string line)
+    {
+        string[] words = line.Split(' ', 2);
+        string rest = words.Length > 1 ? words[1].Trim() : "";
+        switch (words[0])
+        {
+            case "wait":
+                Engine.runFor(float.Parse(rest, CultureInfo.InvariantCulture));
+                break;
+            case "tap":
+                tap(rest);
+                Engine.runFrame();
+                break;
+            case "look":
+                Panels.look();
+                break;
+            case "board":
+                Panels.board();
+                break;
+            case "quit":
+                Engine.quitRequested = true;
+                break;
+            default:
+                Console.WriteLine("error: unknown command " + words[0]);
+                break;
+        }
+    }
+
+    // tap BoardLetter[row=1,col=2].clickOnWord   tap PackButton#3.clickOnPack   tap UIManager.onTapOnLanguage de
+    static void tap(string text)
+    {
+        int space = text.IndexOf(' ');
+        string target = space < 0 ? text : text.Substring(0, space);
+        string[] args = space < 0 ? new string[0] : text.Substring(space + 1).Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        int dot = target.LastIndexOf('.');
+        string method = target.Substring(dot + 1);
+        MonoBehaviour script = Scripts.find(target.Substring(0, dot));
+
+        MethodInfo m = script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
+            .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
+        if (m == null) throw new Exception("no public method " + method + " with " + args.Length + " arguments on " + script.GetType().Name);
+        ParameterInfo[] parameters = m.GetParameters();
+        object[] values = new object[args.Length];
+        for (int i = 0; i < args.Length; i++) values[i] = Scripts.convert(args[i], parameters[i].ParameterType);
+        m.Invoke(script, values);
+    }
+}
+
+// Finds the scripts of the scene by type, index or field values.
+public static class Scripts
+{
+    public static MonoBehaviour find(string selector)
+    {
+        string typeName = selector, filter = null;
+        int index = 0;
+        int bracket = selector.IndexOf('[');
+        int hash = selector.IndexOf('#');
+        if (bracket >= 0)
+        {
+            typeName = selector.Substring(0, bracket);
+            filter = selector.Substring(bracket + 1, selector.LastIndexOf(']') - bracket - 1);
+        }
+        else if (hash >= 0)
+        {
+            typeName = selector.Substring(0, hash);
+            index = int.Parse(selector.Substring(hash + 1));
+        }
+
+        List<MonoBehaviour> found = all(typeName);
+        if (filter != null)
+        {
+            foreach (string condition in filter.Split(','))
+            {
+                string[] pair = condition.Split('=');
+                found = found.Where(s => Convert.ToString(fieldValue(s, pair[0].Trim()), CultureInfo.InvariantCulture) == pair[1].Trim()).ToList();
+            }
+        }
+        if (index >= found.Count) throw new Exception("no " + selector + " in the scene");
+        return found[index];
+    }
+
+    public static List<MonoBehaviour> all(string typeName)
+    {
+        return Engine.findAll<MonoBehaviour>().Where(s => s.GetType().Name == typeName).ToList();
+    }
+
+    public static object fieldValue(object target, string name)
+    {
+        for (Type t = target.GetType(); t != null; t = t.BaseType)
+        {
+            FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            if (f != null) return f.GetValue(target);
+        }
+        throw new Exception("no field " + name + " on " + target.GetType().Name);
+    }
+
+    public static object convert(string text, Type type)
+    {
+        if (type == typeof(string)) return text;
+        if (type == typeof(int)) return int.Parse(text, CultureInfo.InvariantCulture);
+        if (type == typeof(float)) return float.Parse(text, CultureInfo.InvariantCulture);
+        if (type == typeof(bool)) return bool.Parse(text);
+        if (type.IsEnum) return Enum.Parse(type, text);
+        throw new Exception("cannot type a " + type.Name);
+    }
+}
+
+// What the player sees: panels shown and hidden, their texts, the board.
+public static class Panels
+{
+    static readonly HashSet<UIElement> shown = new HashSet<UIElement>();
+
+    public static string nameOf(GameObject go)
+    {
+        foreach (MonoBehaviour script in go.GetComponents<MonoBehaviour>())
+            if (script.GetType().Assembly != typeof(UIElement).Assembly) return script.GetType().Name;
+        return go.name.Replace("(Clone)", "");
+    }
+
+    // A panel is a UIElement that no other UIElement holds.
+    static bool isPanel(UIElement element)
+    {
+        for (Transform t = element.transform.parent; t != null; t = t.parent)
+            if (t.GetComponent<UIElement>() != null) return false;
+        return true;
+    }
+
+    public static void onChanged(UIElement element, string what)
+    {
+        if (what != "show" && what != "hide")
+        {
+            // the animation events of a panel reach its scripts
+            Engine.sendMessage(element.gameObject, what);
+            return;
+        }
+        if (!isPanel(element)) return;
+        if (what == "show" && shown.Add(element))
+        {
+            Console.WriteLine("[show] " + nameOf(element.gameObject));
+            printTexts(element.gameObject, "  ");
+        }
+        else if (what == "hide" && shown.Remove(element))
+        {
+            Console.WriteLine("[hide] " + nameOf(element.gameObject));
+        }
+    }
+
+    static void printTexts(GameObject panel, string indent)
+    {
+        foreach (TextMeshProUGUI text in panel.GetComponentsInChildren<TextMeshProUGUI>())
+            if (!string.IsNullOrEmpty(text.text)) Console.WriteLine(indent + text.name + ": " + text.text);
+    }
+
+    public static void look()
+    {
+        Console.WriteLine("scene " + SceneManager.GetActiveScene().name);
+        foreach (UIElement element in Engine.findAll<UIElement>())
+        {
+            if (!element.isVisible || !isPanel(element)) continue;
+            Console.WriteLine("panel " + nameOf(element.gameObject));
+            printTexts(element.gameObject, "  ");
+        }
+    }
+
+    public static void board()
+    {
+        List<MonoBehaviour> letters = Scripts.all("BoardLetter");
+        if (letters.Count == 0) { Console.WriteLine("no board"); return; }
+        int rows = letters.Max(l => (int)Scripts.fieldValue(l, "row")) + 1;
+        int cols = letters.Max(l => (int)Scripts.fieldValue(l, "col")) + 1;
+        string[,] grid = new string[rows, cols];
+        foreach (MonoBehaviour l in letters)
+        {
+            TextMeshProUGUI value = (TextMeshProUGUI)Scripts.fieldValue(l, "value");
+            string face = value == null ? "?" : value.text;
+            if (value != null && value.canvasRenderer.GetAlpha() == 0f) face = ".";
+            grid[(int)Scripts.fieldValue(l, "row"), (int)Scripts.fieldValue(l, "col")] = face;
+        }
+        Console.WriteLine("row\\col " + string.Join(" ", Enumerable.Range(0, cols)));
+        for (int r = 0; r < rows; r++)
+        {
+            StringBuilder sb = new StringBuilder(r.ToString().PadLeft(7) + " ");
+            for (int c = 0; c < cols; c++) sb.Append((grid[r, c] ?? " ") + " ");
+            Console.WriteLine(sb.ToString().TrimEnd());
+        }
+        foreach (MonoBehaviour w in Scripts.all("BoardWordToFindElement"))
+        {
+            TextMeshProUGUI word = (TextMeshProUGUI)Scripts.fieldValue(w, "word");
+            bool found = word.fontStyle == FontStyles.Strikethrough;
+            Console.WriteLine("word " + word.text + (found ? " (found)" : ""));
+        }
+    }
+}

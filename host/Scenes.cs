@@ -1,0 +1,129 @@
+// The game's scenes and the prefabs whose content the game's code cannot ask for by itself, as Unity would
+// load them: the objects the code looks up by tag, the scripts on them and their references, in the start
+// order the code needs. References not set here get the engine stand-in's blank placeholders.
+using System;
+using System.Collections.Generic;
+using DoozyUI;
+using TMPro;
+using UnityEngine;
+
+public static class Scenes
+{
+    static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+
+    public static void build(string scene)
+    {
+        switch (scene)
+        {
+            case "PreStart":
+                new GameObject("PreStart").AddComponent<PreStart>();
+                break;
+            case "Start":
+                common();
+                new GameObject("GameManager").AddComponent<GameManager>();
+                soundManager();
+                break;
+            case "MainMenu":
+                mainMenu();
+                break;
+            case "Board":
+                board();
+                break;
+        }
+    }
+
+    static GameObject obj(string name, Transform parent, string tag = null)
+    {
+        GameObject go = new GameObject(name);
+        if (tag != null) go.tag = tag;
+        if (parent != null) go.transform.SetParent(parent, false);
+        return go;
+    }
+
+    // Canvas and UIManager: in every scene the game's scripts look them up by tag.
+    static Transform common()
+    {
+        Transform canvas = obj("Canvas", null, "Canvas").transform;
+        obj("UIManager", null, "UIManager").AddComponent<UIManager>();
+        return canvas;
+    }
+
+    // Lives on from the Start scene; its Start takes its sixteen sounds by index.
+    static void soundManager()
+    {
+        GameObject sound = obj("SoundManager", null);
+        sound.AddComponent<SoundManager>();
+        for (int i = 0; i < 16; i++) sound.AddComponent<AudioSource>();
+    }
+
+    static GameObject prefab(string key, Func<GameObject> make)
+    {
+        if (!prefabs.TryGetValue(key, out GameObject go))
+        {
+            go = make();
+            Engine.asPrefab(go);
+            prefabs[key] = go;
+        }
+        return go;
+    }
+
+    static TutorialController tutorialController(Transform canvas)
+    {
+        TutorialController tutorial = obj("TutorialController", canvas).AddComponent<TutorialController>();
+        foreach (TutorialController.TutorialStep step in Enum.GetValues(typeof(TutorialController.TutorialStep)))
+        {
+            if (step == TutorialController.TutorialStep.None) continue;
+            string field = "tutorial" + step + "Prefab";
+            GameObject panel = prefab(field, () =>
+            {
+                GameObject go = new GameObject("Tutorial" + step);
+                go.AddComponent<UIElement>();
+                go.AddComponent<TutorialPanel>().tutorialStep = step;
+                return go;
+            });
+            typeof(TutorialController).GetField(field).SetValue(tutorial, panel);
+        }
+        return tutorial;
+    }
+
+    static void mainMenu()
+    {
+        Transform canvas = common();
+        TutorialController tutorial = tutorialController(canvas);
+        MainMenuController menu = obj("MainMenu", canvas, "MainMenuController").AddComponent<MainMenuController>();
+        menu.tutorial = tutorial;
+        foreach (string panel in new[] { "PackList", "LevelList", "QuestList", "ShopList" })
+        {
+            UIElement element = obj(panel, canvas).AddComponent<UIElement>();
+            element.isVisible = false;
+            typeof(MainMenuController).GetField("contentPanel" + panel.Replace("List", "")).SetValue(menu, element);
+        }
+        obj("Settings", canvas).AddComponent<SettingsManager>();
+    }
+
+    static void board()
+    {
+        Transform canvas = common();
+        BoardControllerPuzzle puzzle = obj("BoardControllerPuzzle", canvas, "BoardControllerPuzzle").AddComponent<BoardControllerPuzzle>();
+        BoardController board = obj("Board", canvas, "Board").AddComponent<BoardController>();
+        obj("BoardTopBar", canvas, "BoardTopBar").AddComponent<BoardTopInfoBar>();
+        board.boardControllerPuzzle = puzzle;
+        board.tutorial = tutorialController(canvas);
+        puzzle.boardController = board;
+        puzzle.letterPrefab = prefab("letter", letter);
+    }
+
+    // A letter of the board: its text, and the animator states the letter's code waits on.
+    static GameObject letter()
+    {
+        GameObject go = new GameObject("Letter");
+        BoardLetter letter = go.AddComponent<BoardLetter>();
+        obj("value", go.transform).AddComponent<TextMeshProUGUI>();
+        Animator animator = obj("letterAnim", go.transform).AddComponent<Animator>();
+        animator.entryState = "LetterNormalState";
+        animator.setClip("HintAnimation", 1f, true);
+        animator.addBehaviour("LetterDoubleValueAnimation", new BoardLetterDoubleValue());
+        letter.letterAnim = animator;
+        return go;
+    }
+}
