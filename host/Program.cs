@@ -165,9 +165,11 @@ public static class Panels
 
     public static string nameOf(GameObject go)
     {
+        string name = go.name.Replace("(Clone)", "");
         foreach (MonoBehaviour script in go.GetComponents<MonoBehaviour>())
-            if (script.GetType().Assembly != typeof(UIElement).Assembly) return script.GetType().Name;
-        return go.name.Replace("(Clone)", "");
+            if (script.GetType().Assembly != typeof(UIElement).Assembly)
+                return script.GetType().Name + (name == script.GetType().Name || name.EndsWith("Prefab") ? "" : " " + name);
+        return name;
     }
 
     // A panel is a UIElement that no other UIElement holds.
@@ -180,7 +182,7 @@ public static class Panels
 
     public static void onChanged(UIElement element, string what)
     {
-        if (what != "show" && what != "hide")
+        if (what != "show" && what != "hide" && what != "destroy")
         {
             // the animation events of a panel reach its scripts
             Engine.sendMessage(element.gameObject, what);
@@ -192,7 +194,7 @@ public static class Panels
             Console.WriteLine("[show] " + nameOf(element.gameObject));
             printTexts(element.gameObject, "  ");
         }
-        else if (what == "hide" && shown.Remove(element))
+        else if (what != "show" && shown.Remove(element))
         {
             Console.WriteLine("[hide] " + nameOf(element.gameObject));
         }

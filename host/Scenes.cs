@@ -92,11 +92,14 @@ public static class Scenes
         TutorialController tutorial = tutorialController(canvas);
         MainMenuController menu = obj("MainMenu", canvas, "MainMenuController").AddComponent<MainMenuController>();
         menu.tutorial = tutorial;
-        foreach (string panel in new[] { "PackList", "LevelList", "QuestList", "ShopList" })
+        menu.dailyRewardPrefab = prefab("roulette", roulette);
+        // the four lists, each with the grid that the menu fills
+        foreach (string list in new[] { "Pack", "Level", "Quest", "Shop" })
         {
-            UIElement element = obj(panel, canvas).AddComponent<UIElement>();
-            element.isVisible = false;
-            typeof(MainMenuController).GetField("contentPanel" + panel.Replace("List", "")).SetValue(menu, element);
+            UIElement panel = obj(list + "List", canvas).AddComponent<UIElement>();
+            panel.isVisible = false;
+            typeof(MainMenuController).GetField("contentPanel" + list).SetValue(menu, panel);
+            typeof(MainMenuController).GetField("contentPanel" + list + "Grid").SetValue(menu, obj(list + "Grid", panel.transform));
         }
         obj("Settings", canvas).AddComponent<SettingsManager>();
     }
@@ -109,8 +112,23 @@ public static class Scenes
         obj("BoardTopBar", canvas, "BoardTopBar").AddComponent<BoardTopInfoBar>();
         board.boardControllerPuzzle = puzzle;
         board.tutorial = tutorialController(canvas);
+        board.dailyRewardPanelPrefab = prefab("roulette", roulette);
         puzzle.boardController = board;
         puzzle.letterPrefab = prefab("letter", letter);
+    }
+
+    // The daily roulette: a day picture for each day of the multipliers, six wheel portions, a spin curve.
+    static GameObject roulette()
+    {
+        GameObject go = obj("DailyRoulette", null, "DailyRewardPanel");
+        go.AddComponent<UIElement>();
+        SharedDailyRoulette roulette = go.AddComponent<SharedDailyRoulette>();
+        roulette.days = new SharedDailyRouletteDaypic[5];
+        for (int i = 0; i < roulette.days.Length; i++) roulette.days[i] = obj("day" + i, go.transform).AddComponent<SharedDailyRouletteDaypic>();
+        roulette.portions = new SharedDailyRoulettePortion[6];
+        for (int i = 0; i < roulette.portions.Length; i++) roulette.portions[i] = obj("portion" + i, go.transform).AddComponent<SharedDailyRoulettePortion>();
+        roulette.animationCurves = new List<AnimationCurve> { new AnimationCurve() };
+        return go;
     }
 
     // A letter of the board: its text, and the animator states the letter's code waits on.

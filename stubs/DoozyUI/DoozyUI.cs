@@ -9,7 +9,7 @@ namespace DoozyUI
     {
         public const float ANIMATION_TIME = 0.5f;
 
-        // Raised with "show", "hide" and the animation events "onInAnimationFinished",
+        // Raised with "show", "hide", "destroy" and the animation events "onInAnimationFinished",
         // "onOutAnimationStarted" and "onOutAnimationFinished".
         public static event Action<UIElement, string> changed;
 
@@ -38,6 +38,8 @@ namespace DoozyUI
             raise(current, "onOutAnimationStarted");
             Engine.after(ANIMATION_TIME, () => raise(current, "onOutAnimationFinished"));
         }
+
+        void OnDestroy() { changed?.Invoke(this, "destroy"); }
 
         void raise(int current, string animationEvent)
         {

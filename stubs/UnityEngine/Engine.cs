@@ -271,7 +271,11 @@ namespace UnityEngine
                 go.placeholder = true;
                 go.transform.SetParent(owner.transform, false);
                 if (type == typeof(GameObject)) return go;
-                return go.AddComponent(type);
+                // a component sits in a panel of its own, as in a prefab's layout
+                GameObject holder = new GameObject(name);
+                holder.placeholder = true;
+                holder.transform.SetParent(go.transform, false);
+                return holder.AddComponent(type);
             }
             if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract)
             {

@@ -21,7 +21,8 @@ public class ServerFirebase
     public IEnumerator init()
     {
         // A returning player does not wait for the server: told now, before the GameManager is ready, it is not routed twice
-        if (!GameManager.instance.playerIsNewPlayer())
+        bool newPlayer = GameManager.instance.playerIsNewPlayer();
+        if (!newPlayer)
             GameManager.instance.startPlayerSetupReady(false, true, false);
 
         // Started before the GameManager loads its data
@@ -47,7 +48,8 @@ public class ServerFirebase
                 remoteConfigUpdated();
         }
 
-        GameManager.instance.startPlayerSetupReady(false, true, false);
+        if (newPlayer)
+            GameManager.instance.startPlayerSetupReady(false, true, false);
     }
 
     public bool isFirebaseAvailable()
