@@ -59,6 +59,7 @@ public class MainMenuController : MonoBehaviour {
 
 	public GameObject notificationPanelPrefab;
 	private GameObject notificationPanel;
+	private List<GameObject> notificationPanelsToShow = new List<GameObject> ();
 
 	public Animator hardCurrencyBalanceAnimation;
 	private int initialHardCurrencyBalance;
@@ -623,6 +624,7 @@ public class MainMenuController : MonoBehaviour {
 	}
 
 	public void setNotification (Dictionary<string, string> payload) {
+		GameObject notificationPanelOnScreen = notificationPanel;
 
 		foreach (string key in payload.Keys) {
 
@@ -632,18 +634,21 @@ public class MainMenuController : MonoBehaviour {
 				notificationPanel.transform.SetParent (GameObject.FindGameObjectWithTag ("Canvas").transform, false);
 				notificationPanel.GetComponent<MainMenuNotificationPanel>().setUp(key, payload [key]);
 				queueOfPopUpsToShow.Add ("notificationPanel");
+				notificationPanelsToShow.Add (notificationPanel);
 				break;
 			case "hardCurrency":
 				notificationPanel = Instantiate (notificationPanelPrefab);
 				notificationPanel.transform.SetParent (GameObject.FindGameObjectWithTag ("Canvas").transform, false);
 				notificationPanel.GetComponent<MainMenuNotificationPanel>().setUp(key, payload [key]);
 				queueOfPopUpsToShow.Add ("notificationPanel");
+				notificationPanelsToShow.Add (notificationPanel);
 				break;
 			case "offer":
 				notificationPanel = Instantiate (notificationPanelPrefab);
 				notificationPanel.transform.SetParent (GameObject.FindGameObjectWithTag ("Canvas").transform, false);
 				notificationPanel.GetComponent<MainMenuNotificationPanel>().setUp(key, payload [key]);
 				queueOfPopUpsToShow.Add ("notificationPanel");
+				notificationPanelsToShow.Add (notificationPanel);
 
 				singleItemSaleIcon.SetActive (false);
 
@@ -658,10 +663,13 @@ public class MainMenuController : MonoBehaviour {
 				notificationPanel.transform.SetParent (GameObject.FindGameObjectWithTag ("Canvas").transform, false);
 				notificationPanel.GetComponent<MainMenuNotificationPanel>().setUp(key, payload [key]);
 				queueOfPopUpsToShow.Add ("notificationPanel");
+				notificationPanelsToShow.Add (notificationPanel);
 				break;
 			}
 		}
 
+		// the new panels wait in the queue; the one on screen stays the current one
+		notificationPanel = notificationPanelOnScreen;
 		processQueueOfPopUps ();
 	}
 
@@ -747,6 +755,8 @@ public class MainMenuController : MonoBehaviour {
 			queueOfPopUpsToShow.RemoveAt (0);
 			switch (auxPopUp) {
 			case "notificationPanel":
+				notificationPanel = notificationPanelsToShow [0];
+				notificationPanelsToShow.RemoveAt (0);
 				notificationPanel.GetComponent<UIElement>().Hide (true);
 				notificationPanel.GetComponent<UIElement>().Show(false);
 				break;
