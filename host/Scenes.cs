@@ -93,6 +93,7 @@ public static class Scenes
         MainMenuController menu = obj("MainMenu", canvas, "MainMenuController").AddComponent<MainMenuController>();
         menu.tutorial = tutorial;
         menu.dailyRewardPrefab = prefab("roulette", roulette);
+        menu.exitPanelPrefab = prefab("exit", exitPanel);
         // the four lists, each with the grid that the menu fills
         foreach (string list in new[] { "Pack", "Level", "Quest", "Shop" })
         {
@@ -128,6 +129,15 @@ public static class Scenes
         roulette.portions = new SharedDailyRoulettePortion[6];
         for (int i = 0; i < roulette.portions.Length; i++) roulette.portions[i] = obj("portion" + i, go.transform).AddComponent<SharedDailyRoulettePortion>();
         roulette.animationCurves = new List<AnimationCurve> { new AnimationCurve() };
+        return go;
+    }
+
+    // The exit panel: its buttons and out animation are the script's.
+    static GameObject exitPanel()
+    {
+        GameObject go = new GameObject("ExitPanel");
+        go.AddComponent<UIElement>();
+        go.AddComponent<MainMenuExitPanel>();
         return go;
     }
 
