@@ -1,0 +1,96 @@
+using System.IO;
+using Xunit;
+
+// Server values and push messages from the Firebase stand-in's file, the message, notification and exit panels,
+// the privacy links.
+public class ServerTests
+{
+    // Starts the game with the Firebase stand-in's file, written in the folder that keeps the saves.
+    static Game withFirebase(string json, string data = null)
+    {
+        data = data ?? Directory.CreateTempSubdirectory("wordsearch").FullName;
+        string file = Path.Combine(data, "firebase.json");
+        File.WriteAllText(file, json);
+        return new Game(data, file);
+    }
+
+    // A player through the first start, started again with the file's messages.
+    static Game returningWithMessages(string messages)
+    {
+        Game game = new Game();
+        Moves.firstStart(game);
+        game.Dispose();
+        return withFirebase("{\"remoteConfig\": {}, \"messages\": [" + messages + "]}", game.data);
+    }
+
+    [Fact]
+    public void packPriceFromRemoteConfigShowsInThePackList()
+    {
+        using (Game game = withFirebase("{\"remoteConfig\": {\"pack_2\": \"02;1;0;99;55;0001;colors_body\"}}"))
+        {
+            Moves.firstStart(game);
+            string output = game.run("tap LevelButton#0.clickOnLevel", "wait 1");
+            Assert.Contains("titleLabel: Colors & Body\n  priceLabel: 99\n", output.Replace("\r", ""));
+        }
+    }
+
+    [Fact]
+    public void pushNotificationOpensOnePanelPerEntryAndClaimPaysEach()
+    {
+        using (Game game = returningWithMessages("{\"softCurrency\": \"25\", \"hardCurrency\": \"40\"}"))
+        {
+            Assert.Contains("notificationMessage: You got 25 pencils!", game.run("wait 4"));
+            int soft = game.prefInt("player_softCurrencyBalance"), hard = game.prefInt("player_hardCurrencyBalance");
+            Assert.Contains("notificationMessage: You got 40 coins!", game.run("tap MainMenuNotificationPanel.onClaimButtonClicked", "wait 1"));
+            game.run("tap MainMenuNotificationPanel.onClaimButtonClicked", "wait 3");
+
+            Assert.Equal(soft + 25, game.prefInt("player_softCurrencyBalance"));
+            Assert.Equal(hard + 40, game.prefInt("player_hardCurrencyBalance"));
+            Assert.DoesNotContain("MainMenuNotificationPanel", game.run("look"));
+        }
+    }
+
+    [Fact]
+    public void serverMessageShowsOnTheMainMenuAndOnceClosedNotAgain()
+    {
+        using (Game game = returningWithMessages("{\"message\": \"Welcome to the new season!\"}"))
+        {
+            Assert.Contains("txtMessage: Welcome to the new season!", game.run("wait 4"));
+            game.run("tap MainMenuMessagePanel.onButtonClicked", "wait 1");
+            Assert.DoesNotContain("MainMenuMessagePanel", game.run("look"));
+
+            // to a board and back to the main menu
+            string output = game.run("tap PackButton#0.clickOnPack", "wait 1", "tap BoardTopInfoBar.onPauseButtonPressed", "wait 1",
+                "tap BoardPausePopUp.onQuitButtonPressed", "wait 2");
+            Assert.Contains("[scene] MainMenu", output);
+            Assert.DoesNotContain("MainMenuMessagePanel", output);
+        }
+    }
+
+    [Fact]
+    public void exitPanelNoClosesItAndYesQuits()
+    {
+        using (Game game = new Game())
+        {
+            Moves.firstStart(game);
+            Assert.Contains("[show] MainMenuExitPanel", game.run("tap MainMenuController.exitPopUpLaunch", "wait 1"));
+            string output = game.run("tap MainMenuExitPanel.onStayButtonClicked", "wait 1", "look");
+            Assert.DoesNotContain("panel MainMenuExitPanel", output);
+            Assert.DoesNotContain("[quit]", output);
+
+            output = game.run("tap MainMenuController.exitPopUpLaunch", "wait 1", "tap MainMenuExitPanel.onQuitButtonClicked", "wait 1");
+            Assert.Contains("[quit]", output);
+        }
+    }
+
+    [Fact]
+    public void privacyPanelOpensTheTermsAndPrivacyPages()
+    {
+        using (Game game = new Game())
+        {
+            string output = game.run("wait 3", "tap StartPrivacyPanel.onTermsButtonClicked", "tap StartPrivacyPanel.onprivacyButtonClicked");
+            Assert.Contains("[url] https://www.game-studio.example/terms-of-service.html", output);
+            Assert.Contains("[url] https://www.game-studio.example/about-your-privacy.html", output);
+        }
+    }
+}
