@@ -2,7 +2,7 @@
 // loads (Scenes.cs), runs the frames on game time, prints what a player would see change, and takes typed
 // input, one line each:
 //   tap <Script>[#n | [field=value,...]].<method> [args...]   a tap on a public method of a script in the scene
-//   look                                                      the visible panels and their texts
+//   look                                                      the visible panels and their texts, and whether music plays
 //   board                                                     the board's letters as a grid, and the words to find
 //   wait <seconds>                                            let game time pass
 //   quit
@@ -16,6 +16,7 @@ using DoozyUI;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 public static class Program
 {
@@ -215,6 +216,35 @@ public static class Panels
             Console.WriteLine("panel " + nameOf(element.gameObject));
             printTexts(element.gameObject, "  ");
         }
+        settings();
+        if (Engine.findAll<AudioSource>().Any(a => a.isPlaying && a.loop)) Console.WriteLine("music playing");
+    }
+
+    // The settings menus are on screen while their Animator is on and not "isHidden": the icons that show, the flags.
+    static void settings()
+    {
+        foreach (MonoBehaviour s in Scripts.all("SettingsManager"))
+        {
+            if (open(s, "contentPanel"))
+            {
+                Console.WriteLine("panel Settings");
+                foreach (string icon in new[] { "audioButtonDisableIcon", "notificationsButtonDisableIcon" })
+                    if (((Image)Scripts.fieldValue(s, icon)).enabled) Console.WriteLine("  " + icon);
+                Console.WriteLine("  langButtonSprite: " + ((GameObject)Scripts.fieldValue(s, "langButtonSprite")).GetComponent<Image>().sprite?.name);
+            }
+            if (open(s, "contentPanelLanguage"))
+            {
+                Console.WriteLine("panel Languages");
+                foreach (Transform flag in ((GameObject)Scripts.fieldValue(s, "contentLanguageButtons")).transform)
+                    if (flag.gameObject.activeSelf) Console.WriteLine("  LanguageButton: " + flag.GetComponent<Image>().sprite?.name);
+            }
+        }
+    }
+
+    static bool open(MonoBehaviour s, string field)
+    {
+        Animator panel = (Animator)Scripts.fieldValue(s, field);
+        return panel.enabled && !panel.GetBool("isHidden");
     }
 
     public static void board()

@@ -101,7 +101,15 @@ public static class Scenes
             typeof(MainMenuController).GetField("contentPanel" + list).SetValue(menu, panel);
             typeof(MainMenuController).GetField("contentPanel" + list + "Grid").SetValue(menu, obj(list + "Grid", panel.transform));
         }
-        obj("Settings", canvas).AddComponent<SettingsManager>();
+        // the settings menus slide in by their Animator's bool "isHidden": hidden and still at first
+        SettingsManager settings = obj("Settings", canvas).AddComponent<SettingsManager>();
+        foreach (string panel in new[] { "contentPanel", "contentPanelLanguage" })
+        {
+            Animator animator = obj(panel, settings.transform).AddComponent<Animator>();
+            animator.SetBool("isHidden", true);
+            animator.enabled = false;
+            typeof(SettingsManager).GetField(panel).SetValue(settings, animator);
+        }
     }
 
     static void board()
