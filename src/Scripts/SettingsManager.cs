@@ -95,10 +95,13 @@ public class SettingsManager : MonoBehaviour
 
 	public void checkStatusSound() {
 		audioButtonDisableIcon.enabled = !audioButtonDisableIcon.enabled;
+		GameManager.instance.settingChangeSound (!audioButtonDisableIcon.enabled);
+		SoundManager.SM.checkIfSoundEnabled ();
 	}
 
 	// ************************ Notifications stuff
 	public void checkStatusNotifications() {
 		notificationsButtonDisableIcon.enabled = !notificationsButtonDisableIcon.enabled;
+		GameManager.instance.settingChangeNotifications (!notificationsButtonDisableIcon.enabled);
 	}
 }
