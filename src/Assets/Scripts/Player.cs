@@ -359,10 +359,10 @@ public class Player
 				tutorialMainMenuAdsCompleted = true;
 				tutorialMainMenuQuickPlayCompleted = true;
 
-				ZPlayerPrefs.SetInt("player_tutorialMainMenuCompleted", 0);
-				ZPlayerPrefs.SetInt("player_tutorialMainMenuQuestsCompleted", 0);
-				ZPlayerPrefs.SetInt("player_tutorialMainMenuAdsCompleted", 0);
-				ZPlayerPrefs.SetInt("player_tutorialMainMenuQuickPlayCompleted", 0);
+				ZPlayerPrefs.SetInt("player_tutorialMainMenuCompleted", 1);
+				ZPlayerPrefs.SetInt("player_tutorialMainMenuQuestsCompleted", 1);
+				ZPlayerPrefs.SetInt("player_tutorialMainMenuAdsCompleted", 1);
+				ZPlayerPrefs.SetInt("player_tutorialMainMenuQuickPlayCompleted", 1);
 
 				Fabric.Crashlytics.Crashlytics.RecordCustomException("player", "readErrorInTutorialMainMenu", "readErrorInTutorialMainMenu");
 			}
@@ -381,6 +381,19 @@ public class Player
 				|| !ZPlayerPrefs.HasKey("player_tutorialBoardPowerUpsCompleted") || !ZPlayerPrefs.HasKey("player_tutorialBoardRushCompleted")
 				|| !ZPlayerPrefs.HasKey("player_tutorialBoardShuffleCompleted") || !ZPlayerPrefs.HasKey("player_tutorialBoardStaplersCompleted"))
 			{
+				tutorialBoardArcadeCompleted = true;
+				tutorialBoardDoubleLettersCompleted = true;
+				tutorialBoardHolesCompleted = true;
+				tutorialBoardGhostCompleted = true;
+				tutorialBoardHiddenLettersCompleted = true;
+				tutorialBoardHiddenWordCompleted = true;
+				tutorialBoardNormal1Completed = true;
+				tutorialBoardNormal2Completed = true;
+				tutorialBoardNormal3Completed = true;
+				tutorialBoardPowerUpsCompleted = true;
+				tutorialBoardRushCompleted = true;
+				tutorialBoardShuffleCompleted = true;
+				tutorialBoardStaplersCompleted = true;
 				ZPlayerPrefs.SetInt("player_tutorialBoardArcadeCompleted", 1);                 //Players gets this tutorials for free
 				ZPlayerPrefs.SetInt("player_tutorialBoardDoubleLettersCompleted", 1);   //Players gets this tutorials for free
 				ZPlayerPrefs.SetInt("player_tutorialBoardHolesCompleted", 1);          //Players gets this tutorials for free
