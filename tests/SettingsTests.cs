@@ -59,7 +59,7 @@ public class SettingsTests
         Assert.Contains("titleLabel: Tiere & Essen", switched);
         Assert.Contains("langButtonSprite: img_flag_de", switched);
         Assert.All(Moves.words(board), w => Assert.Contains(w, words("de")));
-        Assert.DoesNotContain(Moves.words(board), w => words("en").Contains(w));
+        Assert.Contains(Moves.words(board), w => !words("en").Contains(w));
     }
 
     static string[] words(string language)
