@@ -449,7 +449,7 @@ public class Progression{
 	public void addQuestToProgression(int questID, int progress, bool progressCompleted, bool rewardClaimed){
 		foreach (progressionQuest progressQuest in this.quests) {
 			if (progressQuest.questID == questID) {
-				progressQuest.progress += progress;
+				progressQuest.progress = progress;
 				progressQuest.progressCompleted = progressCompleted;
 				progressQuest.rewardClaimed = rewardClaimed;
 				ZPlayerPrefs.SetString ("progression_quests_" + questID.ToString ("00000"), progressQuest.saveToString ());
