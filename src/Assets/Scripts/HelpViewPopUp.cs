@@ -21,6 +21,7 @@ public class HelpViewPopUp : MonoBehaviour
 	public void setUp(string action, BoardController boardParam){
 		greyBackground.SetActive(false);
 		GameManager.instance.submitGoogleAnalytics(false,"Help",action,GameManager.instance.levelGetCurrentLevelID().ToString("00000"),1);
+		GameManager.instance.questOnVisitHelp();
 		actionForward = action;
 		boardController= boardParam;
 		switch (action) {
@@ -274,6 +275,7 @@ public class HelpViewPopUp : MonoBehaviour
 	public void setUp(string action, MainMenuController mainMenuParam){
 		greyBackground.SetActive(false);
 		GameManager.instance.submitGoogleAnalytics(false,"Help",action,GameManager.instance.levelGetCurrentLevelID().ToString("00000"),1);
+		GameManager.instance.questOnVisitHelp();
 		actionForward = action;
 		mainMenu = mainMenuParam;
 		switch (action) {
