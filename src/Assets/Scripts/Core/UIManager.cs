@@ -301,7 +301,8 @@ public class UIManager : MonoBehaviour
 
     public void onTapOnLaterRate()
     {
-        GameManager.instance.playerSetNextTimeForRateUsPopUp(System.DateTime.UtcNow.AddMinutes(GameManager.instance.settingGetRateUsPopUpGap()));
+        // the gap of the settings is in days (the other gaps are written in minutes, as 60 * 24)
+        GameManager.instance.playerSetNextTimeForRateUsPopUp(System.DateTime.UtcNow.AddDays(GameManager.instance.settingGetRateUsPopUpGap()));
         launchInterstitial(actionAfterInterstitial);
     }
 
