@@ -115,6 +115,16 @@ public static class Scenes
         board.dailyRewardPanelPrefab = prefab("roulette", roulette);
         puzzle.boardController = board;
         puzzle.letterPrefab = prefab("letter", letter);
+        board.rateUsPanelPrefab = prefab("rateUs", () => panel<RateUsPopUp>("RateUsPopUp"));
+    }
+
+    // A popup whose script nothing asks for by type: the panel and its script.
+    static GameObject panel<T>(string name) where T : MonoBehaviour
+    {
+        GameObject go = new GameObject(name);
+        go.AddComponent<UIElement>();
+        go.AddComponent<T>();
+        return go;
     }
 
     // The daily roulette: a day picture for each day of the multipliers, six wheel portions, a spin curve.
