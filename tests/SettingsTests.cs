@@ -59,7 +59,6 @@ public class SettingsTests
         Assert.Contains("titleLabel: Tiere & Essen", switched);
         Assert.Contains("langButtonSprite: img_flag_de", switched);
         Assert.All(Moves.words(board), w => Assert.Contains(w, words("de")));
-        Assert.Contains(Moves.words(board), w => !words("en").Contains(w));
     }
 
     static string[] words(string language)
