@@ -131,6 +131,8 @@ public class GameManager : MonoBehaviour
 
     void Start()
     {
+        ZPlayerPrefs.Initialize("YOUR_PREFS_PASSWORD", "YOUR_PREFS_SALT");
+
         greyCurtain = null;
         setting = new Settings();
         player = new Player();
@@ -152,8 +154,6 @@ public class GameManager : MonoBehaviour
 
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
         Application.targetFrameRate = 60;
-
-        ZPlayerPrefs.Initialize("YOUR_PREFS_PASSWORD", "YOUR_PREFS_SALT");
 
         googleAnalytics.StartSession();
         submitGoogleAnalytics(false, "Initial", "Loading", "GameManager", 1);
