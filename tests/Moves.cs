@@ -60,15 +60,37 @@ public static class Moves
         return output;
     }
 
-    // A new player: accepts privacy, plays the tutorial level through its tutorials and goes to the main menu.
-    public static void firstStart(Game game)
+    // A new player: accepts privacy and plays the tutorial level through its tutorials; its complete popup stays on screen.
+    public static void tutorialBoard(Game game)
     {
         game.run("wait 3", "tap StartPrivacyPanel.onAcceptButtonClicked", "wait 2", "tap TutorialPanel.onContinueButtonClicked", "wait 1");
         swipe(game, "CAT");
         game.run("wait 1", "tap TutorialPanel.onContinueButtonClicked", "wait 1", "tap TutorialPanel.onContinueButtonClicked", "wait 1");
         Assert.Contains("BoardLevelCompletePopUp", solve(game));
+    }
+
+    // A new player: plays the tutorial level and goes to the main menu, where it spins and claims the day's roulette
+    // (with roulette false, it leaves the roulette open).
+    public static void firstStart(Game game, bool roulette = true)
+    {
+        tutorialBoard(game);
         game.run("tap BoardLevelCompletePopUp.onExitButtonClicked", "wait 1", "tap TutorialPanel.onContinueButtonClicked", "wait 1");
-        game.run("tap SharedDailyRoulette.OnTapOnContinueButton", "wait 7", "tap SharedDailyRoulette.OnTapOnContinueButton", "wait 3",
+        if (roulette) game.run("tap SharedDailyRoulette.OnTapOnContinueButton", "wait 7", "tap SharedDailyRoulette.OnTapOnContinueButton", "wait 3",
             "tap SharedDailyRoulette.OnTapOnContinueButton", "wait 1");
+    }
+
+    // From a level's start, plays it again and again (Replay) until the player has played so many boards; the last one
+    // stays complete on screen. A sale or a quest completed on the way is closed.
+    public static void playBoards(Game game, int boards)
+    {
+        while (true)
+        {
+            if (game.run("look").Contains("panel SharedSpecialSalePanel")) game.run("tap SharedSpecialSalePanel.onCloseButtonPressed", "wait 1");
+            string output = game.run("tap BoardLevelStartPopUp.onPlayButtonPressed", "wait 1") + solve(game) + game.run("wait 1");
+            if (output.Contains("[show] QuestCompletedPopUp")) output += game.run("tap QuestCompletedPopUp.onOKButtonPressed", "wait 1");
+            Assert.Contains("[show] BoardLevelCompletePopUp", output);
+            if (game.prefInt("player_numberOfBoardsPlayed") >= boards) return;
+            game.run("tap BoardLevelCompletePopUp.onReplayButtonClicked", "wait 1");
+        }
     }
 }
