@@ -93,6 +93,9 @@ public static class Scenes
         MainMenuController menu = obj("MainMenu", canvas, "MainMenuController").AddComponent<MainMenuController>();
         menu.tutorial = tutorial;
         menu.dailyRewardPrefab = prefab("roulette", roulette);
+        // the video button shows itself, so that the screen tells when it is on
+        menu.adsButton = obj("AdsButton", canvas);
+        menu.adsButton.AddComponent<UIElement>();
         // the four lists, each with the grid that the menu fills
         foreach (string list in new[] { "Pack", "Level", "Quest", "Shop" })
         {

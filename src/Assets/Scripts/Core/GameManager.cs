@@ -2658,7 +2658,7 @@ public class GameManager : MonoBehaviour
             if (!DEBUG)
             {
                 //Comprobar si es posible mostrar la publicidad a un usuario por número de sesiones, partidas y tipo de login
-                if (player.getNumberOfSession() < setting.getMinSessionsForAds() || player.getNumberOfBoardsPlayed() < 10 || player.getVideoAds() == false || player.getVideoAdsHardCurrencyShownToday() >= settingGetMaxVideoAdsHardCurrencyDay() || settingGetAdsEnabled() == false || settingGetVideoAdsEnabled() == false)
+                if (player.getNumberOfSession() < setting.getMinSessionsForAds() || player.getNumberOfBoardsPlayed() < 5 || player.getVideoAds() == false || player.getVideoAdsHardCurrencyShownToday() >= settingGetMaxVideoAdsHardCurrencyDay() || settingGetAdsEnabled() == false || settingGetVideoAdsEnabled() == false)
                 {
                     mainMenuControllerScript.disableButtonForAds();
                     return;
