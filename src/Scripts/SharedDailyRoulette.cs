@@ -246,7 +246,7 @@ public class SharedDailyRoulette : MonoBehaviour {
 	// ************************** Events
 
 	public void OnTapOnDoubleWithAdsButton() {
-		isDoubledWithAds = true;
+		isDoubledWithAds = GameManager.instance.adsIsVideoForDoubleDailyRewardReady ();
 		GameManager.instance.adsPresentRewardedVideoForDoubleDailyReward ();
 	}
 
