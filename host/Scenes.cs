@@ -115,6 +115,51 @@ public static class Scenes
         board.dailyRewardPanelPrefab = prefab("roulette", roulette);
         puzzle.boardController = board;
         puzzle.letterPrefab = prefab("letter", letter);
+        // the first power-up button is set to the letter hint in the scene (the others take their type from the code)
+        GameObject hint = obj("powerUpTypeLetterHint", puzzle.transform);
+        hint.AddComponent<UnityEngine.UI.Button>();
+        hint.AddComponent<PowerUp>().powerupUpType = PowerUp.PowerUpType.letterHint;
+        puzzle.powerUpTypeLetterHint = hint;
+        board.failedLevelPanelPrefab = prefab("failedLevel", failedLevel);
+        board.helpPanelPrefab = prefab("help", help);
+    }
+
+    // The failed level popup: the end of its Worchy's falling-apart clip has an event that shows the buttons.
+    static GameObject failedLevel()
+    {
+        GameObject go = new GameObject("BoardLevelFailPopUp");
+        go.AddComponent<UIElement>();
+        Animator worchy = go.AddComponent<Animator>();
+        worchy.addBehaviour("WorchyFailedAnimation", new ClipEndEvent("onWorchyAnimationFinished"));
+        go.AddComponent<BoardLevelFailPopUp>().worchyAnimation = worchy;
+        return go;
+    }
+
+    // The help popup: its two-, three- and four-part panels hold that many places for the help components.
+    static GameObject help()
+    {
+        GameObject go = new GameObject("HelpViewPopUp");
+        go.AddComponent<UIElement>();
+        HelpViewPopUp help = go.AddComponent<HelpViewPopUp>();
+        help.twoComponentsPanel = places("twoComponentsPanel", go.transform, 2);
+        help.threeComponentsPanel = places("threeComponentsPanel", go.transform, 3);
+        help.fourComponentsPanel = places("fourComponentsPanel", go.transform, 4);
+        return go;
+    }
+
+    static GameObject places(string name, Transform parent, int count)
+    {
+        GameObject panel = obj(name, parent);
+        for (int i = 0; i < count; i++) obj("place" + i, panel.transform);
+        return panel;
+    }
+
+    // An animation event at the end of a clip: the Animator's object gets the call, as from Unity's clip event.
+    class ClipEndEvent : StateMachineBehaviour
+    {
+        readonly string method;
+        public ClipEndEvent(string method) { this.method = method; }
+        public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { Engine.sendMessage(animator.gameObject, method); }
     }
 
     // The daily roulette: a day picture for each day of the multipliers, six wheel portions, a spin curve.
