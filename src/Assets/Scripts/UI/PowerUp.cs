@@ -518,6 +518,11 @@ public class PowerUp : MonoBehaviour
           if (canBePurchased())
           {
             uiMan.OnTapOnGhostbusterPowerUp();
+
+            if (price == 0)
+            {
+              deactivateFreePowerUp();
+            }
           }
           else
           {
