@@ -67,7 +67,7 @@ public class BoardLevelContinuePopUp : MonoBehaviour
     /// </summary>
     private void setButtons()
     {
-        if (GameManager.instance.adsIsVideoForContinueReady())
+        if (!GameManager.instance.adsIsVideoForContinueReady())
         {
             adsButton.SetActive(false);
         }
