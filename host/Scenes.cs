@@ -93,7 +93,7 @@ public static class Scenes
         MainMenuController menu = obj("MainMenu", canvas, "MainMenuController").AddComponent<MainMenuController>();
         menu.tutorial = tutorial;
         menu.dailyRewardPrefab = prefab("roulette", roulette);
-        menu.exitPanelPrefab = prefab("exit", exitPanel);
+        menu.exitPanelPrefab = prefab("exit", () => panel<MainMenuExitPanel>("ExitPanel"));
         // the video button shows itself, so that the screen tells when it is on
         menu.adsButton = obj("AdsButton", canvas);
         menu.adsButton.AddComponent<UIElement>();
@@ -128,6 +128,13 @@ public static class Scenes
         puzzle.boardController = board;
         puzzle.letterPrefab = prefab("letter", letter);
         board.rateUsPanelPrefab = prefab("rateUs", () => panel<RateUsPopUp>("RateUsPopUp"));
+        // the first power-up button is set to the letter hint in the scene (the others take their type from the code)
+        GameObject hint = obj("powerUpTypeLetterHint", puzzle.transform);
+        hint.AddComponent<UnityEngine.UI.Button>();
+        hint.AddComponent<PowerUp>().powerupUpType = PowerUp.PowerUpType.letterHint;
+        puzzle.powerUpTypeLetterHint = hint;
+        board.failedLevelPanelPrefab = prefab("failedLevel", failedLevel);
+        board.helpPanelPrefab = prefab("help", help);
     }
 
     // A popup whose script nothing asks for by type: the panel and its script.
@@ -137,6 +144,44 @@ public static class Scenes
         go.AddComponent<UIElement>();
         go.AddComponent<T>();
         return go;
+    }
+
+    // The failed level popup: the end of its Worchy's falling-apart clip has an event that shows the buttons.
+    static GameObject failedLevel()
+    {
+        GameObject go = new GameObject("BoardLevelFailPopUp");
+        go.AddComponent<UIElement>();
+        Animator worchy = go.AddComponent<Animator>();
+        worchy.addBehaviour("WorchyFailedAnimation", new ClipEndEvent("onWorchyAnimationFinished"));
+        go.AddComponent<BoardLevelFailPopUp>().worchyAnimation = worchy;
+        return go;
+    }
+
+    // The help popup: its two-, three- and four-part panels hold that many places for the help components.
+    static GameObject help()
+    {
+        GameObject go = new GameObject("HelpViewPopUp");
+        go.AddComponent<UIElement>();
+        HelpViewPopUp help = go.AddComponent<HelpViewPopUp>();
+        help.twoComponentsPanel = places("twoComponentsPanel", go.transform, 2);
+        help.threeComponentsPanel = places("threeComponentsPanel", go.transform, 3);
+        help.fourComponentsPanel = places("fourComponentsPanel", go.transform, 4);
+        return go;
+    }
+
+    static GameObject places(string name, Transform parent, int count)
+    {
+        GameObject panel = obj(name, parent);
+        for (int i = 0; i < count; i++) obj("place" + i, panel.transform);
+        return panel;
+    }
+
+    // An animation event at the end of a clip: the Animator's object gets the call, as from Unity's clip event.
+    class ClipEndEvent : StateMachineBehaviour
+    {
+        readonly string method;
+        public ClipEndEvent(string method) { this.method = method; }
+        public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { Engine.sendMessage(animator.gameObject, method); }
     }
 
     // The daily roulette: a day picture for each day of the multipliers, six wheel portions, a spin curve.
@@ -150,15 +195,6 @@ public static class Scenes
         roulette.portions = new SharedDailyRoulettePortion[6];
         for (int i = 0; i < roulette.portions.Length; i++) roulette.portions[i] = obj("portion" + i, go.transform).AddComponent<SharedDailyRoulettePortion>();
         roulette.animationCurves = new List<AnimationCurve> { new AnimationCurve() };
-        return go;
-    }
-
-    // The exit panel: its buttons and out animation are the script's.
-    static GameObject exitPanel()
-    {
-        GameObject go = new GameObject("ExitPanel");
-        go.AddComponent<UIElement>();
-        go.AddComponent<MainMenuExitPanel>();
         return go;
     }
 
