@@ -29,8 +29,10 @@ namespace DoozyUI
             if (!instantAction) Engine.after(ANIMATION_TIME, () => raise(current, "onInAnimationFinished"));
         }
 
+        // Hiding a hidden element does nothing.
         public void Hide(bool instantAction = false)
         {
+            if (!isVisible) return;
             isVisible = false;
             int current = ++animation;
             changed?.Invoke(this, "hide");

@@ -1024,7 +1024,7 @@ public class BoardController : MonoBehaviour
     public void onHelpClosedSoftCurrency()
     {
         // hide tutorial
-        this.helpPanel.GetComponent<UIElement>().Hide(true);
+        this.helpPanel.GetComponent<UIElement>().Hide(false);
 
         // check if the level start or end is running
         if (this.isLevelStartPanelRunning)
@@ -1056,7 +1056,7 @@ public class BoardController : MonoBehaviour
     public void onHelpClosedLevelTypeAndShape()
     {
         // hide tutorial
-        this.helpPanel.GetComponent<UIElement>().Hide(true);
+        this.helpPanel.GetComponent<UIElement>().Hide(false);
 
         // check if the level start or end is running
         if (this.isLevelStartPanelRunning)
@@ -1076,7 +1076,7 @@ public class BoardController : MonoBehaviour
     public void onHelpClosedVariants()
     {
         // hide tutorial
-        this.helpPanel.GetComponent<UIElement>().Hide(true);
+        this.helpPanel.GetComponent<UIElement>().Hide(false);
 
         // check if the level start or end is running
         if (this.isLevelStartPanelRunning)
@@ -1096,7 +1096,7 @@ public class BoardController : MonoBehaviour
     public void onHelpClosedLetter()
     {
         // hide tutorial
-        this.helpPanel.GetComponent<UIElement>().Hide(true);
+        this.helpPanel.GetComponent<UIElement>().Hide(false);
 
         // check if the level start or end is running
         if (this.isLevelStartPanelRunning)
@@ -1128,7 +1128,7 @@ public class BoardController : MonoBehaviour
     public void onHelpClosedPowerUps()
     {
         // close tutorial panel
-        this.helpPanel.GetComponent<UIElement>().Hide(true);
+        this.helpPanel.GetComponent<UIElement>().Hide(false);
 
         // continue the level
         this.boardControllerPuzzle.onAfterLevelPaused();
@@ -1139,7 +1139,7 @@ public class BoardController : MonoBehaviour
     public void onHelpClosedHiddenWord()
     {
         // hide tutorial
-        this.helpPanel.GetComponent<UIElement>().Hide(true);
+        this.helpPanel.GetComponent<UIElement>().Hide(false);
 
         // check if the level start or end is running
         if (this.isLevelStartPanelRunning)
