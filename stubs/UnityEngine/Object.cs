@@ -171,10 +171,12 @@ namespace UnityEngine
         }
         public T GetComponentInParent<T>()
         {
+            // a placeholder stands for a prefab part that carries what its user asks of its parents
+            if (placeholder) return GetComponent<T>();
             for (Transform t = transform; t != null; t = t.parent)
                 foreach (Component c in t.gameObject.components)
                     if (c is T && !c.destroyed) return (T)(object)c;
-            return placeholder ? GetComponent<T>() : default(T);
+            return default(T);
         }
 
         public static GameObject Find(string name)
