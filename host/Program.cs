@@ -244,5 +244,22 @@ public static class Panels
             bool found = word.fontStyle == FontStyles.Strikethrough;
             Console.WriteLine("word " + word.text + (found ? " (found)" : ""));
         }
+        // what else the player sees on the board: a rush word's countdown or blur, an arcade word's cover,
+        // the staplers, the clock and the coins of the top bar
+        foreach (MonoBehaviour w in Scripts.all("BoardWordToFindElement"))
+        {
+            string word = ((TextMeshProUGUI)Scripts.fieldValue(w, "word")).text;
+            TextMeshProUGUI countdown = (TextMeshProUGUI)Scripts.fieldValue(w, "rushModeTimer");
+            GameObject blur = (GameObject)Scripts.fieldValue(w, "rushModeGraphic");
+            GameObject cover = (GameObject)Scripts.fieldValue(w, "arcadeModeGraphic");
+            if (countdown != null && countdown.gameObject.activeInHierarchy) Console.WriteLine("countdown " + word + " " + countdown.text);
+            if (blur != null && blur.activeInHierarchy && blur.GetComponent<UnityEngine.UI.Image>().material.GetFloat("_Size") > 0)
+                Console.WriteLine("blurred " + word + " " + blur.GetComponent<UnityEngine.UI.Image>().material.GetFloat("_Size").ToString(CultureInfo.InvariantCulture));
+            if (cover != null && cover.activeInHierarchy) Console.WriteLine("covered " + word);
+        }
+        foreach (MonoBehaviour l in letters)
+            if ((int)Scripts.fieldValue(l, "jumpingRockID") != -1) Console.WriteLine("stapler " + Scripts.fieldValue(l, "row") + "," + Scripts.fieldValue(l, "col"));
+        foreach (MonoBehaviour bar in Scripts.all("BoardTopInfoBar"))
+            Console.WriteLine("time " + ((TextMeshProUGUI)Scripts.fieldValue(bar, "timeField")).text + " coins " + ((TextMeshProUGUI)Scripts.fieldValue(bar, "hardCurrencyBalance")).text);
     }
 }
