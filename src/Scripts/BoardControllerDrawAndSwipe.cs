@@ -1914,6 +1914,7 @@ public class BoardControllerDrawAndSwipe
       ZPlayerPrefs.DeleteKey("board_current_hiddenObjectWord");
       ZPlayerPrefs.DeleteKey("board_current_hiddenObjectFound");
       ZPlayerPrefs.DeleteKey("board_current_timeSpent");
+      ZPlayerPrefs.DeleteKey("board_current_timer");
       ZPlayerPrefs.DeleteKey("board_current_usedImages");
       ZPlayerPrefs.DeleteKey("board_current_difficulties");
       ZPlayerPrefs.DeleteKey("board_current_doubleLetter");
