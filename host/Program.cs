@@ -245,7 +245,7 @@ public static class Panels
             Console.WriteLine("word " + word.text + (found ? " (found)" : ""));
         }
         // what else the player sees on the board: a rush word's countdown or blur, an arcade word's cover,
-        // the staplers, the clock and the coins of the top bar
+        // the staplers, the letters being swiped, the clock and the coins of the top bar
         foreach (MonoBehaviour w in Scripts.all("BoardWordToFindElement"))
         {
             string word = ((TextMeshProUGUI)Scripts.fieldValue(w, "word")).text;
@@ -259,6 +259,11 @@ public static class Panels
         }
         foreach (MonoBehaviour l in letters)
             if ((int)Scripts.fieldValue(l, "jumpingRockID") != -1) Console.WriteLine("stapler " + Scripts.fieldValue(l, "row") + "," + Scripts.fieldValue(l, "col"));
+        foreach (MonoBehaviour bar in Scripts.all("BoardSelectedWordBar"))
+        {
+            string selected = ((TextMeshProUGUI)Scripts.fieldValue(bar, "wordText")).text;
+            if (!string.IsNullOrEmpty(selected)) Console.WriteLine("selected " + selected);
+        }
         foreach (MonoBehaviour bar in Scripts.all("BoardTopInfoBar"))
             Console.WriteLine("time " + ((TextMeshProUGUI)Scripts.fieldValue(bar, "timeField")).text + " coins " + ((TextMeshProUGUI)Scripts.fieldValue(bar, "hardCurrencyBalance")).text);
     }
