@@ -117,12 +117,14 @@ public class BoardTests
         using (Game game = play(1001))
         {
             int coins = game.prefInt("player_softCurrencyBalance");
-            Assert.Contains("[show] BoardLevelCompletePopUp", solve(game));
+            string output = solve(game);
+            Assert.Contains("[show] BoardLevelCompletePopUp", output);
+            Assert.Contains("[social] achievement achievement_10_normal 20%", output);
             Assert.Equal(coins + 1, game.prefInt("player_softCurrencyBalance"));
             Assert.Matches(@"^01001;\d+;1$", game.prefString("progression_en_01001"));
 
             // the same board anew, and no second reward for a level already done
-            string output = game.run("tap BoardLevelCompletePopUp.onReplayButtonClicked", "wait 2", "tap BoardLevelStartPopUp.onPlayButtonPressed", "wait 1", "board");
+            output = game.run("tap BoardLevelCompletePopUp.onReplayButtonClicked", "wait 2", "tap BoardLevelStartPopUp.onPlayButtonPressed", "wait 1", "board");
             Assert.Contains("shapeTextField: 2", output);
             Assert.DoesNotContain("(found)", output);
             solve(game);
