@@ -83,8 +83,9 @@ public class BoardTests
             Assert.Contains("[show] BoardLevelStartPopUp", output);
             Assert.Contains("no board", output);
 
+            string size = output.Split('\n').First(l => l.Contains("sizeAmount: ")).Split("sizeAmount: ")[1].Trim();
             output = game.run("tap BoardLevelStartPopUp.onPlayButtonPressed", "wait 3", "board");
-            Assert.Equal(36, cells(output).Length);
+            Assert.Equal(size, Moves.grid(output).Length + "x" + Moves.grid(output)[0].Length);
             Assert.Equal(3, Moves.words(output).Count);
             Assert.Contains("time 00:03", output);
             string word = Moves.words(output)[0];

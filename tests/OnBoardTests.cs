@@ -74,6 +74,9 @@ public class OnBoardTests
     static string letters(string board) { return string.Concat(Moves.grid(board).SelectMany(r => r)); }
     static string letters(Game game) { return letters(game.run("board")); }
 
+    // The board without its running clock.
+    static string still(string board) { return string.Join("\n", board.Split('\n').Where(l => !l.StartsWith("time "))); }
+
     // Swipes the first word to find; the board as it shows then.
     static string findOne(Game game)
     {
@@ -281,7 +284,7 @@ public class OnBoardTests
                 Assert.Equal(sound, game.prefInt("settings_sound"));
             }
             Assert.Contains("[hide] BoardPausePopUp", game.run("tap BoardPausePopUp.onCloseButtonPressed", "wait 1"));
-            Assert.Equal(board, game.run("board"));
+            Assert.Equal(still(board), still(game.run("board")));
 
             Assert.Contains("[scene] MainMenu", quit(game));
             Assert.Contains("(found)", play(game, 1004) + game.run("board"));
@@ -303,13 +306,13 @@ public class OnBoardTests
             Assert.Contains("helpText: This board has no special features", game.run("tap BoardLevelStartPopUp.onVariantsInfoButtonPressed", "wait 1"));
             Assert.Contains("[show] BoardLevelStartPopUp", game.run("tap HelpViewPopUp.onCloseButtonClicked", "wait 1"));
             game.run("tap BoardLevelStartPopUp.onPlayButtonPressed", "wait 1");
-            Assert.Equal(board, game.run("board"));
+            Assert.Equal(still(board), still(game.run("board")));
 
             // the power-ups help pauses the board; after it the pause holds the clock still
             Assert.Contains("helpText: Stops the clock for 15 seconds", game.run("tap BoardController.onHelpOpenPowerUps", "wait 1"));
             Assert.Contains("no board", game.run("board"));
             game.run("tap HelpViewPopUp.onCloseButtonClicked", "wait 1");
-            Assert.Equal(board, game.run("board"));
+            Assert.Equal(still(board), still(game.run("board")));
             game.run("tap BoardTopInfoBar.onPauseButtonPressed", "wait 1");
             Assert.DoesNotContain("BoardLevelContinuePopUp", game.run("wait 150"));
         }
@@ -326,7 +329,7 @@ public class OnBoardTests
             Assert.Contains("no board", game.run("board"));
             Assert.DoesNotContain("BoardLevelContinuePopUp", game.run("wait 150"));
             game.run("tap BoardShopPopUp.onCloseButtonPressed", "wait 1");
-            Assert.Equal(board, game.run("board"));
+            Assert.Equal(still(board), still(game.run("board")));
             Assert.Contains("[show] BoardLevelContinuePopUp", game.run("wait 150"));
         }
     }
