@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// It records the app events and purchases it is given (FB.recorded), initialises on a later frame and prints the
+// It records the app events and purchases it is given (Recorder), initialises on a later frame and prints the
 // links it would share ("[facebook] share <url> <title>").
 namespace Facebook.Unity
 {
@@ -34,28 +34,11 @@ namespace Facebook.Unity
 
     public static class FB
     {
-        // The calls it was given, oldest first (the last 1000).
-        public static readonly List<string> recorded = new List<string>();
-
-        static void record(string call)
-        {
-            if (recorded.Count >= 1000) recorded.RemoveAt(0);
-            recorded.Add(call);
-        }
-
-        static string describe(Dictionary<string, object> parameters)
-        {
-            if (parameters == null) return "";
-            List<string> parts = new List<string>();
-            foreach (KeyValuePair<string, object> p in parameters) parts.Add(p.Key + "=" + p.Value);
-            return " {" + string.Join(", ", parts) + "}";
-        }
-
         public static bool IsInitialized { get; private set; }
 
         public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
         {
-            record("Init");
+            Recorder.record("Init");
             Engine.after(Engine.FRAME_TIME, () =>
             {
                 IsInitialized = true;
@@ -63,22 +46,22 @@ namespace Facebook.Unity
             });
         }
 
-        public static void ActivateApp() { record("ActivateApp"); }
+        public static void ActivateApp() { Recorder.record("ActivateApp"); }
 
         public static void LogAppEvent(string logEvent, float? valueToSum = null, Dictionary<string, object> parameters = null)
         {
-            record("LogAppEvent " + logEvent + (valueToSum.HasValue ? " " + valueToSum.Value : "") + describe(parameters));
+            Recorder.record("LogAppEvent " + logEvent + (valueToSum.HasValue ? " " + valueToSum.Value : "") + Recorder.describe(parameters));
         }
 
         public static void LogPurchase(float logPurchase, string currency = null, Dictionary<string, object> parameters = null)
         {
-            record("LogPurchase " + logPurchase + " " + currency + describe(parameters));
+            Recorder.record("LogPurchase " + logPurchase + " " + currency + Recorder.describe(parameters));
         }
 
         public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
         {
             string url = contentURL != null ? contentURL.ToString() : "-";
-            record("ShareLink " + url + " " + contentTitle);
+            Recorder.record("ShareLink " + url + " " + contentTitle);
             Debug.Log("[facebook] share " + url + " " + contentTitle);
             if (callback != null) callback(new StandInShareResult());
         }

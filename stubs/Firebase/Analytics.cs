@@ -1,7 +1,7 @@
 // Stand-in for Firebase Analytics (Firebase.Analytics.FirebaseAnalytics, Parameter): records its calls, sends nothing.
 using System.Collections.Generic;
 
-// It keeps the user properties and events it is given in FirebaseAnalytics.recorded.
+// It keeps the user properties and events it is given in Recorder.
 namespace Firebase.Analytics
 {
     public class Parameter
@@ -23,22 +23,13 @@ namespace Firebase.Analytics
         public const string ParameterValue = "value";
         public const string ParameterVirtualCurrencyName = "virtual_currency_name";
 
-        // The calls it was given, oldest first (the last 1000).
-        public static readonly List<string> recorded = new List<string>();
-
         FirebaseAnalytics() { }
 
-        static void record(string call)
-        {
-            if (recorded.Count >= 1000) recorded.RemoveAt(0);
-            recorded.Add(call);
-        }
-
-        public static void SetUserProperty(string name, string property) { record("UserProperty " + name + "=" + property); }
+        public static void SetUserProperty(string name, string property) { Recorder.record("UserProperty " + name + "=" + property); }
 
         public static void LogEvent(string name, string parameterName, string parameterValue)
         {
-            record("Event " + name + " {" + parameterName + "=" + parameterValue + "}");
+            Recorder.record("Event " + name + " {" + parameterName + "=" + parameterValue + "}");
         }
 
         public static void LogEvent(string name, params Parameter[] parameters)
@@ -46,7 +37,7 @@ namespace Firebase.Analytics
             List<string> parts = new List<string>();
             if (parameters != null)
                 foreach (Parameter p in parameters) parts.Add(p.ToString());
-            record("Event " + name + " {" + string.Join(", ", parts) + "}");
+            Recorder.record("Event " + name + " {" + string.Join(", ", parts) + "}");
         }
     }
 }

@@ -1,8 +1,7 @@
 // Stand-in for the Kochava tracker SDK (Kochava.Tracker, Event, EventType, DebugLogLevel): records its calls, sends nothing.
 using System;
-using System.Collections.Generic;
 
-// It keeps its configuration calls and the events it is given in Tracker.recorded.
+// It keeps its configuration calls and the events it is given in Recorder.
 namespace Kochava
 {
     public enum DebugLogLevel { info }
@@ -21,32 +20,23 @@ namespace Kochava
 
     public static class Tracker
     {
-        // The calls it was given, oldest first (the last 1000).
-        public static readonly List<string> recorded = new List<string>();
-
-        static void record(string call)
-        {
-            if (recorded.Count >= 1000) recorded.RemoveAt(0);
-            recorded.Add(call);
-        }
-
         public static class Config
         {
-            public static void SetAppGuid(string appGuid) { record("Config.SetAppGuid " + appGuid); }
-            public static void SetLogLevel(DebugLogLevel level) { record("Config.SetLogLevel " + level); }
-            public static void SetIntelligentConsentManagement(bool enabled) { record("Config.SetIntelligentConsentManagement " + enabled); }
+            public static void SetAppGuid(string appGuid) { Recorder.record("Config.SetAppGuid " + appGuid); }
+            public static void SetLogLevel(DebugLogLevel level) { Recorder.record("Config.SetLogLevel " + level); }
+            public static void SetIntelligentConsentManagement(bool enabled) { Recorder.record("Config.SetIntelligentConsentManagement " + enabled); }
         }
 
-        public static void Initialize() { record("Initialize"); }
+        public static void Initialize() { Recorder.record("Initialize"); }
 
         // The consent status never changes here: there is no consent dialog behind the stand-in.
-        public static void SetConsentStatusChangeHandler(Action handler) { record("SetConsentStatusChangeHandler"); }
+        public static void SetConsentStatusChangeHandler(Action handler) { Recorder.record("SetConsentStatusChangeHandler"); }
 
-        public static void SendEvent(string eventName, string eventInfo) { record("SendEvent " + eventName + " " + eventInfo); }
+        public static void SendEvent(string eventName, string eventInfo) { Recorder.record("SendEvent " + eventName + " " + eventInfo); }
 
         public static void SendEvent(Event kochavaEvent)
         {
-            record("SendEvent " + kochavaEvent.type + " " + kochavaEvent.name + " " + kochavaEvent.price + " " + kochavaEvent.currency);
+            Recorder.record("SendEvent " + kochavaEvent.type + " " + kochavaEvent.name + " " + kochavaEvent.price + " " + kochavaEvent.currency);
         }
     }
 }
