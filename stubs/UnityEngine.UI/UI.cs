@@ -68,7 +68,6 @@ namespace UnityEngine.UI
 
     public class Button : MonoBehaviour
     {
-        public bool interactable = true;
         public ColorBlock colors = new ColorBlock { normalColor = Color.white };
     }
 

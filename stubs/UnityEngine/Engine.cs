@@ -1,5 +1,5 @@
 // Stand-in for the Unity player loop: the frame loop on game time, the lifecycle messages (Awake, OnEnable,
-// Start, Update, OnDisable, OnDestroy), coroutines, Invoke, Destroy at the end of the frame, Instantiate,
+// Start, Update, OnDisable, OnDestroy), coroutines, Destroy at the end of the frame, Instantiate,
 // scene loads (the host builds each scene by name) and blank placeholders for unset serialized references.
 using System;
 using System.Collections;
@@ -27,7 +27,6 @@ namespace UnityEngine
         static readonly HashSet<Component> awoken = new HashSet<Component>();
         static readonly HashSet<Component> started = new HashSet<Component>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly List<Invocation> invocations = new List<Invocation>();
         static readonly List<KeyValuePair<float, Action>> delayed = new List<KeyValuePair<float, Action>>();
         static readonly List<KeyValuePair<float, Object>> toDestroy = new List<KeyValuePair<float, Object>>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
@@ -36,8 +35,6 @@ namespace UnityEngine
         static string pendingScene;
         static AsyncOperation pendingOperation;
         static int placeholderDepth;
-
-        class Invocation { public MonoBehaviour owner; public string method; public float at; public float repeat; }
 
         // ---- the frame ----
 
@@ -56,8 +53,7 @@ namespace UnityEngine
             foreach (Component c in lifecycle.ToArray())
                 if (started.Contains(c) && isLive(c)) call(c, "Update");
 
-            stepCoroutines(false);
-            runInvocations();
+            stepCoroutines();
             foreach (KeyValuePair<float, Action> d in delayed.ToArray())
             {
                 if (d.Key > Time.time) continue;
@@ -65,9 +61,6 @@ namespace UnityEngine
                 guard(d.Value);
             }
             frameTick?.Invoke(Time.deltaTime);
-            foreach (Component c in lifecycle.ToArray())
-                if (started.Contains(c) && isLive(c)) call(c, "LateUpdate");
-            stepCoroutines(true);
 
             foreach (KeyValuePair<float, Object> d in toDestroy.ToArray())
             {
@@ -190,7 +183,6 @@ namespace UnityEngine
             awoken.Remove(c);
             started.Remove(c);
             if (c is MonoBehaviour mb) stopCoroutines(mb);
-            invocations.RemoveAll(i => i.owner == c);
         }
 
         internal static void activationChanged(GameObject go, bool active) { activationChanged(go, active, true); }
@@ -288,7 +280,7 @@ namespace UnityEngine
 
         // ---- Instantiate ----
 
-        internal static Object instantiate(Object original, Transform parent)
+        internal static Object instantiate(Object original)
         {
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
             if (source == null)
@@ -307,7 +299,6 @@ namespace UnityEngine
                 clone.name = source.name + "(Clone)";
                 foreach (KeyValuePair<Object, Object> pair in map)
                     if (pair.Key is Component from && !(from is Transform)) copyFields(from, (Component)pair.Value, map);
-                clone.transform.SetParent(parent, false);
             }
             finally { isBuilding = wasBuilding; }
             if (wasBuilding) return original is GameObject ? (Object)clone : map[original];
@@ -326,11 +317,10 @@ namespace UnityEngine
             clone.placeholder = source.placeholder;
             clone.keptOnLoad = false;
             clone.tag = source.tag;
-            clone.layer = source.layer;
             if (!source.activeSelf) clone.SetActive(false);
             map[source] = clone;
             RectTransform from = (RectTransform)source.transform, to = (RectTransform)clone.transform;
-            to.localPosition = from.localPosition; to.localScale = from.localScale; to.rotation = from.rotation;
+            to.localPosition = from.localPosition; to.localScale = from.localScale;
             to.eulerAngles = from.eulerAngles; to.sizeDelta = from.sizeDelta; to.anchoredPosition = from.anchoredPosition;
             to.offsetMin = from.offsetMin; to.offsetMax = from.offsetMax; to.pivot = from.pivot;
             map[from] = to;
@@ -418,24 +408,17 @@ namespace UnityEngine
             return co;
         }
 
-        internal static void stopCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine co in coroutines)
-                if (co.owner == owner && co.routine == routine) co.stopped = true;
-        }
-
         internal static void stopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine co in coroutines)
                 if (co.owner == owner) co.stopped = true;
         }
 
-        static void stepCoroutines(bool endOfFrame)
+        static void stepCoroutines()
         {
             foreach (Coroutine co in coroutines.ToArray())
             {
                 if (co.stopped || co.done) { coroutines.Remove(co); continue; }
-                if (co.waiting is WaitForEndOfFrame != endOfFrame) continue;
                 if (ready(co.waiting)) advance(co);
             }
         }
@@ -470,33 +453,6 @@ namespace UnityEngine
             }
             coroutines.Remove(co);
         }
-
-        // ---- Invoke ----
-
-        internal static void invoke(MonoBehaviour owner, string method, float time, float repeat)
-        {
-            invocations.Add(new Invocation { owner = owner, method = method, at = Time.time + time, repeat = repeat });
-        }
-
-        internal static void cancelInvoke(MonoBehaviour owner, string method)
-        {
-            invocations.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
-        }
-
-        internal static bool isInvoking(MonoBehaviour owner, string method)
-        {
-            return invocations.Exists(i => i.owner == owner && i.method == method);
-        }
-
-        static void runInvocations()
-        {
-            foreach (Invocation i in invocations.ToArray())
-            {
-                if (i.at > Time.time + 0.0001f) continue;
-                if (i.repeat > 0f) i.at += i.repeat; else invocations.Remove(i);
-                if (isLive(i.owner)) call(i.owner, i.method);
-            }
-        }
     }
 
     public class Coroutine
@@ -520,8 +476,6 @@ namespace UnityEngine
         internal float resumeAt;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-
-    public class WaitForEndOfFrame { }
 
     public class AsyncOperation
     {

@@ -36,7 +36,6 @@ namespace UnityEngine
             if (isNull(obj)) return;
             Engine.scheduleDestroy(obj, t);
         }
-        public static void DestroyImmediate(Object obj) { if (!isNull(obj)) obj.destroyNow(); }
         internal virtual void destroyNow() { destroyed = true; }
 
         public static void DontDestroyOnLoad(Object target)
@@ -45,23 +44,7 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.keptOnLoad = true;
         }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Engine.instantiate(original, null); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.instantiate(original, parent); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Engine.instantiate(original, parent); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T clone = (T)Engine.instantiate(original, null);
-            GameObject go = clone as GameObject ?? (clone as Component)?.gameObject;
-            if (go != null) { go.transform.position = position; go.transform.rotation = rotation; }
-            return clone;
-        }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            T clone = (T)Engine.instantiate(original, parent);
-            GameObject go = clone as GameObject ?? (clone as Component)?.gameObject;
-            if (go != null) { go.transform.position = position; go.transform.rotation = rotation; }
-            return clone;
-        }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Engine.instantiate(original); }
 
         public static Object FindObjectOfType(Type type)
         {
@@ -84,7 +67,6 @@ namespace UnityEngine
         internal bool inScene = true;
         bool active = true;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, new Type[0]) { }
@@ -118,8 +100,6 @@ namespace UnityEngine
             bool isActive = activeInHierarchy;
             if (wasActive != isActive) Engine.activationChanged(this, isActive);
         }
-
-        public bool CompareTag(string t) { return tag == t; }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
@@ -179,12 +159,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject go in Engine.sceneObjects())
-                if (go.name == name && go.activeInHierarchy) return go;
-            return null;
-        }
         public static GameObject FindGameObjectWithTag(string tag)
         {
             foreach (GameObject go in Engine.sceneObjects())
@@ -192,13 +166,6 @@ namespace UnityEngine
             return null;
         }
         public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in Engine.sceneObjects())
-                if (go.tag == tag && go.activeInHierarchy) list.Add(go);
-            return list.ToArray();
-        }
 
         internal override void destroyNow()
         {
@@ -220,16 +187,12 @@ namespace UnityEngine
         public Transform transform { get { return owner.transform; } }
         public string tag { get { return owner.tag; } set { owner.tag = value; } }
         public override string name { get { return owner.name; } set { owner.name = value; } }
-        public bool CompareTag(string t) { return owner.tag == t; }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive) { return owner.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
-        public void SendMessage(string methodName) { Engine.sendMessage(owner, methodName); }
 
         internal override void destroyNow()
         {
@@ -259,8 +222,6 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public static void print(object message) { Debug.Log(message); }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (!gameObject.activeInHierarchy)
@@ -270,20 +231,7 @@ namespace UnityEngine
             }
             return Engine.startCoroutine(this, routine);
         }
-        public Coroutine StartCoroutine(string methodName)
-        {
-            MethodInfo m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            return StartCoroutine((IEnumerator)m.Invoke(this, null));
-        }
-        public void StopCoroutine(IEnumerator routine) { Engine.stopCoroutine(this, routine); }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.stopped = true; }
-        public void StopAllCoroutines() { Engine.stopCoroutines(this); }
-
-        public void Invoke(string methodName, float time) { Engine.invoke(this, methodName, time, -1f); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.invoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { Engine.cancelInvoke(this, null); }
-        public void CancelInvoke(string methodName) { Engine.cancelInvoke(this, methodName); }
-        public bool IsInvoking(string methodName) { return Engine.isInvoking(this, methodName); }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

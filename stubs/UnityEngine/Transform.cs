@@ -11,13 +11,10 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
         public Vector3 localScale = new Vector3(1f, 1f, 1f);
-        public Quaternion rotation;
         public Vector3 eulerAngles;
 
         public Transform parent { get { return parentTransform; } set { SetParent(value); } }
-        public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
+        internal Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 
         public Vector3 position
         {
