@@ -53,7 +53,7 @@ namespace DoozyUI
     public class UIButton : MonoBehaviour
     {
         public bool allowMultipleClicks = true;
-        public bool interactable { get; private set; } = true;
+        bool interactable = true;
         public void EnableButton() { interactable = true; }
         public void DisableButton() { interactable = false; }
     }

@@ -1,13 +1,10 @@
 // Stand-in for Firebase Cloud Messaging (Firebase.Messaging): delivers the backend file's messages after start-up.
 using System;
 using System.Collections.Generic;
-using System.Security.Cryptography;
-using System.Text;
 using UnityEngine;
 
 // The backend file's "messages" are delivered through MessageReceived, each once per run, DELIVERY_SECONDS of game
-// time after a handler first subscribes (messages that find no handler wait for the next one). TokenReceived gives
-// this device's token.
+// time after a handler first subscribes (messages that find no handler wait for the next one).
 namespace Firebase.Messaging
 {
     public sealed class FirebaseMessage
@@ -24,38 +21,14 @@ namespace Firebase.Messaging
         public FirebaseMessage Message { get; private set; }
     }
 
-    public sealed class TokenReceivedEventArgs : EventArgs
-    {
-        internal TokenReceivedEventArgs(string token) { Token = token; }
-
-        public string Token { get; private set; }
-    }
-
     public sealed class FirebaseMessaging
     {
         public const float DELIVERY_SECONDS = 3f;
 
         static EventHandler<MessageReceivedEventArgs> messageHandlers;
-        static EventHandler<TokenReceivedEventArgs> tokenHandlers;
         static bool deliveryScheduled;
-        // Topics this device is subscribed to. The backend file's messages go to every device, whatever its topics.
-        static readonly HashSet<string> topics = new HashSet<string>();
 
         FirebaseMessaging() { }
-
-        public static event EventHandler<TokenReceivedEventArgs> TokenReceived
-        {
-            add
-            {
-                tokenHandlers += value;
-                Engine.after(Engine.FRAME_TIME, () =>
-                {
-                    if (tokenHandlers != null && Array.IndexOf(tokenHandlers.GetInvocationList(), value) >= 0)
-                        value(null, new TokenReceivedEventArgs(token()));
-                });
-            }
-            remove { tokenHandlers -= value; }
-        }
 
         public static event EventHandler<MessageReceivedEventArgs> MessageReceived
         {
@@ -67,16 +40,6 @@ namespace Firebase.Messaging
                 Engine.after(DELIVERY_SECONDS, deliver);
             }
             remove { messageHandlers -= value; }
-        }
-
-        public static void Subscribe(string topic)
-        {
-            topics.Add(topic);
-        }
-
-        public static void Unsubscribe(string topic)
-        {
-            topics.Remove(topic);
         }
 
         static void deliver()
@@ -97,11 +60,5 @@ namespace Firebase.Messaging
             }
         }
 
-        // The registration token of this device (fixed for it).
-        static string token()
-        {
-            byte[] hash = SHA256.HashData(Encoding.UTF8.GetBytes("stand-in messaging:" + SystemInfo.deviceUniqueIdentifier));
-            return Convert.ToHexString(hash).ToLowerInvariant();
-        }
     }
 }

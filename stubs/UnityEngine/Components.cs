@@ -9,12 +9,10 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         public int shortNameHash;
-        public bool IsName(string name) { return Animator.StringToHash(name) == shortNameHash; }
     }
 
     public class StateMachineBehaviour
     {
-        public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
 
@@ -56,7 +54,6 @@ namespace UnityEngine
             if (state != null && state != stateName) exitState();
             state = stateName;
             stateTime = 0f;
-            foreach (StateMachineBehaviour b in behavioursOf(stateName)) b.OnStateEnter(this, info(), 0);
         }
         public void StopPlayback() { }
 

@@ -70,7 +70,6 @@ namespace UnityEngine
             }
             PlayerPrefs.Save();
             Time.time += Time.deltaTime;
-            Time.frameCount++;
         }
 
         public static void runFor(float seconds)

@@ -16,7 +16,6 @@ namespace UnityEngine
         internal bool destroyed;
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
-        public int GetInstanceID() { return instanceID; }
         public override string ToString() { return name; }
         public override int GetHashCode() { return instanceID; }
         public override bool Equals(object other) { return ReferenceEquals(this, other) || (other == null && destroyed); }
