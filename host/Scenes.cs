@@ -97,6 +97,10 @@ public static class Scenes
         // the video button shows itself, so that the screen tells when it is on
         menu.adsButton = obj("AdsButton", canvas);
         menu.adsButton.AddComponent<UIElement>();
+        // so does the offer banner, with its countdown
+        menu.offerPanel = obj("OfferPanel", canvas);
+        menu.offerPanel.AddComponent<UIElement>();
+        menu.offerCountdown = obj("offerCountdown", menu.offerPanel.transform).AddComponent<TextMeshProUGUI>();
         // the four lists, each with the grid that the menu fills
         foreach (string list in new[] { "Pack", "Level", "Quest", "Shop" })
         {
