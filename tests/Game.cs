@@ -30,6 +30,15 @@ public sealed class Game : IDisposable
         host.GetType("Program").GetMethod("start").Invoke(null, null);
     }
 
+    // A game whose Firebase stand-in reads this file content, written beside the saves.
+    public static Game withFirebase(string json, string data = null)
+    {
+        data = data ?? Directory.CreateTempSubdirectory("wordsearch").FullName;
+        string file = Path.Combine(data, "firebase.json");
+        File.WriteAllText(file, json);
+        return new Game(data, file);
+    }
+
     // Runs the lines and returns what the host printed meanwhile.
     public string run(params string[] lines)
     {

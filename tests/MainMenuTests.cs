@@ -52,9 +52,7 @@ public class MainMenuTests
     public void lockedPackUnlocksWithEnoughSoftCurrencyAndStaysLockedWithout()
     {
         // the server's starting balances for a new player (remote config)
-        string firebase = Path.Combine(Directory.CreateTempSubdirectory("firebase").FullName, "firebase.json");
-        File.WriteAllText(firebase, "{\"remoteConfig\": {\"player_initialHardCurrency\": \"100\", \"player_initialSoftCurrency\": \"40\"}}");
-        using (Game game = new Game(firebase: firebase))
+        using (Game game = Game.withFirebase("{\"remoteConfig\": {\"player_initialHardCurrency\": \"100\", \"player_initialSoftCurrency\": \"40\"}}"))
         {
             Moves.firstStart(game);
             int balance = game.prefInt("player_softCurrencyBalance");

@@ -19,22 +19,27 @@ public static class Moves
         return board.Split('\n').Where(l => l.StartsWith("word ") && !l.Contains("(found)")).Select(l => l.Substring(5).Trim()).ToList();
     }
 
-    // Where the word lies on the grid, from its first letter to its last.
-    public static int[] find(string[][] grid, string word)
+    // Where the word may lie as the player reads it: "-" in the list and "." on the grid are letters not shown.
+    public static List<int[]> lines(string board, string word)
     {
-        int[][] directions = { new[] { 0, 1 }, new[] { 1, 0 }, new[] { 1, 1 }, new[] { -1, 1 }, new[] { 0, -1 }, new[] { -1, 0 }, new[] { -1, -1 }, new[] { 1, -1 } };
-        for (int r = 0; r < grid.Length; r++)
-            for (int c = 0; c < grid[r].Length; c++)
-                foreach (int[] d in directions)
-                {
-                    int k = 0;
-                    while (k < word.Length && inside(grid, r + d[0] * k, c + d[1] * k) && grid[r + d[0] * k][c + d[1] * k] == word[k].ToString()) k++;
-                    if (k == word.Length) return new[] { r, c, r + d[0] * (k - 1), c + d[1] * (k - 1) };
-                }
-        return null;
+        string[][] g = grid(board);
+        List<int[]> found = new List<int[]>();
+        for (int r = 0; r < g.Length; r++)
+            for (int c = 0; c < g.Length; c++)
+                for (int dr = -1; dr <= 1; dr++)
+                    for (int dc = -1; dc <= 1; dc++)
+                    {
+                        int k = 0;
+                        while ((dr != 0 || dc != 0) && k < word.Length && at(g, r + dr * k, c + dc * k) != null
+                            && (g[r + dr * k][c + dc * k] == word[k].ToString() || (word[k] == '-' || g[r + dr * k][c + dc * k] == ".") && g[r + dr * k][c + dc * k] != "+")) k++;
+                        if (k == word.Length) found.Add(new[] { r, c, r + dr * (k - 1), c + dc * (k - 1) });
+                    }
+        return found;
     }
 
-    static bool inside(string[][] grid, int r, int c) { return r >= 0 && c >= 0 && r < grid.Length && c < grid[r].Length; }
+    public static string at(string[][] g, int r, int c) { return r >= 0 && c >= 0 && r < g.Length && c < g.Length ? g[r][c] : null; }
+    public static int count(string text, string part) { return text.Split('\n').Count(l => l.Contains(part)); }
+    public static bool done(string before, string after) { return count(after, "(found)") > count(before, "(found)") || after.Contains("no board"); }
 
     public static string swipe(Game game, int[] line)
     {
@@ -43,21 +48,45 @@ public static class Moves
             $"tap BoardLetter[row={line[0]},col={line[1]}].clickReleased");
     }
 
-    // Finds and swipes the word on the board as it is now.
+    // Swipes the word where it may lie until the board strikes one more word (or closes); returns what came back.
     public static string swipe(Game game, string word)
     {
-        int[] line = find(grid(game.run("board")), word);
-        Assert.NotNull(line);
-        return swipe(game, line);
+        string board = game.run("board"), output = "";
+        foreach (int[] line in lines(board, word))
+            if (done(board, output = swipe(game, line) + game.run("wait 1", "board"))) break;
+        return output;
     }
 
-    // Swipes every word of the board, one after the other.
+    // Swipes the board's words until none is left.
     public static string solve(Game game)
     {
-        string output = "";
-        List<string> left;
-        while ((left = words(game.run("board"))).Count > 0) output += swipe(game, left[0]) + game.run("wait 1");
+        string output = "", board;
+        while ((board = game.run("board")).Contains("word "))
+        {
+            string swiped = words(board).Select(w => swipe(game, w)).FirstOrDefault(s => done(board, s));
+            if (swiped == null) break;
+            output += swiped;
+        }
         return output;
+    }
+
+    public static int coins(Game game) { return game.prefInt("player_hardCurrencyBalance"); }
+
+    // From the main menu onto the level's board, past its tutorial (the first of its kind) or its start popup,
+    // with the tap a level tile makes.
+    public static string open(Game game, int level)
+    {
+        string output = game.run("tap UIManager.getClickFromLevel " + level, "wait 2");
+        return output + game.run(output.Contains("[show] TutorialPanel") ? "tap TutorialPanel.onContinueButtonClicked" : "tap BoardLevelStartPopUp.onPlayButtonPressed", "wait 2");
+    }
+
+    // A new player's game, through the first start and onto the level's board.
+    public static Game at(int level)
+    {
+        Game game = new Game();
+        firstStart(game);
+        open(game, level);
+        return game;
     }
 
     // A new player: accepts privacy and plays the tutorial level through its tutorials; its complete popup stays on screen.

@@ -11,24 +11,6 @@ public class OnBoardTests
     static readonly Dictionary<string, int> prices = new Dictionary<string, int>
         { { "letterHint", 25 }, { "time", 20 }, { "shuffle", 20 }, { "ghostbuster", 30 }, { "freeze", 30 }, { "catchem", 30 }, { "showup", 40 } };
 
-    static int coins(Game game) { return game.prefInt("player_hardCurrencyBalance"); }
-
-    // From the main menu into the level, past its start popup (or its first tutorial, after which it starts).
-    static string play(Game game, int level)
-    {
-        string output = game.run($"tap UIManager.getClickFromLevel {level}", "wait 2");
-        return output + game.run(output.Contains("[show] TutorialPanel") ? "tap TutorialPanel.onContinueButtonClicked" : "tap BoardLevelStartPopUp.onPlayButtonPressed", "wait 1");
-    }
-
-    // A new player's game, through the tutorial level and into the level.
-    static Game at(int level)
-    {
-        Game game = new Game();
-        Moves.firstStart(game);
-        play(game, level);
-        return game;
-    }
-
     // The pause popup's Replay (and Play on the start popup) or Quit.
     static string replay(Game game)
     {
@@ -57,10 +39,10 @@ public class OnBoardTests
     // Taps the power-up: the balance goes down by the price its button shows, its own or 0 when free.
     static void use(Game game, string type)
     {
-        int shown = price(game, type), before = coins(game);
+        int shown = price(game, type), before = Moves.coins(game);
         Assert.Contains(shown, new[] { prices[type], 0 });
         game.run($"tap PowerUp[powerupUpType={type}].clickOnPowerUp", "wait 1");
-        Assert.Equal(before - shown, coins(game));
+        Assert.Equal(before - shown, Moves.coins(game));
     }
 
     // The board's letter that blinks (plays the hint animation), as row and column.
@@ -88,17 +70,17 @@ public class OnBoardTests
     [Fact]
     public void letterHintTimeAndShuffleTakeTheirPriceAndWork()
     {
-        using (Game game = at(1004))
+        using (Game game = Moves.at(1004))
         {
             string before = letters(game);
 
             use(game, "letterHint");
             int[] cell = hinted(game);
             string board = game.run("board");
-            Assert.Contains(Moves.words(board), w => Moves.find(Moves.grid(board), w).Take(2).SequenceEqual(cell));
-            int left = coins(game);
+            Assert.Contains(Moves.words(board), w => Moves.lines(board, w).Any(l => l.Take(2).SequenceEqual(cell)));
+            int left = Moves.coins(game);
             game.run("tap PowerUp[powerupUpType=letterHint].clickOnPowerUp");  // it is on
-            Assert.Equal(left, coins(game));
+            Assert.Equal(left, Moves.coins(game));
 
             use(game, "shuffle");
             Assert.NotEqual(before, letters(game));
@@ -118,7 +100,7 @@ public class OnBoardTests
             Moves.firstStart(game);
 
             // shuffle board: the next word found leaves the letters where they are, the one after shuffles them
-            play(game, 1003);
+            Moves.open(game, 1003);
             use(game, "freeze");
             string before = letters(game);
             Assert.Equal(before, letters(findOne(game)));
@@ -126,21 +108,21 @@ public class OnBoardTests
             quit(game);
 
             // hidden letters: the list shows the words whole for 5 s
-            Assert.Contains("-", string.Concat(Moves.words(play(game, 1006) + game.run("board"))));
+            Assert.Contains("-", string.Concat(Moves.words(Moves.open(game, 1006) + game.run("board"))));
             use(game, "showup");
             Assert.DoesNotContain("-", string.Concat(Moves.words(game.run("board"))));
             Assert.Contains("-", string.Concat(Moves.words(game.run("wait 5", "board"))));
             quit(game);
 
             // ghost: a word found hides letters, the ghostbuster shows them all again
-            play(game, 1007);
+            Moves.open(game, 1007);
             Assert.Contains(".", letters(findOne(game)));
             use(game, "ghostbuster");
             Assert.DoesNotContain(".", letters(game));
             quit(game);
 
             // staplers: caught for 5 s
-            play(game, 1016);
+            Moves.open(game, 1016);
             object stapler = scripts(game, "BoardJumpingRock").Single();
             use(game, "catchem");
             Assert.True(shows(game, stapler, "jumpingRockImageCatch"));
@@ -152,7 +134,7 @@ public class OnBoardTests
     [Fact]
     public void firstBoardsFreePowerUpCostsNothingOnce()
     {
-        using (Game game = at(1007))
+        using (Game game = Moves.at(1007))
         {
             // one button of the first twelve boards is free; play again until it is the ghostbuster
             for (int i = 0; i < 9 && price(game, "ghostbuster") != 0; i++) replay(game);
@@ -180,17 +162,17 @@ public class OnBoardTests
     [Fact]
     public void adsPowerUpIsTakenForAVideoOrForCoins()
     {
-        using (Game game = at(1001))
+        using (Game game = Moves.at(1001))
         {
             foreach (string pay in new[] { "onPurchaseWithAdsButton", "onPurchaseWithCoinsButton" })
             {
                 string type = field(game, adsPowerUp(game), "powerupUpType").ToString();
-                int before = coins(game);
+                int before = Moves.coins(game);
                 string board = letters(game);
                 Assert.Contains("[show] BoardPowerUpAdsPanel", game.run($"tap PowerUp[powerupUpType={type}].clickOnPowerUp"));
                 string output = game.run($"tap BoardPowerUpAdsPanel.{pay}", "wait 3");
 
-                Assert.Equal(pay == "onPurchaseWithAdsButton" ? before : before - prices[type], coins(game));
+                Assert.Equal(pay == "onPurchaseWithAdsButton" ? before : before - prices[type], Moves.coins(game));
                 if (pay == "onPurchaseWithAdsButton") Assert.Contains("[ads] rewarded video watched", output);
                 if (type == "shuffle") Assert.NotEqual(board, letters(game));
                 else Assert.NotNull(hinted(game));
@@ -202,42 +184,42 @@ public class OnBoardTests
     [Fact]
     public void tooFewCoinsOpenTheBoardShopWhoseCloseGoesBack()
     {
-        using (Game game = at(1004))
+        using (Game game = Moves.at(1004))
         {
             string type = new[] { "letterHint", "time" }.First(t => price(game, t) > 0);  // not the free one
-            while (coins(game) >= 20) game.run("tap PowerUp[powerupUpType=shuffle].clickOnPowerUp");
-            int left = coins(game);
+            while (Moves.coins(game) >= 20) game.run("tap PowerUp[powerupUpType=shuffle].clickOnPowerUp");
+            int left = Moves.coins(game);
 
             Assert.Contains("[show] BoardShopPopUp", game.run($"tap PowerUp[powerupUpType={type}].clickOnPowerUp", "wait 1"));
-            Assert.Equal(left, coins(game));
+            Assert.Equal(left, Moves.coins(game));
             Assert.Contains("word ", game.run("tap BoardShopPopUp.onCloseButtonPressed", "wait 1", "board"));
 
             game.run("wait 150");
             Assert.Contains("[hide] BoardLevelContinuePopUp\n[show] BoardShopPopUp", game.run("tap BoardLevelContinuePopUp.onGetWithCoinsButtonClicked", "wait 1"));
             Assert.Contains("[show] BoardLevelContinuePopUp", game.run("tap BoardShopPopUp.onCloseButtonPressed", "wait 1"));
-            Assert.Equal(left, coins(game));
+            Assert.Equal(left, Moves.coins(game));
         }
     }
 
     [Fact]
     public void continueWithCoinsOrAVideoAddsThirtySeconds()
     {
-        using (Game game = at(1004))
+        using (Game game = Moves.at(1004))
         {
             for (int i = 0; i < 3; i++) replay(game);  // videos are for the fifth board on
             Assert.Contains("[show] BoardLevelContinuePopUp", game.run("wait 151"));
             Assert.True(shows(game, scripts(game, "BoardLevelContinuePopUp").Single(), "adsButton"));
 
-            int before = coins(game);
+            int before = Moves.coins(game);
             Assert.Contains("[hide] BoardLevelContinuePopUp", game.run("tap BoardLevelContinuePopUp.onGetWithCoinsButtonClicked", "wait 1"));
-            Assert.Equal(before - 10, coins(game));
+            Assert.Equal(before - 10, Moves.coins(game));
             Assert.DoesNotContain("BoardLevelContinuePopUp", game.run("wait 26"));
             Assert.Contains("[show] BoardLevelContinuePopUp", game.run("wait 5"));
 
             string output = game.run("tap BoardLevelContinuePopUp.onGetWithAdsButtonClicked", "wait 3");
             Assert.Contains("[ads] rewarded video watched", output);
             Assert.Contains("[hide] BoardLevelContinuePopUp", output);
-            Assert.Equal(before - 10, coins(game));
+            Assert.Equal(before - 10, Moves.coins(game));
             Assert.DoesNotContain("BoardLevelContinuePopUp", game.run("wait 25"));
             Assert.Contains("[show] BoardLevelContinuePopUp", game.run("wait 6"));
         }
@@ -246,7 +228,7 @@ public class OnBoardTests
     [Fact]
     public void decliningTheContinueFailsTheLevelWhoseReplayOrQuitRecordsIt()
     {
-        using (Game game = at(1004))
+        using (Game game = Moves.at(1004))
         {
             foreach (string exit in new[] { "onReplayButtonClicked", "onCloseButtonClicked" })
             {
@@ -264,14 +246,14 @@ public class OnBoardTests
                 Assert.Contains(exit == "onReplayButtonClicked" ? "[scene] Board" : "[scene] MainMenu", output);
                 if (exit == "onReplayButtonClicked") game.run("tap BoardLevelStartPopUp.onPlayButtonPressed", "wait 1");
             }
-            Assert.DoesNotContain("(found)", play(game, 1004) + game.run("board"));
+            Assert.DoesNotContain("(found)", Moves.open(game, 1004) + game.run("board"));
         }
     }
 
     [Fact]
     public void pauseStopsTheClockAndQuitKeepsTheBoard()
     {
-        using (Game game = at(1004))
+        using (Game game = Moves.at(1004))
         {
             string board = findOne(game);
 
@@ -287,7 +269,7 @@ public class OnBoardTests
             Assert.Equal(still(board), still(game.run("board")));
 
             Assert.Contains("[scene] MainMenu", quit(game));
-            Assert.Contains("(found)", play(game, 1004) + game.run("board"));
+            Assert.Contains("(found)", Moves.open(game, 1004) + game.run("board"));
             Assert.DoesNotContain("(found)", replay(game) + game.run("board"));
         }
     }
@@ -295,7 +277,7 @@ public class OnBoardTests
     [Fact]
     public void startAndHelpPopUpsReturnToWhereThePlayerWas()
     {
-        using (Game game = at(1004))
+        using (Game game = Moves.at(1004))
         {
             string board = findOne(game);
 
@@ -321,7 +303,7 @@ public class OnBoardTests
     [Fact]
     public void boardShopFromTheTopBarListsTheStoreAndClosesBackToPlay()
     {
-        using (Game game = at(1004))
+        using (Game game = Moves.at(1004))
         {
             string board = game.run("board");
 

@@ -26,9 +26,7 @@ public class QuestAndSocialTests
     // A game whose server gives these remote config values.
     static Game withServer(string remoteConfig)
     {
-        string file = Path.Combine(Directory.CreateTempSubdirectory("firebase").FullName, "firebase.json");
-        File.WriteAllText(file, "{\"remoteConfig\": {" + remoteConfig + "}}");
-        return new Game(firebase: file);
+        return Game.withFirebase("{\"remoteConfig\": {" + remoteConfig + "}}");
     }
 
     [Fact]

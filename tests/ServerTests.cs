@@ -5,28 +5,19 @@ using Xunit;
 // the privacy links.
 public class ServerTests
 {
-    // Starts the game with the Firebase stand-in's file, written in the folder that keeps the saves.
-    static Game withFirebase(string json, string data = null)
-    {
-        data = data ?? Directory.CreateTempSubdirectory("wordsearch").FullName;
-        string file = Path.Combine(data, "firebase.json");
-        File.WriteAllText(file, json);
-        return new Game(data, file);
-    }
-
     // A player through the first start, started again with the file's messages.
     static Game returningWithMessages(string messages)
     {
         Game game = new Game();
         Moves.firstStart(game);
         game.Dispose();
-        return withFirebase("{\"remoteConfig\": {}, \"messages\": [" + messages + "]}", game.data);
+        return Game.withFirebase("{\"remoteConfig\": {}, \"messages\": [" + messages + "]}", game.data);
     }
 
     [Fact]
     public void packPriceFromRemoteConfigShowsInThePackList()
     {
-        using (Game game = withFirebase("{\"remoteConfig\": {\"pack_2\": \"02;1;0;99;55;0001;colors_body\"}}"))
+        using (Game game = Game.withFirebase("{\"remoteConfig\": {\"pack_2\": \"02;1;0;99;55;0001;colors_body\"}}"))
         {
             Moves.firstStart(game);
             string output = game.run("tap LevelButton#0.clickOnLevel", "wait 1");

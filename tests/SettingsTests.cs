@@ -33,9 +33,7 @@ public class SettingsTests
         Assert.Contains("[notification] cancel all", game.run("tap SettingsManager.ToggleSettingsMenu", "tap SettingsManager.checkStatusNotifications"));
         game.Dispose();
         // the server's push message finds no one listening
-        string backend = Path.Combine(game.data, "firebase.json");
-        File.WriteAllText(backend, "{\"messages\": [{\"softCurrency\": \"50\"}]}");
-        game = new Game(game.data, backend);
+        game = Game.withFirebase("{\"messages\": [{\"softCurrency\": \"50\"}]}", game.data);
         string output = game.run("wait 8", "tap SettingsManager.ToggleSettingsMenu", "look");
         game.Dispose();
 
