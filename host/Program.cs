@@ -268,25 +268,20 @@ public static class Panels
             for (int c = 0; c < cols; c++) sb.Append((grid[r, c] ?? " ") + " ");
             Console.WriteLine(sb.ToString().TrimEnd());
         }
+        // each word to find, and what else the player sees of it: a rush word's countdown or blur, an arcade word's cover
         foreach (MonoBehaviour w in Scripts.all("BoardWordToFindElement"))
         {
             TextMeshProUGUI word = (TextMeshProUGUI)Scripts.fieldValue(w, "word");
-            bool found = word.fontStyle == FontStyles.Strikethrough;
-            Console.WriteLine("word " + word.text + (found ? " (found)" : ""));
-        }
-        // what else the player sees on the board: a rush word's countdown or blur, an arcade word's cover,
-        // the staplers, the letters being swiped, the clock and the coins of the top bar
-        foreach (MonoBehaviour w in Scripts.all("BoardWordToFindElement"))
-        {
-            string word = ((TextMeshProUGUI)Scripts.fieldValue(w, "word")).text;
+            Console.WriteLine("word " + word.text + (word.fontStyle == FontStyles.Strikethrough ? " (found)" : ""));
             TextMeshProUGUI countdown = (TextMeshProUGUI)Scripts.fieldValue(w, "rushModeTimer");
             GameObject blur = (GameObject)Scripts.fieldValue(w, "rushModeGraphic");
             GameObject cover = (GameObject)Scripts.fieldValue(w, "arcadeModeGraphic");
-            if (countdown != null && countdown.gameObject.activeInHierarchy) Console.WriteLine("countdown " + word + " " + countdown.text);
-            if (blur != null && blur.activeInHierarchy && blur.GetComponent<UnityEngine.UI.Image>().material.GetFloat("_Size") > 0)
-                Console.WriteLine("blurred " + word + " " + blur.GetComponent<UnityEngine.UI.Image>().material.GetFloat("_Size").ToString(CultureInfo.InvariantCulture));
-            if (cover != null && cover.activeInHierarchy) Console.WriteLine("covered " + word);
+            if (countdown != null && countdown.gameObject.activeInHierarchy) Console.WriteLine("countdown " + word.text + " " + countdown.text);
+            float size = blur != null && blur.activeInHierarchy ? blur.GetComponent<Image>().material.GetFloat("_Size") : 0f;
+            if (size > 0) Console.WriteLine("blurred " + word.text + " " + size.ToString(CultureInfo.InvariantCulture));
+            if (cover != null && cover.activeInHierarchy) Console.WriteLine("covered " + word.text);
         }
+        // the staplers, the letters being swiped, the clock and the coins of the top bar
         foreach (MonoBehaviour l in letters)
             if ((int)Scripts.fieldValue(l, "jumpingRockID") != -1) Console.WriteLine("stapler " + Scripts.fieldValue(l, "row") + "," + Scripts.fieldValue(l, "col"));
         foreach (MonoBehaviour bar in Scripts.all("BoardSelectedWordBar"))

@@ -134,7 +134,6 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        static Vector3 lerp(Vector3 a, Vector3 b, float k) { return a + (b - a) * k; }
         static Color lerp(Color a, Color b, float k)
         {
             return new Color(a.r + (b.r - a.r) * k, a.g + (b.g - a.g) * k, a.b + (b.b - a.b) * k, a.a + (b.a - a.a) * k);
@@ -143,7 +142,7 @@ namespace DG.Tweening
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
             Vector3 from = target.localScale;
-            return DOTween.start(new Tweener(duration, k => target.localScale = lerp(from, endValue, k)), target);
+            return DOTween.start(new Tweener(duration, k => target.localScale = Vector3.Lerp(from, endValue, k)), target);
         }
         public static Tweener DOScale(this Transform target, float endValue, float duration)
         {
@@ -152,7 +151,7 @@ namespace DG.Tweening
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration)
         {
             Vector3 from = target.eulerAngles;
-            return DOTween.start(new Tweener(duration, k => target.eulerAngles = lerp(from, endValue, k)), target);
+            return DOTween.start(new Tweener(duration, k => target.eulerAngles = Vector3.Lerp(from, endValue, k)), target);
         }
         public static Tweener DOPunchRotation(this Transform target, Vector3 punch, float duration, int vibrato, float elasticity)
         {
@@ -162,7 +161,7 @@ namespace DG.Tweening
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
         {
             Vector3 from = target.localPosition;
-            return DOTween.start(new Tweener(duration, k => target.localPosition = lerp(from, endValue, k)), target);
+            return DOTween.start(new Tweener(duration, k => target.localPosition = Vector3.Lerp(from, endValue, k)), target);
         }
         public static Tweener DOColor(this Graphic target, Color endValue, float duration)
         {

@@ -1,5 +1,6 @@
 // Stand-in for Unity IAP receipt validation (UnityEngine.Purchasing.Security): accepts only receipts the stand-in store issued.
 using System;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 
 // CrossPlatformValidator accepts only a receipt that the stand-in store issued for a purchase this run (unchanged,
@@ -40,7 +41,7 @@ namespace UnityEngine.Purchasing.Security
 
         public IPurchaseReceipt[] Validate(string unityIAPReceipt)
         {
-            if (!sameBytes(googlePublicKey, GooglePlayTangle.Data()) || !sameBytes(appleRootCert, AppleTangle.Data()))
+            if (googlePublicKey == null || appleRootCert == null || !googlePublicKey.SequenceEqual(GooglePlayTangle.Data()) || !appleRootCert.SequenceEqual(AppleTangle.Data()))
                 throw new IAPSecurityException("The validator was not given the store's keys");
             if (string.IsNullOrEmpty(unityIAPReceipt))
                 throw new IAPSecurityException("Empty receipt");
@@ -67,14 +68,6 @@ namespace UnityEngine.Purchasing.Security
             {
                 new StandInPurchaseReceipt { productID = issued.productId, purchaseDate = issued.date, transactionID = transactionId }
             };
-        }
-
-        static bool sameBytes(byte[] a, byte[] b)
-        {
-            if (a == null || b == null || a.Length != b.Length) return false;
-            for (int i = 0; i < a.Length; i++)
-                if (a[i] != b[i]) return false;
-            return true;
         }
     }
 }

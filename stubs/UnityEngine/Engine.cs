@@ -29,7 +29,7 @@ namespace UnityEngine
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<float, Action>> delayed = new List<KeyValuePair<float, Action>>();
         static readonly List<KeyValuePair<float, Object>> toDestroy = new List<KeyValuePair<float, Object>>();
-        static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static readonly List<Component> building = new List<Component>();
         static bool isBuilding;
         static string pendingScene;
@@ -104,7 +104,7 @@ namespace UnityEngine
 
         static MethodInfo find(Type type, string name)
         {
-            string key = type.FullName + ":" + name;
+            (Type, string) key = (type, name);
             if (methods.TryGetValue(key, out MethodInfo m)) return m;
             for (Type t = type; t != null && m == null; t = t.BaseType)
                 m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
