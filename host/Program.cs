@@ -2,7 +2,7 @@
 // loads (Scenes.cs), runs the frames on game time, prints what a player would see change, and takes typed
 // input, one line each:
 //   tap <Script>[#n | [field=value,...]].<method> [args...]   a tap on a public method of a script in the scene
-//   look                                                      the visible panels and their texts, and whether music plays
+//   look                                                      the visible panels and their texts, the menu's balances, and whether music plays
 //   board                                                     the board's letters as a grid, and the words to find
 //   wait <seconds>                                            let game time pass
 //   quit
@@ -89,6 +89,8 @@ public static class Program
         int dot = target.LastIndexOf('.');
         string method = target.Substring(dot + 1);
         MonoBehaviour script = Scripts.find(target.Substring(0, dot));
+        // GameManager lives on from the Start scene: no button reaches it but through the scene's scripts
+        if (script is GameManager) throw new Exception("no button of the scene reaches GameManager");
 
         MethodInfo m = script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
             .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
@@ -201,10 +203,23 @@ public static class Panels
         }
     }
 
+    // The texts and bars of the panel, but for those in an inner panel that is hidden.
     static void printTexts(GameObject panel, string indent)
     {
         foreach (TextMeshProUGUI text in panel.GetComponentsInChildren<TextMeshProUGUI>())
-            if (!string.IsNullOrEmpty(text.text)) Console.WriteLine(indent + text.name + ": " + text.text);
+            if (!string.IsNullOrEmpty(text.text) && !inHiddenPart(text.transform, panel)) Console.WriteLine(indent + text.name + ": " + text.text);
+        foreach (Scrollbar bar in panel.GetComponentsInChildren<Scrollbar>())
+            if (!inHiddenPart(bar.transform, panel)) Console.WriteLine(indent + bar.name + " bar: " + bar.size.ToString("0.00", CultureInfo.InvariantCulture));
+    }
+
+    static bool inHiddenPart(Transform t, GameObject panel)
+    {
+        for (; t != null && t != panel.transform; t = t.parent)
+        {
+            UIElement part = t.GetComponent<UIElement>();
+            if (part != null && !part.isVisible) return true;
+        }
+        return false;
     }
 
     public static void look()
@@ -217,6 +232,9 @@ public static class Panels
             printTexts(element.gameObject, "  ");
         }
         settings();
+        // the main menu's balances: the pencils (soft currency) and the coins (hard currency)
+        foreach (MainMenuController menu in Engine.findAll<MainMenuController>())
+            Console.WriteLine("pencils " + menu.softCurrencyBalance.text + " coins " + menu.hardCurrencyBalance.text);
         if (Engine.findAll<AudioSource>().Any(a => a.isPlaying && a.loop)) Console.WriteLine("music playing");
     }
 

@@ -137,6 +137,7 @@ public static class Scenes
         hint.AddComponent<UnityEngine.UI.Button>();
         hint.AddComponent<PowerUp>().powerupUpType = PowerUp.PowerUpType.letterHint;
         puzzle.powerUpTypeLetterHint = hint;
+        board.completedLevelPanelPrefab = prefab("completedLevel", completedLevel);
         board.failedLevelPanelPrefab = prefab("failedLevel", failedLevel);
         board.helpPanelPrefab = prefab("help", help);
     }
@@ -148,6 +149,30 @@ public static class Scenes
         go.AddComponent<UIElement>();
         go.AddComponent<T>();
         return go;
+    }
+
+    // The completed level popup: the end of its Worchy's in-animation has an event that runs the fireworks and
+    // fills the shape's bar; the time and the shape are in its inner popup.
+    static GameObject completedLevel()
+    {
+        GameObject go = new GameObject("BoardLevelCompletePopUp");
+        go.AddComponent<UIElement>();
+        BoardLevelCompletePopUp popup = go.AddComponent<BoardLevelCompletePopUp>();
+        popup.pnlPopup = obj("pnlPopup", go.transform).AddComponent<UIElement>();
+        popup.timeField = obj("timeField", popup.pnlPopup.transform).AddComponent<TextMeshProUGUI>();
+        popup.shapeTextField = obj("shapeTextField", popup.pnlPopup.transform).AddComponent<TextMeshProUGUI>();
+        popup.shapeIcon = obj("shapeIcon", popup.pnlPopup.transform).AddComponent<UnityEngine.UI.Image>();
+        popup.shapeIcon.gameObject.AddComponent<UnityEngine.UI.Scrollbar>();
+        popup.pnlWorchy = obj("pnlWorchy", go.transform).AddComponent<UIElement>();
+        popup.pnlWorchy.gameObject.AddComponent<InAnimationEvent>().methods = new[] { "runFireworks", "runLetterAnimation" };
+        return go;
+    }
+
+    // An inner panel's in-animation event, wired to methods of the popup's script.
+    class InAnimationEvent : MonoBehaviour
+    {
+        public string[] methods;
+        void onInAnimationFinished() { foreach (string m in methods) Engine.sendMessage(transform.parent.gameObject, m); }
     }
 
     // The failed level popup: the end of its Worchy's falling-apart clip has an event that shows the buttons.

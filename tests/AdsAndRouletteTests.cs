@@ -6,7 +6,7 @@ using Xunit;
 public class AdsAndRouletteTests
 {
     const string spin = "tap SharedDailyRoulette.OnTapOnContinueButton";
-    const string video = "tap GameManager.adsPresentRewardedVideoForHardCurrency";
+    const string video = "tap UIManager.onTapOnAdsButton";
 
     // The reward the roulette shows on its claim panel after the spin.
     static int reward(string look)
@@ -26,7 +26,7 @@ public class AdsAndRouletteTests
         int won = reward(game.run(spin, "wait 7", "look"));
         Assert.Contains(won, new[] { 5, 10, 20 });  // the first day multiplies by 1
         game.run(spin, "wait 3");
-        Assert.Equal(100 + won, Moves.coins(game));
+        Assert.Equal(100 + won, Moves.menuCoins(game));
         Assert.Equal(1, game.prefInt("player_rouletteDailyDay"));
         Assert.Equal(DateTime.Today.ToString("yyyyMMdd") + "000000", game.prefString("player_rouletteDailyLastDay"));
         string closed = game.run(spin, "wait 1");
@@ -48,7 +48,7 @@ public class AdsAndRouletteTests
         Moves.firstStart(game, false);
         int won = reward(game.run(spin, "wait 7", "look"));
         Assert.Contains("[ads] rewarded video watched", game.run("tap SharedDailyRoulette.OnTapOnDoubleWithAdsButton", "wait 6"));
-        Assert.Equal(100 + 2 * won, Moves.coins(game));
+        Assert.Equal(100 + 2 * won, Moves.menuCoins(game));
         game.Dispose();
 
         // no video to show any more when Double is tapped: the curtain's continue, then Claim pays once
@@ -57,7 +57,7 @@ public class AdsAndRouletteTests
         won = reward(game.run(spin, "wait 7", "look"));
         game.call("IronSource", "setAdsAvailable", false);
         game.run("wait 1", "tap SharedDailyRoulette.OnTapOnDoubleWithAdsButton", "wait 3", "tap SharedGreyCurtain.onContinueButtonClicked", spin, "wait 3");
-        Assert.Equal(100 + won, Moves.coins(game));
+        Assert.Equal(100 + won, Moves.menuCoins(game));
         game.Dispose();
 
         // on the board after the fifth board, the video closed before its end; Close goes on with the next level
@@ -90,17 +90,17 @@ public class AdsAndRouletteTests
         game.run("tap TutorialPanel.onContinueButtonClicked", "wait 2");
         game = game.restart();
         Assert.Contains("panel AdsButton", game.run("wait 3", "look"));
-        int before = Moves.coins(game);
+        int before = Moves.menuCoins(game);
 
         game.run(video, "wait 3");
-        Assert.Equal(before + 10, Moves.coins(game));
+        Assert.Equal(before + 10, Moves.menuCoins(game));
         game.call("IronSource", "closeNextVideoUnwatched");
         string unwatched = game.run(video, "wait 3", "look");
-        Assert.Equal(before + 10, Moves.coins(game));
+        Assert.Equal(before + 10, Moves.menuCoins(game));
         Assert.DoesNotContain("panel SharedGreyCurtain", unwatched);
         Assert.Contains("panel AdsButton", unwatched);
         string third = game.run(video, "wait 3", "look");
-        Assert.Equal(before + 20, Moves.coins(game));
+        Assert.Equal(before + 20, Moves.menuCoins(game));
         Assert.DoesNotContain("panel AdsButton", third);  // the day's three videos are used
         string fourth = game.run(video, "wait 3");
         game.Dispose();

@@ -55,17 +55,17 @@ public class MainMenuTests
         using (Game game = Game.withFirebase("{\"remoteConfig\": {\"player_initialHardCurrency\": \"100\", \"player_initialSoftCurrency\": \"40\"}}"))
         {
             Moves.firstStart(game);
-            int balance = game.prefInt("player_softCurrencyBalance");
+            int balance = Moves.menuPencils(game);
             Assert.Equal(41, balance);
             game.run("tap LevelButton[level=].clickOnLevel", "wait 1");
 
             // pack 3 costs 45 and pack 2 is not finished: nothing taken, still locked
             string output = game.run("tap PackButton[packID=3].clickOnPack", "wait 1", "look");
-            Assert.Equal(balance, game.prefInt("player_softCurrencyBalance"));
+            Assert.Equal(balance, Moves.menuPencils(game));
             Assert.Contains("priceLabel: 45", output);
 
             output = game.run("tap PackButton[packID=2].clickOnPack", "wait 1", "look");
-            Assert.Equal(balance - 30, game.prefInt("player_softCurrencyBalance"));
+            Assert.Equal(balance - 30, Moves.menuPencils(game));
             Assert.Equal("01;02;", game.prefString("progressionPacksList_en"));
             Assert.DoesNotContain("priceLabel: 30", output);
             Assert.Contains("priceLabel: 45", output);

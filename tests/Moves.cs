@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 // What a player does with the screen: reads the board, swipes words, gets through the first start.
@@ -71,6 +72,17 @@ public static class Moves
     }
 
     public static int coins(Game game) { return game.prefInt("player_hardCurrencyBalance"); }
+
+    // The main menu's balances on screen, once a rise has counted up (three seconds).
+    public static int menuCoins(Game game) { return menuBalance(game, 2); }
+    public static int menuPencils(Game game) { return menuBalance(game, 1); }
+
+    static int menuBalance(Game game, int group)
+    {
+        Match m = Regex.Match(game.run("wait 3", "look"), @"(?m)^pencils (\d+) coins (\d+)$");
+        Assert.True(m.Success, "no balances on screen");
+        return int.Parse(m.Groups[group].Value);
+    }
 
     // From the main menu onto the level's board, past its tutorial (the first of its kind) or its start popup,
     // with the tap a level tile makes.

@@ -46,9 +46,9 @@ public class QuestAndSocialTests
 
         game.run("tap BoardLevelCompletePopUp.onExitButtonClicked", "wait 3");
         Assert.Contains("questProgress: 10/10", questsTab(game));
-        int balance = game.prefInt("player_hardCurrencyBalance");
+        int balance = Moves.menuCoins(game);
         game.run("tap QuestButton#1.onQuestClaimed", "wait 1", "tap QuestButton#1.onQuestClaimed", "wait 1");
-        Assert.Equal(balance + 10, game.prefInt("player_hardCurrencyBalance"));
+        Assert.Equal(balance + 10, Moves.menuCoins(game));
         Assert.EndsWith(";1;1", game.prefString("progression_quests_00001"));
         game.Dispose();
     }
@@ -65,9 +65,9 @@ public class QuestAndSocialTests
             Assert.Contains("[show] HelpViewPopUp", help);
             Assert.Contains("[show] QuestCompletedPopUp", help);
 
-            int balance = game.prefInt("player_hardCurrencyBalance");
+            int balance = Moves.menuCoins(game);
             game.run("tap QuestCompletedPopUp.onClaimButtonPressed", "wait 3");
-            Assert.Equal(balance + 10, game.prefInt("player_hardCurrencyBalance"));
+            Assert.Equal(balance + 10, Moves.menuCoins(game));
             Assert.Contains("[facebook] share", game.run("tap QuestCompletedPopUp.onFacebookButtonClicked"));
             Assert.Contains("[hide] QuestCompletedPopUp", game.run("tap QuestCompletedPopUp.onOKButtonPressed", "wait 1"));
         }
@@ -86,9 +86,25 @@ public class QuestAndSocialTests
         Assert.Contains("[social] achievement achievement_10_normal 20%", output);
         Assert.Contains("[social] score YOUR_LEADERBOARD_WORDS_FOUND_ID 3", output);
 
-        Assert.Contains("achievement_25_levels 8%", game.run("tap GameManager.achievementsShowAchievementsUI"));
-        Assert.Contains("YOUR_LEADERBOARD_BOARDS_COMPLETED_ID 1", game.run("tap GameManager.leaderboardShowLeaderboardUI"));
+        Assert.Contains("achievement_25_levels 8%", game.run("tap UIManager.onTapOnAchievements"));
+        Assert.Contains("YOUR_LEADERBOARD_BOARDS_COMPLETED_ID 1", game.run("tap UIManager.onTapOnLeaderboards"));
         game.Dispose();
+    }
+
+    [Fact]
+    public void theGameCenterAndTheStudiosPagesEachAdvanceTheirVisitQuest()
+    {
+        // the server makes the first quest a visit of two steps: the game center, then the Facebook, Twitter, Instagram page
+        string[] taps = { "onTapOnAchievements", "onTapOnFacebookPage", "onTapOnTwitterPage", "onTapOnInstagramPage" };
+        for (int i = 0; i < taps.Length; i++)
+        {
+            using (Game game = withServer("\"quest_00001\": \"00001;1;" + (39 + i) + ";hardCurrency-10;2;\""))
+            {
+                Moves.firstStart(game);
+                game.run("tap UIManager." + taps[i], "wait 1");
+                Assert.Contains("questProgress: 1/2", questsTab(game));
+            }
+        }
     }
 
     [Fact]

@@ -31,12 +31,12 @@ public class ServerTests
         using (Game game = returningWithMessages("{\"softCurrency\": \"25\", \"hardCurrency\": \"40\"}"))
         {
             Assert.Contains("notificationMessage: You got 25 pencils!", game.run("wait 4"));
-            int soft = game.prefInt("player_softCurrencyBalance"), hard = game.prefInt("player_hardCurrencyBalance");
+            int soft = Moves.menuPencils(game), hard = Moves.menuCoins(game);
             Assert.Contains("notificationMessage: You got 40 coins!", game.run("tap MainMenuNotificationPanel.onClaimButtonClicked", "wait 1"));
             game.run("tap MainMenuNotificationPanel.onClaimButtonClicked", "wait 3");
 
-            Assert.Equal(soft + 25, game.prefInt("player_softCurrencyBalance"));
-            Assert.Equal(hard + 40, game.prefInt("player_hardCurrencyBalance"));
+            Assert.Equal(soft + 25, Moves.menuPencils(game));
+            Assert.Equal(hard + 40, Moves.menuCoins(game));
             Assert.DoesNotContain("MainMenuNotificationPanel", game.run("look"));
         }
     }

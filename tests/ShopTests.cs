@@ -40,11 +40,11 @@ public class ShopTests
         using (Game game = new Game())
         {
             openShop(game);
-            int coins = game.prefInt("player_hardCurrencyBalance");
+            int coins = Moves.menuCoins(game);
             string output = buy(game, 1, false);
             Assert.Contains("[show] SharedGreyCurtain", output);
             Assert.Contains("not paid\n[hide] SharedGreyCurtain", output);
-            Assert.Equal(coins, game.prefInt("player_hardCurrencyBalance"));
+            Assert.Equal(coins, Moves.menuCoins(game));
             Assert.Equal(0, game.prefInt("player_numberOfPurchases"));
         }
     }
@@ -55,9 +55,9 @@ public class ShopTests
         using (Game game = new Game())
         {
             openShop(game);
-            int coins = game.prefInt("player_hardCurrencyBalance");
+            int coins = Moves.menuCoins(game);
             Assert.Contains("[hide] SharedGreyCurtain", buy(game, 1, true));
-            Assert.Equal(coins + 550, game.prefInt("player_hardCurrencyBalance"));
+            Assert.Equal(coins + 550, Moves.menuCoins(game));
         }
     }
 
@@ -81,7 +81,7 @@ public class ShopTests
         using (Game game = new Game())
         {
             openShop(game);
-            int coins = game.prefInt("player_hardCurrencyBalance");
+            int coins = Moves.menuCoins(game);
 
             // the billing hands the game's store a purchase of 6500 coins with a receipt it never issued
             object canvas = game.call("UnityEngine.GameObject", "FindGameObjectWithTag", "Canvas");
@@ -97,7 +97,7 @@ public class ShopTests
             object purchase = Activator.CreateInstance(type("UnityEngine.Purchasing.PurchaseEventArgs"), all, null, new[] { product }, null);
             store.GetType().GetMethod("ProcessPurchase").Invoke(store, new[] { purchase });
 
-            Assert.Equal(coins, game.prefInt("player_hardCurrencyBalance"));
+            Assert.Equal(coins, Moves.menuCoins(game));
             Assert.Equal(0, game.prefInt("player_numberOfPurchases"));
         }
     }

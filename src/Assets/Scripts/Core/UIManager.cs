@@ -18,6 +18,11 @@ public class UIManager : MonoBehaviour
     private const int ACTION_QUIT_LEVEL = 3;
     private int actionAfterInterstitial = ACTION_NONE;
 
+    // THE STUDIO'S PAGES
+    private const string FACEBOOK_PAGE_URL = "https://www.facebook.example/game-studio";
+    private const string TWITTER_PAGE_URL = "https://www.twitter.example/game-studio";
+    private const string INSTAGRAM_PAGE_URL = "https://www.instagram.example/game-studio";
+
     // SOCIAL SHARING
     private SocialSharing socialSharing;
 
@@ -390,6 +395,51 @@ public class UIManager : MonoBehaviour
     {
         TutorialController tutorial = isBoardScene() ? getBoardController().tutorial : getMainMenuController().tutorial;
         tutorial.getClikFromCloseTutorial(step);
+    }
+
+    public void onTapOnAdsButton()
+    {
+        GameManager.instance.adsPresentRewardedVideoForHardCurrency();
+    }
+
+    public void onTapOnAchievements()
+    {
+        GameManager.instance.questOnVisitToGameCenter();
+        GameManager.instance.achievementsShowAchievementsUI();
+    }
+
+    public void onTapOnLeaderboards()
+    {
+        GameManager.instance.questOnVisitToGameCenter();
+        GameManager.instance.leaderboardShowLeaderboardUI();
+    }
+
+    public void onTapOnLogin()
+    {
+        GameManager.instance.socialLoginToSocialServices();
+    }
+
+    public void onTapOnSendMail()
+    {
+        GameManager.instance.socialSendMail();
+    }
+
+    public void onTapOnFacebookPage()
+    {
+        Application.OpenURL(FACEBOOK_PAGE_URL);
+        GameManager.instance.questOnVisitFacebookPage();
+    }
+
+    public void onTapOnTwitterPage()
+    {
+        Application.OpenURL(TWITTER_PAGE_URL);
+        GameManager.instance.questOnVisitTwitterPage();
+    }
+
+    public void onTapOnInstagramPage()
+    {
+        Application.OpenURL(INSTAGRAM_PAGE_URL);
+        GameManager.instance.questOnVisitInstagramPage();
     }
 
     public void onTapOnLanguage(string language)
