@@ -247,6 +247,9 @@ public class BoardTests
             List<string> listed = game.run("board").Split('\n').Where(l => l.StartsWith("word ")).Select(l => l.Substring(5).Trim()).ToList();
             int hidden = listed.FindIndex(w => w.All(ch => ch == '-'));
             int coins = game.prefInt("player_hardCurrencyBalance");
+            string help = game.run("tap BoardController.onHelpOpenHiddenObject", "wait 1", "tap HelpViewPopUp.onCloseButtonClicked", "wait 1");
+            Assert.Contains("helpText: A hidden word shows only dashes, one for each letter", help);
+            Assert.Contains("helpText: The hint reveals one of its letters for 10 coins", help);
 
             string output = game.run($"tap BoardWordToFindElement#{hidden}.onHiddenWordHintPressed", "wait 1", "board");
             Assert.Contains("[show] BoardHiddenWordPanel", output);
@@ -272,15 +275,18 @@ public class BoardTests
         Game game = Moves.at(1004);
         string word = Moves.words(game.run("wait 10", "board"))[0];
         string played = Moves.swipe(game, word);
-        game.run("tap BoardTopInfoBar.onPauseButtonPressed", "wait 1", "tap BoardPausePopUp.onQuitButtonPressed", "wait 2");
+        game.run("wait 5", "tap BoardTopInfoBar.onPauseButtonPressed", "wait 1", "tap BoardPausePopUp.onQuitButtonPressed", "wait 2");
         game = game.restart();
         string output = game.run("wait 3", "tap UIManager.getClickFromLevel 1004", "wait 2", "tap BoardLevelStartPopUp.onPlayButtonPressed", "board");
         Assert.Contains("word " + word + " (found)", output);
         Assert.Equal(cells(played), cells(output));
         Assert.Contains("time 02:1", output);
 
-        // a level saved right after that one ends resumes with its own clock
+        // the time spent before leaving counts in the completed popup's time
         Moves.solve(game);
+        Assert.Matches(@"timeField: 00:(1[6-9]|2\d)", game.run("wait 3", "look"));  // 10 s + 5 s before leaving, then the rest
+
+        // a level saved right after that one ends resumes with its own clock
         game.run("tap BoardLevelCompletePopUp.onExitButtonClicked", "wait 2", "tap UIManager.getClickFromLevel 1001", "wait 2", "tap BoardLevelStartPopUp.onPlayButtonPressed");
         Moves.swipe(game, Moves.words(game.run("board"))[0]);
         game.run("tap BoardTopInfoBar.onPauseButtonPressed", "tap BoardPausePopUp.onQuitButtonPressed", "wait 2");

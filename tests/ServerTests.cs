@@ -44,7 +44,7 @@ public class ServerTests
     [Fact]
     public void serverMessageShowsOnTheMainMenuAndOnceClosedNotAgain()
     {
-        using (Game game = returningWithMessages("{\"message\": \"Welcome to the new season!\"}"))
+        using (Game game = returningWithMessages("{\"message\": \"Welcome to the new season!\", \"title\": \"News\"}"))
         {
             Assert.Contains("txtMessage: Welcome to the new season!", game.run("wait 4"));
             game.run("tap MainMenuMessagePanel.onButtonClicked", "wait 1");

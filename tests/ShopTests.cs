@@ -24,9 +24,9 @@ public class ShopTests
     {
         using (Game game = new Game())
         {
-            // the store's price for 550 coins is $2.99 (the item file says 4.99)
-            string items = "shopPackTitle: 100 coins\n  priceLabel: $0.99\n  shopPackTitle: 550 coins\n  priceLabel: $2.99\n  shopPackTitle: 1200 coins\n  priceLabel: $4.99\n"
-                + "  shopPackTitle: 2500 coins\n  priceLabel: $9.99\n  shopPackTitle: 6500 coins\n  priceLabel: $19.99\n  shopPackTitle: Remove ads\n  restoreTitle: Restore purchases\n  priceLabel: $2.99\n";
+            // the store's prices are those of the item file
+            string items = "shopPackTitle: 100 coins\n  priceLabel: $0.99\n  shopPackTitle: 550 coins\n  priceLabel: $4.99\n  shopPackTitle: 1200 coins\n  priceLabel: $9.99\n"
+                + "  shopPackTitle: 2500 coins\n  priceLabel: $19.99\n  shopPackTitle: 6500 coins\n  priceLabel: $49.99\n  shopPackTitle: Remove ads\n  restoreTitle: Restore purchases\n  priceLabel: $2.99\n";
             Assert.Contains("[show] ShopList\n  " + items, openShop(game));
             string board = game.run("tap MainMenuController.clickOnStory", "wait 1", "tap PackButton#0.clickOnPack", "wait 2",
                 "tap BoardLevelStartPopUp.onPlayButtonPressed", "wait 1", "tap BoardTopInfoBar.onShopButtonPressed", "wait 2");

@@ -1530,6 +1530,9 @@ public class BoardControllerDrawAndSwipe
   }
 
   public void onLevelExit(){
+    if(wordsFound.Count > 0){
+      saveTimeSpent(boardControllerPuzzle.getTimeSpentForLevel());
+    }
   }
 
   //SAVE LOAD LEVEL

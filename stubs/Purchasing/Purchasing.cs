@@ -186,11 +186,18 @@ namespace UnityEngine.Purchasing
         static readonly string[][] priceTable =
         {
             new[] { "package_of_coins_0000", "0.99", "Handful of coins" },
-            new[] { "package_of_coins_0001", "2.99", "Pouch of coins" },
-            new[] { "package_of_coins_0002", "4.99", "Bag of coins" },
-            new[] { "package_of_coins_0003", "9.99", "Chest of coins" },
-            new[] { "package_of_coins_0004", "19.99", "Vault of coins" },
-            new[] { "remove_ads", "2.99", "Remove ads" },
+            new[] { "package_of_coins_0001", "4.99", "Pouch of coins" },
+            new[] { "package_of_coins_0002", "9.99", "Bag of coins" },
+            new[] { "package_of_coins_0003", "19.99", "Chest of coins" },
+            new[] { "package_of_coins_0004", "49.99", "Vault of coins" },
+            new[] { "remove_ads_0000_0000", "2.99", "Remove ads" },
+            new[] { "remove_ads_0000_0001", "2.69", "Remove ads" },
+            new[] { "remove_ads_0000_0002", "2.39", "Remove ads" },
+            new[] { "remove_ads_0000_0003", "2.09", "Remove ads" },
+            new[] { "remove_ads_0000_0004", "1.79", "Remove ads" },
+            new[] { "remove_ads_0000_0005", "1.49", "Remove ads" },
+            new[] { "remove_ads_0000_0006", "1.19", "Remove ads" },
+            new[] { "remove_ads_0000_0007", "0.89", "Remove ads" },
         };
 
         readonly IStoreListener listener;

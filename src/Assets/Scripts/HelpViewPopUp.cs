@@ -269,6 +269,23 @@ public class HelpViewPopUp : MonoBehaviour
 				o--;
 			}
 			break;
+		case "hiddenObject":
+			Destroy(fourComponentsPanel);
+			Destroy(twoComponentsPanel);
+			int h = 3;
+			foreach (Transform child in threeComponentsPanel.transform) {
+				GameObject helpComponentObject = (GameObject) Instantiate(helpComponentPrefab);
+				helpComponentObject.transform.SetParent(child,false);
+				RectTransform rt = child.GetComponent<RectTransform>();
+				RectTransform rtc = helpComponentObject.GetComponent<RectTransform>();
+				float scaleX = rt.sizeDelta.x/rtc.sizeDelta.x;
+				float scaleY = rt.sizeDelta.y/rtc.sizeDelta.y;
+				child.GetComponent<RectTransform>().localScale = new Vector3(scaleX,scaleY,1);
+				HelpViewComponent hvc = (HelpViewComponent) helpComponentObject.GetComponent(typeof(HelpViewComponent));
+				hvc.setUp(Resources.Load<Sprite>("Sprites/Icons/img_helpIcon_hiddenWord_"+h), GameManager.instance.localeGetTextByKey("txt_help_hiddenWord_"+h).Replace("%s",GameManager.instance.settingGetHiddenWordLetterPrice().ToString()),delayForComponents*(h-1));
+				h--;
+			}
+			break;
 		}
 	}
 

@@ -110,7 +110,7 @@ public class ServerFirebase
     {
         if (e.Message.Data.ContainsKey("message"))
         {
-            GameManager.instance.messageMessagePayload(new Dictionary<string, string>(e.Message.Data));
+            GameManager.instance.messageMessagePayload(new Dictionary<string, string> { { "message", e.Message.Data["message"] } });
 
             // the main menu shows the message when the server values change
             if (remoteConfigUpdated != null)
