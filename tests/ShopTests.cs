@@ -44,6 +44,8 @@ public class ShopTests
             string output = buy(game, 1, false);
             Assert.Contains("[show] SharedGreyCurtain", output);
             Assert.Contains("not paid\n[hide] SharedGreyCurtain", output);
+            // nor can a typed tap reach the grant that follows a paid purchase
+            Assert.Contains("error: no button", game.run("tap GameManager.transactionShopPackPurchaseProcessed true worchy_package_of_coins_0004_0000"));
             Assert.Equal(coins, Moves.menuCoins(game));
             Assert.Equal(0, game.prefInt("player_numberOfPurchases"));
         }
