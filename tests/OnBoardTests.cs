@@ -20,10 +20,10 @@ public class OnBoardTests
     static string quit(Game game) { return game.run("tap BoardTopInfoBar.onPauseButtonPressed", "wait 1", "tap BoardPausePopUp.onQuitButtonPressed", "wait 2"); }
 
     // What the scene shows beyond its panels: a field of a script, read as the player sees it.
-    static List<object> scripts(Game game, string type) { return ((IEnumerable)game.call("Scripts", "all", type)).Cast<object>().ToList(); }
+    internal static List<object> scripts(Game game, string type) { return ((IEnumerable)game.call("Scripts", "all", type)).Cast<object>().ToList(); }
     static object field(Game game, object script, string name) { return game.call("Scripts", "fieldValue", script, name); }
     static object property(object o, string name) { return o.GetType().GetProperty(name)?.GetValue(o) ?? o.GetType().GetField(name).GetValue(o); }
-    static bool shows(Game game, object script, string name)
+    internal static bool shows(Game game, object script, string name)
     {
         object o = field(game, script, name);
         return o.GetType().GetField("isVisible") != null ? (bool)o.GetType().GetField("isVisible").GetValue(o) : (bool)property(property(o, "gameObject"), "activeSelf");
@@ -182,6 +182,22 @@ public class OnBoardTests
     }
 
     [Fact]
+    public void adsPowerUpTakenGivesBackTheStoresDiscountRibbon()
+    {
+        // the store sells the power-ups at 20 % off
+        using (Game game = Game.withFirebase("{\"remoteConfig\": {\"store_storePowerUpsActive\": \"20;20;20;20;20;20;20\", \"store_salePowerUpsExpirityDate\": \"20991231000000\"}}"))
+        {
+            Moves.firstStart(game);
+            Moves.open(game, 1001);
+            object offered = adsPowerUp(game);
+            string type = field(game, offered, "powerupUpType").ToString();
+            game.run($"tap PowerUp[powerupUpType={type}].clickOnPowerUp", "tap BoardPowerUpAdsPanel.onPurchaseWithCoinsButton", "wait 3");
+            Assert.True(shows(game, offered, "offerRibbon"));
+            Assert.Equal(prices[type] * 8 / 10, price(game, type));
+        }
+    }
+
+    [Fact]
     public void tooFewCoinsOpenTheBoardShopWhoseCloseGoesBack()
     {
         using (Game game = Moves.at(1004))
@@ -301,6 +317,21 @@ public class OnBoardTests
     }
 
     [Fact]
+    public void aTwoVariantLevelsHelpShowsItsOwnVariants()
+    {
+        using (Game game = new Game())
+        {
+            Moves.firstStart(game);
+            // holes and double letters: past their two tutorials, the start popup's variants help
+            game.run("tap UIManager.getClickFromLevel 8017", "wait 2", "tap TutorialPanel.onContinueButtonClicked", "wait 2", "tap TutorialPanel.onContinueButtonClicked", "wait 1");
+            string help = game.run("tap BoardTopInfoBar.onLevelAndShapeButtonPressed", "wait 2", "tap BoardLevelStartPopUp.onVariantsInfoButtonPressed", "wait 1");
+            Assert.Contains("helpText: Some cells of the board are holes", help);
+            Assert.Contains("helpText: Double letters change every few seconds", help);
+            Assert.DoesNotContain("Staplers", help);
+        }
+    }
+
+    [Fact]
     public void boardShopFromTheTopBarListsTheStoreAndClosesBackToPlay()
     {
         using (Game game = Moves.at(1004))
@@ -312,6 +343,12 @@ public class OnBoardTests
             Assert.DoesNotContain("BoardLevelContinuePopUp", game.run("wait 150"));
             game.run("tap BoardShopPopUp.onCloseButtonPressed", "wait 1");
             Assert.Equal(still(board), still(game.run("board")));
+
+            // a pause after the shop holds the clock still
+            game.run("tap BoardTopInfoBar.onPauseButtonPressed", "wait 1");
+            Assert.Contains("no board", game.run("board"));
+            Assert.DoesNotContain("BoardLevelContinuePopUp", game.run("wait 150"));
+            game.run("tap BoardPausePopUp.onCloseButtonPressed", "wait 1");
             Assert.Contains("[show] BoardLevelContinuePopUp", game.run("wait 150"));
         }
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 // Quests, achievements and leaderboards, shapes, sharing and rate us, as a player meets them.
@@ -121,9 +122,11 @@ public class QuestAndSocialTests
         Assert.Contains("[show] BoardShapeUnlockedPopUp", play(game, "tap UIManager.getClickFromLevel 1026"));
         Assert.Equal("0000;", game.prefString("progressionShapesList_en"));
         int balance = game.prefInt("player_hardCurrencyBalance");
-        game.run("tap BoardShapeUnlockedPopUp.onClaimButtonPressed", "wait 3");
-        Assert.Equal(balance + 50, game.prefInt("player_hardCurrencyBalance"));
+        game.run("tap BoardShapeUnlockedPopUp.onClaimButtonPressed", "tap BoardShapeUnlockedPopUp.onClaimButtonPressed", "wait 3");
+        Assert.Equal(balance + 50, game.prefInt("player_hardCurrencyBalance"));  // a second tap before the panel turns claims nothing
         Assert.Contains("[show] BoardLevelCompletePopUp", game.run("tap BoardShapeUnlockedPopUp.onNextButtonPressed", "wait 1"));
+        // the pack's last level has no Next: the next level is another pack's
+        Assert.False(OnBoardTests.shows(game, OnBoardTests.scripts(game, "BoardLevelCompletePopUp").Single(), "nextButton"));
         game.Dispose();
     }
 

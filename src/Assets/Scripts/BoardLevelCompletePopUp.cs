@@ -42,6 +42,7 @@ public class BoardLevelCompletePopUp : MonoBehaviour
         level = GameManager.instance.levelGetCurrentLevelInformation();
         setLevelTypeAndShirt(levelTime, isBestTime);
         setShape();
+        setButtons();
 
         pnlPopup.Hide(true);
         pnlClip.Hide(true);

@@ -144,10 +144,22 @@ public class HelpViewPopUp : MonoBehaviour
 				float scaleY = rt.sizeDelta.y/rtc.sizeDelta.y;
 				child.GetComponent<RectTransform>().localScale = new Vector3(scaleX,scaleY,1);
 				HelpViewComponent hvc = (HelpViewComponent) helpComponentObject.GetComponent(typeof(HelpViewComponent));
-				if(numberOfItems < 2){
+				if(numberOfItems <= 2){
 					switch(newCounter){
 					case 1:
-						hvc.setUp(Resources.Load<Sprite>("Sprites/Icons/img_helpIcon_boardInfo_2_info"), GameManager.instance.localeGetTextByKey("txt_help_boardInfo_2_info"),delayForComponents*(newCounter-1));
+						// two variants: the second one, in the order of case 2
+						if (numberOfItems == 2 && lvl.getRatioOfHiddenLetters() > 0){
+							hvc.setUp(Resources.Load<Sprite>("Sprites/Icons/img_helpIcon_boardInfo_2_hiddenLetters"), GameManager.instance.localeGetTextByKey("txt_help_boardInfo_2_movingShapes"),delayForComponents*(newCounter-1));
+						}
+						else if (numberOfItems == 2 && lvl.getConfigOfJumpingStaplers() != "0"){
+							hvc.setUp(Resources.Load<Sprite>("Sprites/Icons/img_helpIcon_boardInfo_2_staplers"),GameManager.instance.localeGetTextByKey("txt_help_boardInfo_2_staplers"),delayForComponents*(newCounter-1));
+						}
+						else if (numberOfItems == 2){
+							hvc.setUp(Resources.Load<Sprite>("Sprites/Icons/img_helpIcon_boardInfo_2_holes"), GameManager.instance.localeGetTextByKey("txt_help_boardInfo_2_holes"),delayForComponents*(newCounter-1));
+						}
+						else{
+							hvc.setUp(Resources.Load<Sprite>("Sprites/Icons/img_helpIcon_boardInfo_2_info"), GameManager.instance.localeGetTextByKey("txt_help_boardInfo_2_info"),delayForComponents*(newCounter-1));
+						}
 						break;
 
 					case 2:
@@ -265,7 +277,7 @@ public class HelpViewPopUp : MonoBehaviour
 				float scaleY = rt.sizeDelta.y/rtc.sizeDelta.y;
 				child.GetComponent<RectTransform>().localScale = new Vector3(scaleX,scaleY,1);
 				HelpViewComponent hvc = (HelpViewComponent) helpComponentObject.GetComponent(typeof(HelpViewComponent));
-				hvc.setUp(Resources.Load<Sprite>("Sprites/Icons/img_helpIcon_powerUp_"+listOfType[o]), GameManager.instance.localeGetTextByKey("txt_help_powerup_"+listOfType[o]).Replace("%s",GameManager.instance.settingGetPowerUpAction(listOfType[o]).ToString()),delayForComponents*(o-1));
+				hvc.setUp(Resources.Load<Sprite>("Sprites/Icons/img_helpIcon_powerUp_"+listOfType[o]), GameManager.instance.localeGetTextByKey("txt_help_powerup_"+listOfType[o]).Replace("%s",GameManager.instance.settingGetPowerUpAction(listOfType[o]).ToString()),delayForComponents*o);
 				o--;
 			}
 			break;

@@ -73,6 +73,16 @@ public class BoardShapeUnlockedPopUp : MonoBehaviour
     public void onPopUpAnimationFinished()
     {
         float shapeToDisplayPercent = GameManager.instance.progressionGetFillAmountPerPack(level.getLevelID() / 1000);
+
+        if(shapeToDisplayPercent < 1f && shapeToDisplayPercent > 0.85f)
+        {
+            shapeToDisplayPercent = 0.85f;
+        }
+        else if (shapeToDisplayPercent > 0f && shapeToDisplayPercent < 0.2f)
+        {
+            shapeToDisplayPercent = 0.2f;
+        }
+
         float filled = shapeToDisplayPercent * (ShapesFillLimit.getMaxFill(GameManager.instance.packGetPackShapeID(level.getLevelID() / 1000)) - ShapesFillLimit.getMinFill(GameManager.instance.packGetPackShapeID(level.getLevelID() / 1000))) + ShapesFillLimit.getMinFill(GameManager.instance.packGetPackShapeID(level.getLevelID() / 1000));
         
         if(GameManager.instance.packIsShapeUnlocked(level.getLevelID() / 1000))
@@ -80,18 +90,7 @@ public class BoardShapeUnlockedPopUp : MonoBehaviour
             filled = 1f;
         }
 
-        if(shapeToDisplayPercent < 1f && shapeToDisplayPercent > 0.85f)
-        {
-            DOTween.To(x => { shapeIcon.GetComponent<Scrollbar>().size = x; }, 0, 0.85f, 1.00f);
-        }
-        else if (shapeToDisplayPercent > 0f && shapeToDisplayPercent < 0.2f)
-        {
-            DOTween.To(x => { shapeIcon.GetComponent<Scrollbar>().size = x; }, 0, 0.2f, 1.00f);
-        }
-        else
-        {
-            DOTween.To(x => { shapeIcon.GetComponent<Scrollbar>().size = x; }, 0, filled, 1.00f);
-        }
+        DOTween.To(x => { shapeIcon.GetComponent<Scrollbar>().size = x; }, 0, filled, 1.00f);
     }
 
     private IEnumerator runConfettiAnimation(float delay)
@@ -102,6 +101,10 @@ public class BoardShapeUnlockedPopUp : MonoBehaviour
 
     public void onClaimButtonPressed()
     {
+        // claimed already: the reward is on its way
+        if (claimEffect.gameObject.activeSelf)
+            return;
+
         claimEffect.gameObject.SetActive(true);
 
         StartCoroutine(afterClaimAnimation(2f));

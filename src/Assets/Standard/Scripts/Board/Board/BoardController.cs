@@ -722,7 +722,7 @@ public class BoardController : MonoBehaviour
         }
 
         // check if the shop is open
-        if (this.shopMenuPanel != null)
+        if (this.shopMenuPanel != null && this.shopMenuPanel.GetComponent<UIElement>().isVisible)
         {
             this.continueShopMenu();
         }
@@ -776,6 +776,12 @@ public class BoardController : MonoBehaviour
 
             // replace card prefabs
             this.shopMenuPanel.GetComponent<BoardShopPopUp>().updateShopList();
+
+            // enable sorting override on header, as closing disabled it
+            GameObject.FindGameObjectWithTag("BoardTopBar").GetComponent<BoardTopInfoBar>().hardCurrencyBalanceOverrideSorting(true);
+
+            // update current screen
+            uiMan.setScreen("board-shop");
             return;
         }
 
