@@ -508,7 +508,7 @@ public class TutorialController : MonoBehaviour {
         }
         else
         {
-        	GameManager.instance.submitGoogleAnalytics(false, "Tutorial", "BoardRush", "Step3", 1);
+        	GameManager.instance.submitGoogleAnalytics(false, "Tutorial", "BoardRush", "Step1", 1);
 
             playingTutorial = TutorialStep.BoardRush;
 

@@ -229,8 +229,7 @@ public class PowerUp : MonoBehaviour
   /// Gets the price.
   /// </summary>
   /// <returns>The price.</returns>
-  /// <param name="price">Price.</param>
-  public int getPrice(int price) { return price; }
+  public int getPrice() { return price; }
 
   /// <summary>
   /// Activates the power up.
@@ -360,7 +359,7 @@ public class PowerUp : MonoBehaviour
     if (storePowerUp == "default" || int.Parse(storePowerUp.Split(';')[(int)powerupUpType]) <= 0)
       return;
 
-    offerRibbon.SetActive(false);
+    offerRibbon.SetActive(true);
   }
 
   /// <summary>

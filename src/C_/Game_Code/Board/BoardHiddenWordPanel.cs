@@ -34,6 +34,7 @@ public class BoardHiddenWordPanel : MonoBehaviour
         {
 			priceField.fontStyle = FontStyles.Strikethrough;
 			priceField.color = new Color (0.604f, 0.604f, 0.604f, 1f);
+			freeHintTitle.SetActive (true);
 		}
 		else
         {
