@@ -47,7 +47,7 @@ public class Progression{
 		}
 
 		public string saveToString(){
-			return this.questID.ToString ("00000") + ";" + this.progress.ToString () + ";" + this.dateUnlock.ToString ("yyyyMMddHHmmss") + ";" + (Convert.ToInt32(this.progressCompleted)).ToString () + ";" + (Convert.ToInt32(this.rewardClaimed)).ToString ();
+			return this.questID.ToString ("00000") + ";" + this.progress.ToString () + ";" + this.dateUnlock.ToString ("yyyyMMddHHmmss", CultureInfo.InvariantCulture) + ";" + (Convert.ToInt32(this.progressCompleted)).ToString () + ";" + (Convert.ToInt32(this.rewardClaimed)).ToString ();
 		}
 	}
 	private List<progressionQuest> quests;
@@ -296,7 +296,11 @@ public class Progression{
 	}
 
 	public int getNumberOfLevels(){
-		return this.levels.Count;
+		int numberOfLevels = 0;
+		foreach(List<progressionLevel> levelsOfPack in this.levels.Values){
+			numberOfLevels += levelsOfPack.Count;
+		}
+		return numberOfLevels;
 	}
 	#endregion
 
@@ -456,7 +460,7 @@ public class Progression{
 				return;
 			}
 		}
-		progressionQuest quest = new progressionQuest (questID, progress, DateTime.UtcNow.ToString("yyyyMMddHHmmss"), progressCompleted, rewardClaimed);
+		progressionQuest quest = new progressionQuest (questID, progress, DateTime.UtcNow.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture), progressCompleted, rewardClaimed);
 		this.quests.Add (quest);
 		ZPlayerPrefs.SetString ("progression_quests_" + questID.ToString ("00000"),quest.saveToString());
 	}

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Xunit;
 
@@ -38,6 +39,26 @@ public class AdsAndRouletteTests
         game.Dispose();
         Assert.Contains("[scene] MainMenu", again);
         Assert.DoesNotContain("SharedDailyRoulette", again);
+    }
+
+    [Fact]
+    public void rouletteDayIsSavedInTheGregorianCalendarOnAPhoneWithAnotherCalendar()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture, threads = CultureInfo.DefaultThreadCurrentCulture;
+        CultureInfo.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("th-TH");  // the Buddhist era
+        try
+        {
+            using (Game game = new Game())
+            {
+                Moves.firstStart(game);
+                Assert.Equal(DateTime.Today.ToString("yyyyMMdd", CultureInfo.InvariantCulture) + "000000", game.prefString("player_rouletteDailyLastDay"));
+            }
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+            CultureInfo.DefaultThreadCurrentCulture = threads;
+        }
     }
 
     [Fact]

@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using System.IO;
 using Xunit;
 
@@ -22,6 +24,20 @@ public class ServerTests
             Moves.firstStart(game);
             string output = game.run("tap LevelButton#0.clickOnLevel", "wait 1");
             Assert.Contains("titleLabel: Colors & Body\n  priceLabel: 99\n", output.Replace("\r", ""));
+        }
+    }
+
+    [Fact]
+    public void ghostbusterActionAndSaleGapFromRemoteConfigAreKeptAndTheGapSpacesTheSales()
+    {
+        using (Game game = Game.withFirebase("{\"remoteConfig\": {\"settings_powerUpActionGhostbuster\": \"2\", \"settings_specialSaleMinGap\": \"30\"}, " +
+            "\"messages\": [{\"offer\": \"60;1;1;1;1;1;1\"}]}"))
+        {
+            game.run("wait 8");
+            Assert.Equal(2, game.prefInt("settings_powerUpActionGhostbuster"));
+            // the next sale may come 30 minutes after this one ends
+            DateTime end = DateTime.ParseExact(game.prefString("store_specialSaleExpirityDate"), "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+            Assert.Equal(end.AddMinutes(30), DateTime.ParseExact(game.prefString("player_nextTimeForSpecialSale"), "yyyyMMddHHmmss", CultureInfo.InvariantCulture));
         }
     }
 

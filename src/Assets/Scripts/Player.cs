@@ -727,7 +727,7 @@ public class Player
 	}
 	public void setLastPurchaseDate(DateTime a) 
 	{ 
-		lastPurchaseDate = a; ZPlayerPrefs.SetString("player_lastPurchaseDate", a.ToString("yyyyMMddHHmmss"));
+		lastPurchaseDate = a; ZPlayerPrefs.SetString("player_lastPurchaseDate", a.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture));
 
 		GameManager.instance.submitFirebaseProperty("lastPurchaseDate", lastPurchaseDate.ToString("yyyyMMddHHmmss"));
 		GameManager.instance.submitUnityAnalyticsProperty("lastPurchaseDate", lastPurchaseDate.ToString("yyyyMMddHHmmss"));
@@ -754,8 +754,8 @@ public class Player
 	public void setRouletteDailyDay(int a) { rouletteDailyDay = a; ZPlayerPrefs.SetInt("player_rouletteDailyDay", rouletteDailyDay);}
 	public void incrementRouletteDailyDay(int a){ rouletteDailyDay += a; ZPlayerPrefs.SetInt("player_rouletteDailyDay", rouletteDailyDay);}
 
-	public void setRouletteDailyLastDay(DateTime a) { rouletteDailyLastDay = a; ZPlayerPrefs.SetString("player_rouletteDailyLastDay", rouletteDailyLastDay.ToString("yyyyMMddHHmmss"));}
-	public void resetRouletteDailyLastDay() { rouletteDailyLastDay = DateTime.MinValue; ZPlayerPrefs.SetString("player_rouletteDailyLastDay", rouletteDailyLastDay.ToString("yyyyMMddHHmmss"));}
+	public void setRouletteDailyLastDay(DateTime a) { rouletteDailyLastDay = a; ZPlayerPrefs.SetString("player_rouletteDailyLastDay", rouletteDailyLastDay.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture));}
+	public void resetRouletteDailyLastDay() { rouletteDailyLastDay = DateTime.MinValue; ZPlayerPrefs.SetString("player_rouletteDailyLastDay", rouletteDailyLastDay.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture));}
 
 	public void setRateUsPopUpCompleted(bool a) { rateUsPopUpCompleted = a; if(a) ZPlayerPrefs.SetInt("player_rateUsPopUpCompleted", 1); else ZPlayerPrefs.SetInt("player_rateUsPopUpCompleted", 0);}
 
@@ -764,7 +764,7 @@ public class Player
 	public void setUpLastConnectionDate(DateTime currentConnection)
 	{
 		lastConnectionDate = currentConnection;
-		ZPlayerPrefs.SetString("player_lastConnectionDate", lastConnectionDate.ToString("yyyyMMddHHmmss"));
+		ZPlayerPrefs.SetString("player_lastConnectionDate", lastConnectionDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture));
 
 		GameManager.instance.submitFirebaseProperty("lastConnectionDate", lastConnectionDate.ToString("yyyyMMddHHmmss"));
 		GameManager.instance.submitUnityAnalyticsProperty("lastConnectionDate", lastConnectionDate.ToString("yyyyMMddHHmmss"));
@@ -836,18 +836,18 @@ public class Player
 		if(currentConnection != DateTime.MinValue)
 		{
 			lastConnectionDate = currentConnection;
-			ZPlayerPrefs.SetString("player_lastConnectionDate", lastConnectionDate.ToString("yyyyMMddHHmmss"));
+			ZPlayerPrefs.SetString("player_lastConnectionDate", lastConnectionDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture));
 		}
 
 		GameManager.instance.submitFirebaseProperty("lastConnectionDate", lastConnectionDate.ToString("yyyyMMddHHmmss"));
 		GameManager.instance.submitUnityAnalyticsProperty("lastConnectionDate", lastConnectionDate.ToString("yyyyMMddHHmmss"));
 	}
 
-	public void setNextTimeForRateUsPopUp(DateTime a) { nextTimeForRateUsPopUp = a; ZPlayerPrefs.SetString("player_nextTimeForRateUsPopUp", nextTimeForRateUsPopUp.ToString("yyyyMMddHHmmss"));}
-	public void setNextTimeForSpecialSale(DateTime a) { nextTimeForSpecialSale = a; ZPlayerPrefs.SetString("player_nextTimeForSpecialSale", nextTimeForSpecialSale.ToString("yyyyMMddHHmmss"));}
-	public void setNextTimeForSpecialPowerUpsSale(DateTime a) { nextTimeForSpecialPowerUpsSale = a; ZPlayerPrefs.SetString("player_nextTimeForSpecialPowerUpsSale", nextTimeForSpecialPowerUpsSale.ToString("yyyyMMddHHmmss"));}
-	public void setNextTimeForSpecialPresent(DateTime a) { nextTimeForSpecialPresent = a; ZPlayerPrefs.SetString("player_nextTimeForSpecialPresent", nextTimeForSpecialPresent.ToString("yyyyMMddHHmmss"));}
-	public void setNextTimeForSingleItemSale(DateTime a) { nextTimeForSingleItemSale = a; ZPlayerPrefs.SetString("player_nextTimeForSingleItemSale", nextTimeForSingleItemSale.ToString("yyyyMMddHHmmss"));}
+	public void setNextTimeForRateUsPopUp(DateTime a) { nextTimeForRateUsPopUp = a; ZPlayerPrefs.SetString("player_nextTimeForRateUsPopUp", nextTimeForRateUsPopUp.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture));}
+	public void setNextTimeForSpecialSale(DateTime a) { nextTimeForSpecialSale = a; ZPlayerPrefs.SetString("player_nextTimeForSpecialSale", nextTimeForSpecialSale.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture));}
+	public void setNextTimeForSpecialPowerUpsSale(DateTime a) { nextTimeForSpecialPowerUpsSale = a; ZPlayerPrefs.SetString("player_nextTimeForSpecialPowerUpsSale", nextTimeForSpecialPowerUpsSale.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture));}
+	public void setNextTimeForSpecialPresent(DateTime a) { nextTimeForSpecialPresent = a; ZPlayerPrefs.SetString("player_nextTimeForSpecialPresent", nextTimeForSpecialPresent.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture));}
+	public void setNextTimeForSingleItemSale(DateTime a) { nextTimeForSingleItemSale = a; ZPlayerPrefs.SetString("player_nextTimeForSingleItemSale", nextTimeForSingleItemSale.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture));}
 	
 	//You add/remove "x" amount of currency
 	public void addHardCurrency(int value) 
@@ -904,7 +904,7 @@ public class Player
 	private void resetLastPurchaseDate()
 	{
 		lastPurchaseDate = DateTime.UtcNow;
-		ZPlayerPrefs.SetString("player_lastPurchaseDate", lastPurchaseDate.ToString("yyyyMMddHHmmss"));
+		ZPlayerPrefs.SetString("player_lastPurchaseDate", lastPurchaseDate.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture));
 
 		GameManager.instance.submitFirebaseProperty("lastPurchaseDate", lastPurchaseDate.ToString("yyyyMMddHHmmss"));
 		GameManager.instance.submitUnityAnalyticsProperty("lastPurchaseDate", lastPurchaseDate.ToString("yyyyMMddHHmmss"));

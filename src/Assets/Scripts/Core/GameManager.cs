@@ -98,25 +98,25 @@ public class GameManager : MonoBehaviour
     void OnEnable()
     {
         googleAnalytics.StartSession();
-        if (ads != null)
+        if (ads != null && instance == this)
             ads.enable();
     }
     void OnDisable()
     {
         googleAnalytics.StopSession();
-        if (ads != null)
+        if (ads != null && instance == this)
             ads.disable();
 
-        if (server != null)
+        if (server != null && instance == this)
             server.disable();
     }
     void OnDestroy()
     {
         googleAnalytics.StopSession();
-        if (ads != null)
+        if (ads != null && instance == this)
             ads.disable();
 
-        if (server != null)
+        if (server != null && instance == this)
             server.disable();
     }
     void Awake()
@@ -270,7 +270,7 @@ public class GameManager : MonoBehaviour
 
         if (!DEBUG && PLATFORM != "debug")
         {
-            while (quests.getListOfQuests().Count < QUEST_NUMBER)
+            if (quests.getListOfQuests().Count < QUEST_NUMBER)
             {
                 submitGoogleAnalytics(false, "error", "DataConsistency", "Quests", 1);
 
@@ -280,7 +280,7 @@ public class GameManager : MonoBehaviour
                 loadQuestsFromFile();
             }
 
-            while (store.getStoreItemsList().Count < STORE_ITEM_NUMBER)
+            if (store.getStoreItemsList().Count < STORE_ITEM_NUMBER)
             {
                 submitGoogleAnalytics(false, "error", "DataConsistency", "Store", 1);
 
@@ -305,7 +305,7 @@ public class GameManager : MonoBehaviour
 
         if (!DEBUG && PLATFORM != "debug")
         {
-            while (packGetPacks().Count < PACKS_NUMBER || devTotalNumberOfLevels < LEVELS_NUMBER)
+            if (packGetPacks().Count < PACKS_NUMBER || devTotalNumberOfLevels < LEVELS_NUMBER)
             {
                 submitGoogleAnalytics(false, "error", "DataConsistency", "PacksAndLevels", 1);
 
@@ -1143,6 +1143,7 @@ public class GameManager : MonoBehaviour
         if (ZPlayerPrefs.HasKey("pack_" + packID.ToString("00") + "_usedWords"))
         {
             wordsUsedInPack = new List<string>(ZPlayerPrefs.GetString("pack_" + packID.ToString("00") + "_usedWords").Split(';'));
+            stringConcatToSave = ZPlayerPrefs.GetString("pack_" + packID.ToString("00") + "_usedWords");
         }
         else
         {
@@ -1825,8 +1826,8 @@ public class GameManager : MonoBehaviour
 
             if (progression.isLevelCompleted(levelListOfAuxPack[levelListOfAuxPack.Count - 1].getLevelID()))
             {
-                playerAddSoftCurrencyBalance(packAndLevelData[packID].getPrice() - playerGetSoftCurrencyBalance());
                 submitGoogleAnalytics(false, "Pack", packID.ToString(), "Added at " + packID.ToString(), packAndLevelData[packID].getPrice() - playerGetSoftCurrencyBalance());
+                playerAddSoftCurrencyBalance(packAndLevelData[packID].getPrice() - playerGetSoftCurrencyBalance());
             }
             else
             {
@@ -2130,7 +2131,7 @@ public class GameManager : MonoBehaviour
             else
             {
                 Crashlytics.RecordCustomException("server", "updateLevelFromServerNoPack", "updateLevelFromServerNoPack");
-                return;
+                continue;
             }
         }
     }
@@ -2157,7 +2158,7 @@ public class GameManager : MonoBehaviour
 
         foreach (string key in payload.Keys)
         {
-            messagePayload.Add(key, payload[key]);
+            messagePayload[key] = payload[key];
         }
     }
     public bool messageIsMessagePayloadWithInfo() { return messagePayload.Count > 0; }
@@ -2266,17 +2267,17 @@ public class GameManager : MonoBehaviour
             switch (key)
             {
                 case "softCurrency":
-                    offerPayload.Add(key, payload[key]);
+                    offerPayload[key] = payload[key];
                     break;
                 case "hardCurrency":
-                    offerPayload.Add(key, payload[key]);
+                    offerPayload[key] = payload[key];
                     break;
                 case "offer":
-                    offerPayload.Add(key, payload[key]);
+                    offerPayload[key] = payload[key];
                     store.setStoreTimedOffer(payload[key]);
                     break;
                 case "offerPowerUp":
-                    offerPayload.Add(key, payload[key]);
+                    offerPayload[key] = payload[key];
                     store.setPowerUpStoreTimedOffer(payload[key]);
                     break;
             }

@@ -1057,7 +1057,7 @@ public class Settings
                 case "settings_powerUpActionTime":
                     this.setPowerUpAction(PowerUp.PowerUpType.time, Int32.Parse(newValues[newValueKey]));
                     break;
-                case "settings_powerUpActionGhostbustere":
+                case "settings_powerUpActionGhostbuster":
                     this.setPowerUpAction(PowerUp.PowerUpType.ghostbuster, Int32.Parse(newValues[newValueKey]));
                     break;
                 case "settings_powerUpActionFreeze":
@@ -1129,7 +1129,7 @@ public class Settings
                 case "settings_rouletteDailyRewardProbabilities":
                     this.setRouletteDailyRewardProbabilities(newValues[newValueKey]);
                     break;
-                case "settings_setSpecialSaleMinGap":
+                case "settings_specialSaleMinGap":
                     this.setSpecialSaleMinGap(Int32.Parse(newValues[newValueKey]));
                     break;
                 case "settings_specialPresentMinGap":

@@ -43,7 +43,7 @@ public class Pack {
 	{
 		ZPlayerPrefs.SetString ("pack_" + packID.ToString ("00"), packToString ());
 		if (ZPlayerPrefs.HasKey ("packList")) {
-			if (!ZPlayerPrefs.GetString ("packList").Contains (packID.ToString ("00"))) {
+			if (!(";" + ZPlayerPrefs.GetString ("packList")).Contains (";" + packID.ToString ("00") + ";")) {
 				ZPlayerPrefs.SetString ("packList", ZPlayerPrefs.GetString ("packList") + packID.ToString ("00") + ";");
 			}
 		} else {
