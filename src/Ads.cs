@@ -1,7 +1,7 @@
 using System.Collections;
 using UnityEngine;
 
-public class Ads
+public class Ads : MonoBehaviour
 {
 
     private string appId = "YOUR_ANDROID_APP_KEY";
@@ -28,6 +28,7 @@ public class Ads
         timeForInterstitial += Time.deltaTime;
         if (interstitialRequestNeeded == true && timeForInterstitial > 10)
         {
+            interstitialRequestNeeded = false;
             requestInterstitial();
 
         }
@@ -123,6 +124,7 @@ public class Ads
         if (!IronSource.Agent.isInterstitialReady())
         {
             GameManager.instance.adsInterstitialContinue();
+            return;
         }
         
         if (staticAdsFrequencyControl == 0)

@@ -108,6 +108,28 @@ public class AdsAndRouletteTests
     }
 
     [Fact]
+    public void interstitialNotReadyAtALevelEndComesAtTheNextOne()
+    {
+        Game game = new Game();
+        Moves.firstStart(game);
+        game = game.restart();
+        game.run("wait 3", "tap UIManager.getClickFromLevel 1001", "wait 2");
+        Moves.playBoards(game, 10);
+        // the level end that the frequency gives an ad finds none ready: the game goes on, and the ad comes at the next one
+        game.call("IronSource", "setAdsAvailable", false);
+        string replay = game.run("tap BoardLevelCompletePopUp.onReplayButtonClicked", "wait 3");
+        Assert.Single(lines(replay), l => l.StartsWith("[scene]"));
+        Assert.DoesNotContain("[ads]", replay);
+
+        game.call("IronSource", "setAdsAvailable", true);
+        Moves.playBoards(game, 11);
+        replay = game.run("tap BoardLevelCompletePopUp.onReplayButtonClicked", "wait 3");
+        game.Dispose();
+        Assert.Contains("[ads] interstitial shown", replay);
+        Assert.Single(lines(replay), l => l.StartsWith("[scene]"));
+    }
+
+    [Fact]
     public void interstitialBetweenLevelsThenExactlyOneSceneLoadAndNoneWithAdsRemoved()
     {
         Game game = new Game();

@@ -140,7 +140,7 @@ public class GameManager : MonoBehaviour
         quests = new QuestController();
         store = new Store();
         social = new Social();
-        ads = new Ads();
+        ads = gameObject.AddComponent<Ads>();
         notifications = new Notifications();
 
         currentLevel = levelIDForTutorial;
