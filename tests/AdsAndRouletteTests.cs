@@ -25,7 +25,7 @@ public class AdsAndRouletteTests
         Assert.Contains("panel SharedDailyRoulette", game.run("look"));
         int won = reward(game.run(spin, "wait 7", "look"));
         Assert.Contains(won, new[] { 5, 10, 20 });  // the first day multiplies by 1
-        game.run(spin, "wait 3");
+        game.run(spin, spin, "wait 3");  // a second tap while the coins count up adds nothing
         Assert.Equal(100 + won, Moves.menuCoins(game));
         Assert.Equal(1, game.prefInt("player_rouletteDailyDay"));
         Assert.Equal(DateTime.Today.ToString("yyyyMMdd") + "000000", game.prefString("player_rouletteDailyLastDay"));
@@ -38,6 +38,26 @@ public class AdsAndRouletteTests
         game.Dispose();
         Assert.Contains("[scene] MainMenu", again);
         Assert.DoesNotContain("SharedDailyRoulette", again);
+    }
+
+    [Fact]
+    public void rouletteAfterAMissedDayPaysWithTheFirstDayMultiplier()
+    {
+        // a player on the third day of the streak (x2) who last spun three days ago
+        Game game = new Game();
+        Moves.firstStart(game);
+        game.call("ZPlayerPrefs", "SetInt", "player_rouletteDailyDay", 2);
+        game.call("ZPlayerPrefs", "SetString", "player_rouletteDailyLastDay", DateTime.Today.AddDays(-3).ToString("yyyyMMdd") + "000000");
+        game = game.restart();
+        string look = game.run("wait 3", spin, "wait 7", "look");
+        string left = look.Split('\n').Last(l => l.Contains("leftRewardSecondPanelAmount:"));
+        int won = reward(look);
+        game.run(spin, "wait 3");
+        int day = game.prefInt("player_rouletteDailyDay");
+        game.Dispose();
+
+        Assert.Equal(int.Parse(left.Substring(left.LastIndexOf('x') + 1)), won);
+        Assert.Equal(1, day);
     }
 
     [Fact]

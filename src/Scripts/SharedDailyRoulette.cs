@@ -35,7 +35,7 @@ public class SharedDailyRoulette : MonoBehaviour {
 	public List<AnimationCurve> animationCurves;
 
 
-	private int currentStage = 1; // 1 = spin the wheel ; 2 = coins won ; 3 = end of DailyRoulette & go back home
+	private int currentStage = 1; // 1 = spin the wheel ; 2 = coins won ; 0 = coins being added ; 3 = end of DailyRoulette & go back home
 
 	private int currentDay;
 	private string[] configMultipliers;
@@ -101,15 +101,17 @@ public class SharedDailyRoulette : MonoBehaviour {
 			counter++;
 		}
 
+		int rewardDay = currentDay;
 		if ((System.DateTime.Today - GameManager.instance.playerGetRouletteDailyLastDay ()).TotalDays > 1 && currentDay > 0) {
 			StartCoroutine (resetDailyPicCounter ());
+			rewardDay = 0;
 		}
 
 		int randomFor = Random.Range (0, 100);
 		if (randomFor < int.Parse(configProbabilities [0])) {
 			itemNumber = Random.Range (0, 3) * 2;
 			winner = "one";
-			finalPrice = int.Parse (configRewards [0]) * int.Parse (configMultipliers [currentDay]);
+			finalPrice = int.Parse (configRewards [0]) * int.Parse (configMultipliers [rewardDay]);
 		} else if (randomFor >= int.Parse(configProbabilities [0]) && randomFor < int.Parse(configProbabilities [0]) + int.Parse(configProbabilities [1])) {
 			if (Random.Range (0, 2) == 0) {
 				itemNumber = 1;
@@ -117,11 +119,11 @@ public class SharedDailyRoulette : MonoBehaviour {
 				itemNumber = 3;
 			}
 			winner = "two";
-			finalPrice = int.Parse (configRewards [1]) * int.Parse (configMultipliers [currentDay]);
+			finalPrice = int.Parse (configRewards [1]) * int.Parse (configMultipliers [rewardDay]);
 		} else {
 			itemNumber = portions.Length - 1;
 			winner = "three";
-			finalPrice = int.Parse (configRewards [2]) * int.Parse (configMultipliers [currentDay]);
+			finalPrice = int.Parse (configRewards [2]) * int.Parse (configMultipliers [rewardDay]);
 		}
 			
 	}
@@ -195,8 +197,10 @@ public class SharedDailyRoulette : MonoBehaviour {
 		}
 		if (GameManager.instance.adsIsVideoForDoubleDailyRewardReady ()) {
 			noAdsClaimPanel.SetActive (false);
+			adsClaimPanel.SetActive (true);
 		} else {
 			adsClaimPanel.SetActive (false);
+			noAdsClaimPanel.SetActive (true);
 		}
 		rightRewardSecondPanelAmount.text = "x" + finalPrice.ToString ();
 		secondPanel.Show(false);
@@ -236,6 +240,8 @@ public class SharedDailyRoulette : MonoBehaviour {
 		rightRewardThirdPanelAmount.text = "x" + finalPrice.ToString ();
 		if (isDoubledWithAds == false) {
 			doubledWithAds.SetActive (false);
+		} else {
+			doubledWithAds.SetActive (true);
 		}
 		thirdPanel.Show(false);
 	}
@@ -255,11 +261,12 @@ public class SharedDailyRoulette : MonoBehaviour {
 		if (currentStage == 1) {
 			onTapOnTheRoulette ();
 		} else if (currentStage == 2) {
+			currentStage = 0;
 			if (isDoubledWithAds == true) {
 				finalPrice *= 2;
 			}
 			StartCoroutine(runAnimationsSecondPanel ());
-		} else {
+		} else if (currentStage == 3) {
 			GameManager.instance.submitGoogleAnalytics (false, "DailyRoulette", GameManager.instance.playerGetRouletteDailyDay ().ToString (), "Collected", 1);
 			GameObject uiManagerGO = GameObject.FindGameObjectWithTag ("UIManager");
 			UIManager uiManager = (UIManager)uiManagerGO.GetComponent (typeof(UIManager));
