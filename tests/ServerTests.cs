@@ -33,11 +33,31 @@ public class ServerTests
             Assert.Contains("notificationMessage: You got 25 pencils!", game.run("wait 4"));
             int soft = Moves.menuPencils(game), hard = Moves.menuCoins(game);
             Assert.Contains("notificationMessage: You got 40 coins!", game.run("tap MainMenuNotificationPanel.onClaimButtonClicked", "wait 1"));
-            game.run("tap MainMenuNotificationPanel.onClaimButtonClicked", "wait 3");
+            // a second tap during the coins' animation pays nothing more
+            game.run("tap MainMenuNotificationPanel.onClaimButtonClicked", "tap MainMenuNotificationPanel.onClaimButtonClicked", "wait 3");
 
             Assert.Equal(soft + 25, Moves.menuPencils(game));
             Assert.Equal(hard + 40, Moves.menuCoins(game));
             Assert.DoesNotContain("MainMenuNotificationPanel", game.run("look"));
+        }
+    }
+
+    [Fact]
+    public void offerCountdownAfterASecondOfferShowsItsFullTime()
+    {
+        // a sale of the server's for two hours, and a three-hour offer pushed once notifications are switched on again
+        Game game = new Game();
+        Moves.firstStart(game);
+        game.run("tap SettingsManager.checkStatusNotifications");
+        game.Dispose();
+        string sale = "\"store_storeScheduled\": \"1;1;1;1;1;1\", \"store_saleStartDate\": \"20200101000000\", \"store_saleExpirityDate\": \""
+            + System.DateTime.UtcNow.AddHours(2).ToString("yyyyMMddHHmmss") + "\"";
+        using (game = Game.withFirebase("{\"remoteConfig\": {" + sale + "}, \"messages\": [{\"offer\": \"180;2;2;2;2;2;2\"}]}", game.data))
+        {
+            Assert.Contains("offerCountdown: 1:59:", game.run("wait 4", "look"));
+            string output = game.run("wait 600", "tap SettingsManager.checkStatusNotifications", "wait 4", "look");
+            Assert.Contains("[show] MainMenuNotificationPanel", output);
+            Assert.Contains("offerCountdown: 2:59:", output);
         }
     }
 

@@ -8,6 +8,8 @@ public class LocalizationManager : MonoBehaviour
     void OnEnable()
     {
         GameManager.languageChanged += changeText;
+        if (text != null)
+            changeText();
     }
 
     void OnDisable()

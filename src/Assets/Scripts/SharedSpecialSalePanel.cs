@@ -50,6 +50,7 @@ public class SharedSpecialSalePanel : MonoBehaviour {
 		this.oldPrice.text = (singleItem.getLocalizedPrice() / (1.0f - ((singleItem.getDiscount()*1.0f) / 100.0f))).ToString("N2");
 		this.price.text = singleItem.getPrice();
 		this.offersExpirityTime = (float)(GameManager.instance.storeGetSingleItemOfferExridityDate () - System.DateTime.UtcNow).TotalSeconds;
+		this.auxTimerForOffers = 0f;
 
 		int hours = (int)this.offersExpirityTime / 3600;
 		int minutes = (int)this.offersExpirityTime % 3600 / 60;

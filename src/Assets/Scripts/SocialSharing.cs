@@ -121,8 +121,8 @@ public class SocialSharing {
 
 		Application.OpenURL (Address +
 			"?text=" + WWW.EscapeURL (text + " " + webSite) +	
-			"&amp;url=" + WWW.EscapeURL("\t") +
-			"&amp;related=" + WWW.EscapeURL("\t"));
+			"&url=" + WWW.EscapeURL("\t") +
+			"&related=" + WWW.EscapeURL("\t"));
 
 	}
 
@@ -134,8 +134,8 @@ public class SocialSharing {
 
 		Application.OpenURL (Address +
 			"?text=" + WWW.EscapeURL (text + " " + link) +	
-			"&amp;url=" + WWW.EscapeURL("\t") +
-			"&amp;related=" + WWW.EscapeURL("\t"));
+			"&url=" + WWW.EscapeURL("\t") +
+			"&related=" + WWW.EscapeURL("\t"));
 
 	}
 
@@ -147,8 +147,8 @@ public class SocialSharing {
 
 		Application.OpenURL (Address +
 			"?text=" + WWW.EscapeURL (text + " " + link) +	
-			"&amp;url=" + WWW.EscapeURL("\t") +
-			"&amp;related=" + WWW.EscapeURL("\t"));
+			"&url=" + WWW.EscapeURL("\t") +
+			"&related=" + WWW.EscapeURL("\t"));
 
 	}
 

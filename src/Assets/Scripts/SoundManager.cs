@@ -50,14 +50,18 @@ public class SoundManager : MonoBehaviour {
 		if (this.soundEnabled == true) {
 			if (DoozyUI.UIManager.Instance.isSoundOn == false || DoozyUI.UIManager.Instance.isMusicOn == false) {
 				DoozyUI.UIManager.Soundy.masterVolume = 1.0f;
-				DoozyUI.UIManager.ToggleMusic ();
-				DoozyUI.UIManager.ToggleSound ();
+				if (DoozyUI.UIManager.Instance.isMusicOn == false)
+					DoozyUI.UIManager.ToggleMusic ();
+				if (DoozyUI.UIManager.Instance.isSoundOn == false)
+					DoozyUI.UIManager.ToggleSound ();
 			}
 		} else {
 			if (DoozyUI.UIManager.Instance.isSoundOn == true || DoozyUI.UIManager.Instance.isMusicOn == true) {
 				DoozyUI.UIManager.Soundy.masterVolume = 0.0f;
-				DoozyUI.UIManager.ToggleMusic ();
-				DoozyUI.UIManager.ToggleSound ();
+				if (DoozyUI.UIManager.Instance.isMusicOn == true)
+					DoozyUI.UIManager.ToggleMusic ();
+				if (DoozyUI.UIManager.Instance.isSoundOn == true)
+					DoozyUI.UIManager.ToggleSound ();
 			}
 		}
 
@@ -133,8 +137,10 @@ public class SoundManager : MonoBehaviour {
 			}
 		}
 
-		DoozyUI.UIManager.ToggleMusic ();
-		DoozyUI.UIManager.ToggleSound ();
+		if (DoozyUI.UIManager.Instance.isMusicOn != this.soundEnabled)
+			DoozyUI.UIManager.ToggleMusic ();
+		if (DoozyUI.UIManager.Instance.isSoundOn != this.soundEnabled)
+			DoozyUI.UIManager.ToggleSound ();
 
 	}
 		

@@ -590,6 +590,7 @@ public class MainMenuController : MonoBehaviour {
 		offerPanel.SetActive (true);
 
 		offersExpirityTime = (float)(expirityDate - DateTime.UtcNow).TotalSeconds;
+		auxTimerForOffers = 0;
 		int hours = (((int)offersExpirityTime) / 3600);
 		int minutes = ((int)offersExpirityTime) % 3600 / 60;
 		int seconds = ((int)offersExpirityTime) % 3600 % 60;
@@ -650,10 +651,10 @@ public class MainMenuController : MonoBehaviour {
 				queueOfPopUpsToShow.Add ("notificationPanel");
 				notificationPanelsToShow.Add (notificationPanel);
 
-				singleItemSaleIcon.SetActive (false);
+				singleItemSaleIcon.SetActive (true);
 
 				if (!GameManager.instance.storeIsSingleItemOfferRunning ()) {
-					singleItemSaleIcon.SetActive (true);
+					singleItemSaleIcon.SetActive (false);
 					setOffersActive (GameManager.instance.storeGetOfferExridityDate ());
 				}
 
@@ -762,6 +763,10 @@ public class MainMenuController : MonoBehaviour {
 				break;
 			case "messagePanel":
 				setMessagePanel ();
+				if (messagePanel == null) {
+					messagePanelClose ();
+					break;
+				}
 				messagePanel.GetComponent<UIElement>().Hide (true);
 				messagePanel.GetComponent<UIElement>().Show(false);
 				break;

@@ -14,6 +14,7 @@ public class MainMenuNotificationPanel : MonoBehaviour {
 
 	private String type;
 	private String value;
+	private bool claimed = false;
 
 	public void setUp(String typeParam, String valueParam)
 	{
@@ -68,6 +69,11 @@ public class MainMenuNotificationPanel : MonoBehaviour {
 
 	public void onClaimButtonClicked()
 	{
+		if (claimed) {
+			return;
+		}
+		claimed = true;
+
 		switch (type) {
 		case "softCurrency":
 
