@@ -26,7 +26,7 @@ public class AdsAndRouletteTests
         Assert.Contains("panel SharedDailyRoulette", game.run("look"));
         int won = reward(game.run(spin, "wait 7", "look"));
         Assert.Contains(won, new[] { 5, 10, 20 });  // the first day multiplies by 1
-        game.run(spin, "wait 3");
+        game.run(spin, spin, "wait 3");  // a second tap while the coins count up adds nothing
         Assert.Equal(100 + won, Moves.menuCoins(game));
         Assert.Equal(1, game.prefInt("player_rouletteDailyDay"));
         Assert.Equal(DateTime.Today.ToString("yyyyMMdd") + "000000", game.prefString("player_rouletteDailyLastDay"));
@@ -59,6 +59,26 @@ public class AdsAndRouletteTests
             CultureInfo.CurrentCulture = culture;
             CultureInfo.DefaultThreadCurrentCulture = threads;
         }
+    }
+
+    [Fact]
+    public void rouletteAfterAMissedDayPaysWithTheFirstDayMultiplier()
+    {
+        // a player on the third day of the streak (x2) who last spun three days ago
+        Game game = new Game();
+        Moves.firstStart(game);
+        game.call("ZPlayerPrefs", "SetInt", "player_rouletteDailyDay", 2);
+        game.call("ZPlayerPrefs", "SetString", "player_rouletteDailyLastDay", DateTime.Today.AddDays(-3).ToString("yyyyMMdd") + "000000");
+        game = game.restart();
+        string look = game.run("wait 3", spin, "wait 7", "look");
+        string left = look.Split('\n').Last(l => l.Contains("leftRewardSecondPanelAmount:"));
+        int won = reward(look);
+        game.run(spin, "wait 3");
+        int day = game.prefInt("player_rouletteDailyDay");
+        game.Dispose();
+
+        Assert.Equal(int.Parse(left.Substring(left.LastIndexOf('x') + 1)), won);
+        Assert.Equal(1, day);
     }
 
     [Fact]
@@ -126,6 +146,28 @@ public class AdsAndRouletteTests
         string fourth = game.run(video, "wait 3");
         game.Dispose();
         Assert.DoesNotContain("[ads]", fourth);
+    }
+
+    [Fact]
+    public void interstitialNotReadyAtALevelEndComesAtTheNextOne()
+    {
+        Game game = new Game();
+        Moves.firstStart(game);
+        game = game.restart();
+        game.run("wait 3", "tap UIManager.getClickFromLevel 1001", "wait 2");
+        Moves.playBoards(game, 10);
+        // the level end that the frequency gives an ad finds none ready: the game goes on, and the ad comes at the next one
+        game.call("IronSource", "setAdsAvailable", false);
+        string replay = game.run("tap BoardLevelCompletePopUp.onReplayButtonClicked", "wait 3");
+        Assert.Single(lines(replay), l => l.StartsWith("[scene]"));
+        Assert.DoesNotContain("[ads]", replay);
+
+        game.call("IronSource", "setAdsAvailable", true);
+        Moves.playBoards(game, 11);
+        replay = game.run("tap BoardLevelCompletePopUp.onReplayButtonClicked", "wait 3");
+        game.Dispose();
+        Assert.Contains("[ads] interstitial shown", replay);
+        Assert.Single(lines(replay), l => l.StartsWith("[scene]"));
     }
 
     [Fact]
