@@ -59,6 +59,22 @@ public class ServerTests
     }
 
     [Fact]
+    public void twoPushNotificationsInARowPayEachOnce()
+    {
+        using (Game game = returningWithMessages("{\"softCurrency\": \"25\"}, {\"hardCurrency\": \"40\"}"))
+        {
+            Assert.Contains("notificationMessage: You got 25 pencils!", game.run("wait 4"));
+            int soft = Moves.menuPencils(game), hard = Moves.menuCoins(game);
+            string output = game.run("tap MainMenuNotificationPanel.onClaimButtonClicked", "wait 3", "tap MainMenuNotificationPanel.onClaimButtonClicked", "wait 3",
+                "tap MainMenuNotificationPanel.onClaimButtonClicked", "wait 3");
+
+            Assert.Equal(soft + 25, Moves.menuPencils(game));
+            Assert.Equal(hard + 40, Moves.menuCoins(game));
+            Assert.Equal(1, Moves.count(output, "notificationMessage: You got 40 coins!"));
+        }
+    }
+
+    [Fact]
     public void offerCountdownAfterASecondOfferShowsItsFullTime()
     {
         // a sale of the server's for two hours, and a three-hour offer pushed once notifications are switched on again

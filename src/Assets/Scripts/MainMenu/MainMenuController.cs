@@ -607,6 +607,7 @@ public class MainMenuController : MonoBehaviour {
 
 		if (GameManager.instance.notificationsIsOfferPayloadWithInfo () && !tutorial.transform.gameObject.activeSelf) {
 			setNotification (GameManager.instance.notificationsGetOfferPayload ());
+			GameManager.instance.notificationsClearOfferPayload ();
 		}
 	}
 
