@@ -871,7 +871,7 @@ public class BoardCreator
 	private void findWordsForBoard ()
 	{
 		int wordsForFirstCombination = multiBoardConfig [0];
-		multiBoardConfig.Remove (0);
+		multiBoardConfig.RemoveAt (0);
 
 		partialSolutionForCombinations.Clear ();
 
@@ -977,15 +977,15 @@ public class BoardCreator
 				startingIndex = UnityEngine.Random.Range (0, fullDictionary.Count);
 			}
 
-			if (startingIndex + numOfWordsFromDictionary >= fullDictionary.Count) {
+			if (startingIndex + numberOfCombinations >= fullDictionary.Count) {
 				List<string> tmpDictionary = new List<string> ();
 	            
 				tmpDictionary.AddRange (fullDictionary.GetRange (startingIndex, fullDictionary.Count - startingIndex));    
-				tmpDictionary.AddRange (fullDictionary.GetRange (0, (numOfWordsFromDictionary - (fullDictionary.Count - startingIndex))));
+				tmpDictionary.AddRange (fullDictionary.GetRange (0, (numberOfCombinations - (fullDictionary.Count - startingIndex))));
 
 				resultDictionary = tmpDictionary.ToArray();
 			} else {
-				resultDictionary = fullDictionary.GetRange (startingIndex, numOfWordsFromDictionary).ToArray ();
+				resultDictionary = fullDictionary.GetRange (startingIndex, numberOfCombinations).ToArray ();
 			}
 
 			listOfUsedStartingIndexes.Add (startingIndex);
