@@ -133,7 +133,7 @@ public class BoardWordToFind
 		wordPanel.setWordValue(value);
 		wordPanel.onWordFound(runAnimation);
 		if (isArcadeActiveWord) {
-			isArcadeActiveWord = true;
+			isArcadeActiveWord = false;
 		}
 		if (isRushActiveWord) {
 			setRushWordFound();
