@@ -348,6 +348,8 @@ public class BoardLetter : MonoBehaviour
 
 	public void setupDoubleValueFromFile(string valueToChangeParam, float timer)
 	{
+		BoardLetterDoubleValue.OnChangeLetterValueNow += new BoardLetterDoubleValue.ChangeLetterValueNow (onChangeLetterValue);
+
 		isDoubleValueActive = true;
 		doubleValueTimer = timer;
 		doubleValueTime = timer;
