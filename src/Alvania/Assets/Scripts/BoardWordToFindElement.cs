@@ -23,6 +23,7 @@ public class BoardWordToFindElement : MonoBehaviour
 	private float rushTimer;
 	private float maxBlurLevel = 2f;
 	private Sequence rushSequence;
+	private Sequence hiddenWordHintSequence;
 	private BoardWordToFind wordToFind;
 	private bool found;
 	private BoardControllerPuzzle boardControllerPuzzle;
@@ -61,7 +62,11 @@ public class BoardWordToFindElement : MonoBehaviour
 				hiddenWordFreeHintIcon.SetActive(false);
 				hiddenWordHintButton.SetActive(true);
 
+				if (hiddenWordHintSequence != null) {
+					hiddenWordHintSequence.Kill(false);
+				}
 				Sequence newSequence = DOTween.Sequence();
+				hiddenWordHintSequence = newSequence;
 
 				newSequence.AppendInterval(UnityEngine.Random.Range(1.0f, 3.0f));
 				float timeToGrow = UnityEngine.Random.Range(2.0f, 4.0f);
@@ -118,6 +123,9 @@ public class BoardWordToFindElement : MonoBehaviour
 		word.text = wordValue;
 		if (hiddenWordHintIcon.activeSelf) {
 			if (!word.text.Contains("-")) {
+				if (hiddenWordHintSequence != null) {
+					hiddenWordHintSequence.Kill(false);
+				}
 				hiddenWordHintIcon.SetActive(false);
 				hiddenWordHintButton.SetActive(false);
 			}
