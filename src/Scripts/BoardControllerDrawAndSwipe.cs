@@ -1535,6 +1535,11 @@ public class BoardControllerDrawAndSwipe
     }
   }
 
+  public void onLevelDestroy(){
+    Timer.OnTimerTick -= saveTimer;
+    BoardWordToFindElement.OnRushTimerTick -= saveRushWordForTimedLevels;
+  }
+
   //SAVE LOAD LEVEL
   private void saveInitialConfig(){
     if(ZPlayerPrefs.HasKey("board_current_levelInformation")){

@@ -80,6 +80,7 @@ public class BoardControllerPuzzle : MonoBehaviour
         Timer.OnShowupPowerUpOver -= stopShowupPowerUp;
         Timer.OnPowerUpForAds -= powerUpForAdsSetUp;
         Timer.OnTimeOver -= onLevelTimeOver;
+        boardControllerDrawAndSwype.onLevelDestroy();
     }
 
     // Use this for initialization
