@@ -83,7 +83,7 @@ public class ServerTests
         game.run("tap SettingsManager.checkStatusNotifications");
         game.Dispose();
         string sale = "\"store_storeScheduled\": \"1;1;1;1;1;1\", \"store_saleStartDate\": \"20200101000000\", \"store_saleExpirityDate\": \""
-            + System.DateTime.UtcNow.AddHours(2).ToString("yyyyMMddHHmmss") + "\"";
+            + DateTime.UtcNow.AddHours(2).ToString("yyyyMMddHHmmss") + "\"";
         using (game = Game.withFirebase("{\"remoteConfig\": {" + sale + "}, \"messages\": [{\"offer\": \"180;2;2;2;2;2;2\"}]}", game.data))
         {
             Assert.Contains("offerCountdown: 1:59:", game.run("wait 4", "look"));

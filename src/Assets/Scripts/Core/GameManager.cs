@@ -1142,8 +1142,8 @@ public class GameManager : MonoBehaviour
 
         if (ZPlayerPrefs.HasKey("pack_" + packID.ToString("00") + "_usedWords"))
         {
-            wordsUsedInPack = new List<string>(ZPlayerPrefs.GetString("pack_" + packID.ToString("00") + "_usedWords").Split(';'));
             stringConcatToSave = ZPlayerPrefs.GetString("pack_" + packID.ToString("00") + "_usedWords");
+            wordsUsedInPack = new List<string>(stringConcatToSave.Split(';'));
         }
         else
         {
