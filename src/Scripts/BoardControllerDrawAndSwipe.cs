@@ -80,7 +80,7 @@ public class BoardControllerDrawAndSwipe
     board = new BoardLetter[level.getPX(), level.getPY()];
     for(int i=0;i<level.getPX();i++){
       for(int j=0;j<level.getPY();j++){
-        GameObject letterGO = GameObject.Instantiate(letterPrefab) as GameObject;
+        GameObject letterGO = GameObject.Instantiate(letterPrefab);
         letterGO.transform.SetParent(boardArea.transform, false);
         BoardLetter letter = letterGO.GetComponent(typeof(BoardLetter)) as BoardLetter;
         board[i,j] = letter;
@@ -262,7 +262,7 @@ public class BoardControllerDrawAndSwipe
     foreach(BoardCreator.WordPosition wordFromBoardCreator in wordsFromBoardCreator){
       foreach(BoardWordToFind word in words){
         if(word.getValue() == wordFromBoardCreator.getValue() && !word.isArcadeDummyWord()){
-          if(word.isInitializated()){
+          if(word.isInitialized()){
           word.setupAfterReset(wordFromBoardCreator);
           }else{
             word.initialSetup(wordFromBoardCreator,wordToFindPanelPrefab,string.Empty,false);
@@ -377,8 +377,8 @@ public class BoardControllerDrawAndSwipe
     int nColumnsMayBeMax = 5;
     int nRows = 4;
     int nRowsMaybe = 7;
-    int vSpace = 15;
-    int hSpace = 10;
+    int hSpace = 15;
+    int vSpace = 10;
     int margin = 10;
     if(((words.Count+1)/nColumnsMaybe) < nRowsMaybe){
       nColumns = nColumnsMaybe;
@@ -386,35 +386,33 @@ public class BoardControllerDrawAndSwipe
       nColumns = nColumnsMayBeMax;
     }
     RectTransform wordsAreaRectTransform = wordsArea.GetComponent<RectTransform>();
-    float widthX = (wordsAreaRectTransform.rect.width - (nColumns * vSpace + margin*2))/nColumns;
+    float widthX = (wordsAreaRectTransform.rect.width - (nColumns * hSpace + margin*2))/nColumns;
     float heightY = 0;
     if (((words.Count+1)/nColumns < nRows)) {
-      heightY = (wordsAreaRectTransform.rect.height - (nRows * hSpace + margin*2))/nRows;
+      heightY = (wordsAreaRectTransform.rect.height - (nRows * vSpace + margin*2))/nRows;
     }else if ((words.Count+1)%nColumns == 0) {
-      heightY = (wordsAreaRectTransform.rect.height - ((((words.Count+1)/nColumns) * hSpace + margin*2)))/((words.Count+1) / nColumns);
+      heightY = (wordsAreaRectTransform.rect.height - ((((words.Count+1)/nColumns) * vSpace + margin*2)))/((words.Count+1) / nColumns);
     }else{
-      heightY = (wordsAreaRectTransform.rect.height - ((((words.Count+1)/nColumns + 1) * hSpace + margin*2)))/((words.Count+1) / nColumns + 1);
+      heightY = (wordsAreaRectTransform.rect.height - ((((words.Count+1)/nColumns + 1) * vSpace + margin*2)))/((words.Count+1) / nColumns + 1);
     }
     //setting sizes
-    float tamColumn = 0;
-    float tamRow = 0;
-    tamColumn = widthX;
-    tamRow = heightY;
+    float tamColumn = widthX;
+    float tamRow = heightY;
     //setting positions
     int row = 0;
-    int column2 = 0;
+    int column = 0;
     for(int i=0;i<words.Count;i++){
       words[i].getWordPanel().gameObject.transform.SetParent(wordsArea.transform, false);
       RectTransform wordPanelRectTransform = words[i].getWordPanel().gameObject.GetComponent<RectTransform>();
-      float xMin = - wordsAreaRectTransform.rect.width/2 + tamColumn * column2 + vSpace * column2 + margin;
-      float yMin = wordsAreaRectTransform.rect.height/2 - (tamRow * row + hSpace * row + margin + tamRow);
+      float xMin = - wordsAreaRectTransform.rect.width/2 + tamColumn * column + hSpace * column + margin;
+      float yMin = wordsAreaRectTransform.rect.height/2 - (tamRow * row + vSpace * row + margin + tamRow);
       wordPanelRectTransform.offsetMin = new Vector2(xMin, yMin);
       float xMax = wordPanelRectTransform.offsetMin.x + tamColumn;
       float yMax = wordPanelRectTransform.offsetMin.y + tamRow;
       wordPanelRectTransform.offsetMax  = new Vector2(xMax, yMax);
-      column2++;
-      column2 %= nColumns;
-      if(column2 == 0){
+      column++;
+      column %= nColumns;
+      if(column == 0){
           row++;
       }
       //showing wordPanel
@@ -491,10 +489,10 @@ public class BoardControllerDrawAndSwipe
     float letterWidth = board[0,0].GetComponent<RectTransform>().sizeDelta.x;
     float letterHeight = board[0,0].GetComponent<RectTransform>().sizeDelta.y;
     float offsetForMovingSelector;
-    bool verticalSelected = false;
-    bool diagonalDownSelected = false;
-    bool diagonalUpSelected = false;
-    bool horizontalSelected = false;
+    bool bottomSelected = false;
+    bool topSelected = false;
+    bool rightSelected = false;
+    bool leftSelected = false;
     if(letterWidth > letterHeight){
         offsetForMovingSelector = letterHeight/2;
     }
@@ -512,10 +510,10 @@ public class BoardControllerDrawAndSwipe
         wordValueDisplay = board[col , row].getValue();
       }
     }else if(row == initialRow && col > initialCol) {//rightside
-      verticalSelected = false;
-      diagonalDownSelected = false;
-      diagonalUpSelected = true;
-      horizontalSelected = false;
+      bottomSelected = false;
+      topSelected = false;
+      rightSelected = true;
+      leftSelected = false;
       for (int i = initialCol ; i <= col ; i++) {
         listOfSwypeLetters.Add(board[i , row]);
         wordValue = wordValue + board[i , row].getValue();
@@ -527,10 +525,10 @@ public class BoardControllerDrawAndSwipe
         countChars++;
       }
     }else if(row == initialRow && col < initialCol) {//leftside
-      verticalSelected = false;
-      diagonalDownSelected = false;
-      diagonalUpSelected = false;
-      horizontalSelected = true;
+      bottomSelected = false;
+      topSelected = false;
+      rightSelected = false;
+      leftSelected = true;
       for (int i = initialCol ; i >= col ; i--) {
         listOfSwypeLetters.Add(board[i , row]);
         wordValue = wordValue + board[i , row].getValue();
@@ -542,10 +540,10 @@ public class BoardControllerDrawAndSwipe
         countChars++;
       }
     }else if (row < initialRow && col == initialCol) {//bottom
-      verticalSelected = true;
-      diagonalDownSelected = false;
-      diagonalUpSelected = false;
-      horizontalSelected = false;
+      bottomSelected = true;
+      topSelected = false;
+      rightSelected = false;
+      leftSelected = false;
       for (int i = initialRow ; i >= row ; i--) {
         listOfSwypeLetters.Add(board[col , i]);
         wordValue = wordValue + board[col , i].getValue();
@@ -557,10 +555,10 @@ public class BoardControllerDrawAndSwipe
         countChars++;
       }
     }else if (row > initialRow && col == initialCol) {//top
-      verticalSelected = false;
-      diagonalDownSelected = true;
-      diagonalUpSelected = false;
-      horizontalSelected = false;
+      bottomSelected = false;
+      topSelected = true;
+      rightSelected = false;
+      leftSelected = false;
       for (int i = initialRow ; i <= row ; i++) {
         listOfSwypeLetters.Add(board[col , i]);
         wordValue = wordValue + board[col , i].getValue();
@@ -572,10 +570,10 @@ public class BoardControllerDrawAndSwipe
         countChars++;
       }
     }else if (row < initialRow && col < initialCol) {//bottomleftside
-      verticalSelected = true;
-      diagonalDownSelected = false;
-      diagonalUpSelected = false;
-      horizontalSelected = true;
+      bottomSelected = true;
+      topSelected = false;
+      rightSelected = false;
+      leftSelected = true;
       for (int i = 0 ; i >= row - initialRow ; i--) {
         listOfSwypeLetters.Add(board[initialCol + i , initialRow + i]);
         wordValue = wordValue + board[initialCol + i , initialRow + i].getValue();
@@ -587,10 +585,10 @@ public class BoardControllerDrawAndSwipe
         countChars++;
       }
     }else if (row > initialRow && col > initialCol) {//topRightside
-      verticalSelected = false;
-      diagonalDownSelected = true;
-      diagonalUpSelected = true;
-      horizontalSelected = false;
+      bottomSelected = false;
+      topSelected = true;
+      rightSelected = true;
+      leftSelected = false;
       for (int i = 0 ; i <= row - initialRow ; i++) {
         listOfSwypeLetters.Add(board[initialCol + i , initialRow + i]);
         wordValue = wordValue + board[initialCol + i , initialRow + i].getValue();
@@ -602,10 +600,10 @@ public class BoardControllerDrawAndSwipe
         countChars++;
       }
     }else if (row > initialRow && col < initialCol) {//topLeftside
-      verticalSelected = false;
-      diagonalDownSelected = true;
-      diagonalUpSelected = false;
-      horizontalSelected = true;
+      bottomSelected = false;
+      topSelected = true;
+      rightSelected = false;
+      leftSelected = true;
       for (int i = 0 ; i <= row - initialRow ; i++) {
         listOfSwypeLetters.Add(board[initialCol - i , initialRow + i]);
         wordValue = wordValue + board[initialCol - i , initialRow + i].getValue();
@@ -617,10 +615,10 @@ public class BoardControllerDrawAndSwipe
         countChars++;
       }
     }else if (row < initialRow && col > initialCol) {//BottomRightside
-      verticalSelected = true;
-      diagonalDownSelected = false;
-      diagonalUpSelected = true;
-      horizontalSelected = false;
+      bottomSelected = true;
+      topSelected = false;
+      rightSelected = true;
+      leftSelected = false;
       for (int i = 0 ; i >= row - initialRow ; i--) {
         listOfSwypeLetters.Add(board[initialCol - i , initialRow + i]);
         wordValue = wordValue + board[initialCol - i , initialRow + i].getValue();
@@ -635,14 +633,14 @@ public class BoardControllerDrawAndSwipe
     selector.GetComponent<BoardControlSelector>().set_adjust_pivot(0.5f, 0.5f);
     selector.GetComponent<BoardControlSelector>().set_negative_rotation();
     selector.GetComponent<BoardControlSelector>().set_start_position(board[initialCol,initialRow].transform.localPosition.x, board[initialCol,initialRow].transform.localPosition.y);
-    if(verticalSelected){
-      if(diagonalUpSelected){//bottom right side
+    if(bottomSelected){
+      if(rightSelected){//bottom right side
         selector.GetComponent<BoardControlSelector>().set_rotation(45f);
         selector.GetComponent<BoardControlSelector>().set_adjust_tam(1f, 0.7f);
         selector.GetComponent<BoardControlSelector>().set_adjust_pivot(0, 0.5f);
         selector.GetComponent<BoardControlSelector>().set_adjust_pos(- offsetForMovingSelector/1.5f, - offsetForMovingSelector/1.5f);
         selector.GetComponent<BoardControlSelector>().set_long(countChars * Mathf.Sqrt(Mathf.Pow(letterWidth,2) + Mathf.Pow(letterHeight,2)) - Mathf.Sqrt(Mathf.Pow(letterWidth,2) + Mathf.Pow(letterHeight,2))/3);
-      }else if(horizontalSelected){//bottom left side
+      }else if(leftSelected){//bottom left side
         selector.GetComponent<BoardControlSelector>().set_rotation(135f);
         selector.GetComponent<BoardControlSelector>().set_adjust_tam(1f, 0.7f);
         selector.GetComponent<BoardControlSelector>().set_adjust_pivot(0, 0.5f);
@@ -655,14 +653,14 @@ public class BoardControllerDrawAndSwipe
         selector.GetComponent<BoardControlSelector>().set_adjust_pos(0 , - offsetForMovingSelector);
         selector.GetComponent<BoardControlSelector>().set_long(countChars * letterHeight);
       }
-    }else if (diagonalDownSelected) {
-      if(diagonalUpSelected){//top right side
+    }else if (topSelected) {
+      if(rightSelected){//top right side
         selector.GetComponent<BoardControlSelector>().set_rotation(315f);
         selector.GetComponent<BoardControlSelector>().set_adjust_tam(1f, 0.7f);
         selector.GetComponent<BoardControlSelector>().set_adjust_pivot(0, 0.5f);
         selector.GetComponent<BoardControlSelector>().set_adjust_pos(- offsetForMovingSelector/1.5f, offsetForMovingSelector/1.5f);
         selector.GetComponent<BoardControlSelector>().set_long(countChars * Mathf.Sqrt(Mathf.Pow(letterWidth,2) + Mathf.Pow(letterHeight,2)) - Mathf.Sqrt(Mathf.Pow(letterWidth,2) + Mathf.Pow(letterHeight,2))/3);
-      }else if(horizontalSelected){//top left side
+      }else if(leftSelected){//top left side
         selector.GetComponent<BoardControlSelector>().set_rotation(225f);
         selector.GetComponent<BoardControlSelector>().set_adjust_tam(1f, 0.7f);
         selector.GetComponent<BoardControlSelector>().set_adjust_pivot(0, 0.5f);
@@ -675,16 +673,16 @@ public class BoardControllerDrawAndSwipe
         selector.GetComponent<BoardControlSelector>().set_adjust_pos(0 , offsetForMovingSelector);
         selector.GetComponent<BoardControlSelector>().set_long(countChars * letterHeight);
       }
-    }else if (diagonalUpSelected) {
-      if(!verticalSelected && !diagonalDownSelected){//rightside
+    }else if (rightSelected) {
+      if(!bottomSelected && !topSelected){//rightside
         selector.GetComponent<BoardControlSelector>().set_rotation(0);
         selector.GetComponent<BoardControlSelector>().set_adjust_tam(1f, 0.8f);
         selector.GetComponent<BoardControlSelector>().set_adjust_pivot(0, 0.5f);
         selector.GetComponent<BoardControlSelector>().set_adjust_pos(- offsetForMovingSelector , 0);
         selector.GetComponent<BoardControlSelector>().set_long(countChars * letterWidth);
       }
-    }else if (horizontalSelected) {
-      if(!verticalSelected && !diagonalDownSelected){//leftside
+    }else if (leftSelected) {
+      if(!bottomSelected && !topSelected){//leftside
         selector.GetComponent<BoardControlSelector>().set_rotation(180f);
         selector.GetComponent<BoardControlSelector>().set_adjust_tam(1f, 0.8f);
         selector.GetComponent<BoardControlSelector>().set_adjust_pivot(0, 0.5f);
@@ -1023,16 +1021,16 @@ public class BoardControllerDrawAndSwipe
       return true;
     }
     if(level.getTimeLimit() <= 0) {
-      int numberOfCharts = (level.getPX() * level.getPY()) * level.getTimeForGhost() / 100 / (level.getTotalNumberOfWordsToFind() + 1);
-      if(numberOfCharts < 1){
-        numberOfCharts = 1;
+      int numberOfChars = (level.getPX() * level.getPY()) * level.getTimeForGhost() / 100 / (level.getTotalNumberOfWordsToFind() + 1);
+      if(numberOfChars < 1){
+        numberOfChars = 1;
       }
-      while(numberOfCharts > 0) {
+      while(numberOfChars > 0) {
         int row = UnityEngine.Random.Range(0, level.getPX());
         int col = UnityEngine.Random.Range(0, level.getPY());
         if(!board[row,col].isLetterHidden()){
           board[row,col].setGhostActive(1f);
-          numberOfCharts--;
+          numberOfChars--;
         }
       }
     }
@@ -1151,7 +1149,7 @@ public class BoardControllerDrawAndSwipe
         newWordString = wordsFromDictionaryInLevel[UnityEngine.Random.Range(0,wordsFromDictionaryInLevel.Count)];
       }
       wordsFoundAndNotFound.Add(newWordString);
-      if(wordToFind.isInitializated()){
+      if(wordToFind.isInitialized()){
         wordToFind.setValue(newWordString);
       }else{
         wordToFind.initialSetup(null, wordToFindPanelPrefab, newWordString, true);
@@ -1255,7 +1253,7 @@ public class BoardControllerDrawAndSwipe
           int row = UnityEngine.Random.Range(0, level.getPX());
           int col = UnityEngine.Random.Range(0, level.getPY());
           if(board[row,col].getValue() != "+" && !board[row,col].isJumpingRockInThisLetter()){
-            GameObject jumpingRockGO = GameObject.Instantiate(jumpingStaplerPrefab) as GameObject;
+            GameObject jumpingRockGO = GameObject.Instantiate(jumpingStaplerPrefab);
             jumpingRockGO.transform.SetParent(boardArea.transform, false);
             BoardJumpingRock jumpingRock = jumpingRockGO.GetComponent(typeof(BoardJumpingRock)) as BoardJumpingRock;
             jumpingRock.setUp(jumpingRockID,int.Parse(entry),this);
@@ -1486,43 +1484,43 @@ public class BoardControllerDrawAndSwipe
         }
         break;
     }
-    boardArea.gameObject.SetActive(false);
-    wordsArea.gameObject.SetActive(false);
+    boardArea.SetActive(false);
+    wordsArea.SetActive(false);
   }
 
   public void onLevelStart(){
     if(level.getConfigOfJumpingStaplers() != "0"){
       jumpingRocksStartTheJumpingRocks();
     }
-    boardArea.gameObject.SetActive(true);
-    wordsArea.gameObject.SetActive(true);
+    boardArea.SetActive(true);
+    wordsArea.SetActive(true);
   }
 
   public void onBeforeLevelPaused(){
     if(level.getConfigOfJumpingStaplers() != "0"){
       jumpingRocksSetPause(true);
     }
-    boardArea.gameObject.SetActive(false);
-    wordsArea.gameObject.SetActive(false);
+    boardArea.SetActive(false);
+    wordsArea.SetActive(false);
   }
 
   public void onAfterLevelPaused(){
     if(level.getConfigOfJumpingStaplers() != "0"){
       jumpingRocksSetPause(false);
     }
-    boardArea.gameObject.SetActive(true);
-    wordsArea.gameObject.SetActive(true);
+    boardArea.SetActive(true);
+    wordsArea.SetActive(true);
     resetSelector();
   }
 
   public void onActivateBoardAndWordsAreas(){
-    boardArea.gameObject.SetActive(true);
-    wordsArea.gameObject.SetActive(true);
+    boardArea.SetActive(true);
+    wordsArea.SetActive(true);
   }
 
   public void onDeactivateBoardAndWordsAreas(){
-    boardArea.gameObject.SetActive(false);
-    wordsArea.gameObject.SetActive(false);
+    boardArea.SetActive(false);
+    wordsArea.SetActive(false);
   }
 
   public void onLevelReplay(){
@@ -1545,7 +1543,7 @@ public class BoardControllerDrawAndSwipe
     if(ZPlayerPrefs.HasKey("board_current_levelInformation")){
       deleteSavedLevel();
     }
-    saveLevelInfortion();
+    saveLevelInformation();
     saveBoardGrid();
     saveWordsFoundAndNotFoundAndHiddenWords();
     saveTimeSpent(boardControllerPuzzle.getTimeSpentForLevel());
@@ -1555,7 +1553,7 @@ public class BoardControllerDrawAndSwipe
     }
   }
 
-  private void saveLevelInfortion(){
+  private void saveLevelInformation(){
     ZPlayerPrefs.SetString("board_current_levelInformation",level.getLevelID().ToString("00000"));
   }
 
@@ -1655,9 +1653,8 @@ public class BoardControllerDrawAndSwipe
 
   private bool loadFromMemory(){
     //checking levels
-    string muyIDString = ZPlayerPrefs.GetString("board_current_levelInformation");
-    int muyID = int.Parse(muyIDString);
-    if(muyID != level.getLevelID()){
+    int savedLevelID = int.Parse(ZPlayerPrefs.GetString("board_current_levelInformation"));
+    if(savedLevelID != level.getLevelID()){
       GameManager.instance.submitGoogleAnalytics(false, "error", "BoardControllerDrawAndSwipe", "Board loaded from memory not matching ID", 1);
       Fabric.Crashlytics.Crashlytics.RecordCustomException("BoardControllerDrawAndSwipe", "readErrorInLoadLevelLevelID", "board not matching level ID");
       return false;
@@ -1771,17 +1768,17 @@ public class BoardControllerDrawAndSwipe
     }
     if(level.getTypeBoard() == Level.LevelType.ghost){
       if (level.getTimeLimit() <= 0) {
-        int numberOfCharts = (level.getPX() * level.getPY()) * level.getTimeForGhost() / 100 / (level.getTotalNumberOfWordsToFind() + 1);
-        if(numberOfCharts < 1){
-          numberOfCharts = 1;
+        int numberOfChars = (level.getPX() * level.getPY()) * level.getTimeForGhost() / 100 / (level.getTotalNumberOfWordsToFind() + 1);
+        if(numberOfChars < 1){
+          numberOfChars = 1;
         }
-        numberOfCharts = numberOfCharts * wordsFound.Count;
-        while(numberOfCharts > 0) {
+        numberOfChars = numberOfChars * wordsFound.Count;
+        while(numberOfChars > 0) {
           int row = UnityEngine.Random.Range(0, level.getPX());
           int col = UnityEngine.Random.Range(0, level.getPY());
           if(!board[row,col].isLetterHidden()){
             board[row,col].setGhostActive(0.1f);
-            numberOfCharts--;
+            numberOfChars--;
           }
         }
       }else if(ZPlayerPrefs.HasKey("board_current_ghost_timed")){
@@ -1910,9 +1907,8 @@ public class BoardControllerDrawAndSwipe
     if(!ZPlayerPrefs.HasKey("board_current_levelInformation")){
       return;
     }
-    string muyCode = ZPlayerPrefs.GetString("board_current_levelInformation");
-    int muyID = int.Parse(muyCode);
-    if(muyID == level.getLevelID()){
+    int savedLevelID = int.Parse(ZPlayerPrefs.GetString("board_current_levelInformation"));
+    if(savedLevelID == level.getLevelID()){
       ZPlayerPrefs.DeleteKey("board_current_levelInformation");
       ZPlayerPrefs.DeleteKey("board_current_boardGrid");
       ZPlayerPrefs.DeleteKey("board_current_wordsFound");

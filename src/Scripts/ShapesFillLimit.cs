@@ -1,9 +1,6 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 public static class ShapesFillLimit {
-	private static Dictionary<string,int> vp;
-
 	public static float getMaxFill(string shapeID)
 	{
 		switch(shapeID)

@@ -15,7 +15,7 @@ public class BoardCreator
 		//Px and Py levels
 		PXForTheLevel = level.getPX ();
 		PYForTheLevel = level.getPY ();
-		boardInitializated = false;
+		boardInitialized = false;
 
 		finalSolutionForCombinations = new List<List <string>>();
 		partialSolutionForCombinations = new List<List <string>>();
@@ -33,7 +33,6 @@ public class BoardCreator
 
 		finalSolutionForCombinations.Clear ();
 		partialSolutionForCombinations.Clear ();
-		listOfUsedStartingIndexes.Clear ();
 		listOfUsedStartingIndexes.Clear ();
 		wordPositions.Clear ();
 
@@ -62,7 +61,6 @@ public class BoardCreator
 		finalSolutionForCombinations.Clear ();
 		partialSolutionForCombinations.Clear ();
 		listOfUsedStartingIndexes.Clear ();
-		listOfUsedStartingIndexes.Clear ();
 		wordPositions.Clear ();
 
 		findWordsForBoard ();
@@ -90,7 +88,6 @@ public class BoardCreator
 		finalSolutionForCombinations.Clear ();
 		partialSolutionForCombinations.Clear ();
 		listOfUsedStartingIndexes.Clear ();
-		listOfUsedStartingIndexes.Clear ();
 		wordPositions.Clear ();
 
 		findWordsForBoard ();
@@ -108,7 +105,6 @@ public class BoardCreator
 		finalSolutionForCombinations.Clear ();
 		partialSolutionForCombinations.Clear ();
 		listOfUsedStartingIndexes.Clear ();
-		listOfUsedStartingIndexes.Clear ();
 		wordPositions.Clear ();
 
 		findWordsForBoard ();
@@ -124,18 +120,18 @@ public class BoardCreator
 		//Aux matrix for the new fortmation
 		string[,] boardAux = new string[PXForTheLevel, PYForTheLevel];
 
-		bool scoreError = false;
+		bool levelSuccessfullyCreated = false;
 
 		float scoreRatio = 0.6f;
 
-		while (!boardFilled || !scoreError) {	
+		while (!boardFilled || !levelSuccessfullyCreated) {	
 			wordPositions.Clear ();
 
-			scoreError = false;
+			levelSuccessfullyCreated = false;
 
 			for (int i = 0; i < PXForTheLevel; i++) {
 				for (int j = 0; j < PYForTheLevel; j++) {
-					if (boardInitializated && level.getRatioOfShapes () > 0 && board[i, j] == "+") {
+					if (boardInitialized && level.getRatioOfShapes () > 0 && board[i, j] == "+") {
 						boardAux [i, j] = "+";
 					} else {
 						board[i, j] = "_";
@@ -146,12 +142,11 @@ public class BoardCreator
 			globalScore = 0f;
 
 			//Call the recurcive part
-			float minScore = 0;
-			minScore = words.Length * 1.0f * scoreRatio;
+			float minScore = words.Length * 1.0f * scoreRatio;
 			boardFilled = boardGenerator (0, boardAux, words);
 
 			if (globalScore >= minScore && boardFilled) {
-				scoreError = true;
+				levelSuccessfullyCreated = true;
 			} else {
 				scoreRatio -= 0.005f;
 			}		
@@ -165,8 +160,8 @@ public class BoardCreator
 				if (words == null) {
 					return false;
 				}
-			} else if (scoreError) {
-				if (level.getRatioOfShapes () > 0 && !boardInitializated) {
+			} else if (levelSuccessfullyCreated) {
+				if (level.getRatioOfShapes () > 0 && !boardInitialized) {
 					shapesInsertInBoard (boardAux);
 				}
 
@@ -183,7 +178,7 @@ public class BoardCreator
 					}
 
 					if (!finalCheck) {
-						scoreError = true;
+						levelSuccessfullyCreated = true;
 						i = 5; 
 					} else {
 						boardCopy = (string[,])boardAux.Clone ();
@@ -196,8 +191,8 @@ public class BoardCreator
 		}
 
 		//Check if the board was correctly filled
-		if (boardFilled && scoreError) {
-			boardInitializated = true;
+		if (boardFilled && levelSuccessfullyCreated) {
+			boardInitialized = true;
 
 			foreach (var item in words) {
 				wordsUsedPerLevel.Add (item);
@@ -244,8 +239,7 @@ public class BoardCreator
 
 			//Call the recurcive part
 		
-			float minScore = 0;
-			minScore = words.Length * 1.0f * scoreRatio;
+			float minScore = words.Length * 1.0f * scoreRatio;
 			boardFilled = boardGenerator (0, boardAux, words);
 
 			if (globalScore >= minScore && boardFilled) {
@@ -299,7 +293,7 @@ public class BoardCreator
 		string tmpStr = words [index];
 
 		int Posx, Posy;
-		int iterator = 0;
+		int crossings = 0;
 		bool isInverted = false;
 
 		string tmpWordInverted = string.Empty;
@@ -354,7 +348,7 @@ public class BoardCreator
 			dir = tmpItem.getDir ();
 			Posx = tmpItem.getPx ();
 			Posy = tmpItem.getPy ();
-			iterator = tmpItem.getCrossing ();
+			crossings = tmpItem.getCrossing ();
 
 			solutions.RemoveAt (solutionPos);
 
@@ -454,7 +448,7 @@ public class BoardCreator
 				}
 					
 				writeInBoardAux (boardAux, dir, Posx, Posy, tmpStr);
-				globalScore += iterator;
+				globalScore += crossings;
 				return true;
 			} else {
 				//Else write the word and call itself again to get the next word to write in the board          
@@ -543,7 +537,7 @@ public class BoardCreator
 						}
 					}
 
-					globalScore += iterator;
+					globalScore += crossings;
 
 					return true;
 				}
@@ -556,9 +550,7 @@ public class BoardCreator
 	//Return the matrix update to find the next valid position
 	private string[,] writeInBoardAux (string[,] boardAux, int dir, int Posx, int Posy, string wordInBoard)
 	{			
-		string[,] tmpboardAux = new string[PXForTheLevel, PYForTheLevel];
-
-		tmpboardAux = boardAux;
+		string[,] tmpboardAux = boardAux;
 		if (dir == 0) {
 			int tmpX = Posx;
 			int iter = 0;
@@ -771,11 +763,11 @@ public class BoardCreator
 					for (int j = 0; j <= this.PXForTheLevel - word.Length; j++) {
 						for (int k = 0; k < this.PYForTheLevel; k++) {
 							int checkPosition = 0;
-							int iterator = 0;
+							int crossings = 0;
 							possible = true;
 							while (checkPosition < word.Length && possible) {
 								if (word [checkPosition].ToString () == boardAux [j + checkPosition, k]) {
-									iterator++;
+									crossings++;
 								} else {
 									if (boardAux [j + checkPosition, k] != "_") {
 										possible = false;    
@@ -785,7 +777,7 @@ public class BoardCreator
 							}
 
 							if (possible) {
-								solutions.Add (new Solution (i, j, k, iterator));
+								solutions.Add (new Solution (i, j, k, crossings));
 							}
 						}
 					}
@@ -796,11 +788,11 @@ public class BoardCreator
 					for (int j = 0; j < this.PXForTheLevel; j++) {
 						for (int k = 0; k <= this.PYForTheLevel - word.Length; k++) {
 							int checkPosition = 0;
-							int iterator = 0;
+							int crossings = 0;
 							possible = true;
 							while (checkPosition < word.Length && possible) {
 								if (word [checkPosition].ToString () == boardAux [j, k + checkPosition]) {
-									iterator++;
+									crossings++;
 								} else {
 									if (boardAux [j, k + checkPosition] != "_") {
 										possible = false;    
@@ -810,7 +802,7 @@ public class BoardCreator
 							}
 
 							if (possible) {
-								solutions.Add (new Solution (i, j, k, iterator));
+								solutions.Add (new Solution (i, j, k, crossings));
 							}
 						}
 					}
@@ -821,11 +813,11 @@ public class BoardCreator
 					for (int j = 0; j <= this.PXForTheLevel - word.Length; j++) {
 						for (int k = 0; k <= this.PYForTheLevel - word.Length; k++) {
 							int checkPosition = 0;
-							int iterator = 0;
+							int crossings = 0;
 							possible = true;
 							while (checkPosition < word.Length && possible) {
 								if (word [checkPosition].ToString () == boardAux [j + checkPosition, k + checkPosition]) {
-									iterator++;
+									crossings++;
 								} else {
 									if (boardAux [j + checkPosition, k + checkPosition] != "_") {
 										possible = false;    
@@ -834,7 +826,7 @@ public class BoardCreator
 								checkPosition++;
 							}
 							if (possible) {
-								solutions.Add (new Solution (i, j, k, iterator));
+								solutions.Add (new Solution (i, j, k, crossings));
 							}
 						}
 					}
@@ -844,11 +836,11 @@ public class BoardCreator
 					for (int j = 0; j <= this.PXForTheLevel - word.Length; j++) {
 						for (int k = word.Length - 1; k < this.PYForTheLevel; k++) {
 							int checkPosition = 0;
-							int iterator = 0;
+							int crossings = 0;
 							possible = true;
 							while (checkPosition < word.Length && possible) {
 								if (word [checkPosition].ToString () == boardAux [j + checkPosition, k - checkPosition]) {
-									iterator++;
+									crossings++;
 								} else {
 									if (boardAux [j + checkPosition, k - checkPosition] != "_") {
 										possible = false;    
@@ -857,7 +849,7 @@ public class BoardCreator
 								checkPosition++;
 							}
 							if (possible) {
-								solutions.Add (new Solution (i, j, k, iterator));
+								solutions.Add (new Solution (i, j, k, crossings));
 							}
 						}
 					}
@@ -958,7 +950,7 @@ public class BoardCreator
 			}			
 		}
 
-		boardInitializated = false;
+		boardInitialized = false;
 	}
 
 	//Take a subset of the dictionary to obtain different combinations of words for the grid in the level that we are playing
@@ -1108,7 +1100,7 @@ public class BoardCreator
 		s2 = s2.ToLowerInvariant ();
 		for (int i = 0; i < s1.Length; i++) {
 			for (int j = 0; j < s2.Length; j++) {
-				if (s1.ToCharArray () [i] == s2.ToCharArray () [j] && !used [j]) {
+				if (s1 [i] == s2 [j] && !used [j]) {
 					used [j] = true;
 					count++;
 					break;
@@ -1376,7 +1368,7 @@ public class BoardCreator
 	Level level;
 	string[,] board;
 
-	bool boardInitializated;
+	bool boardInitialized;
 
 	string[] words;
 

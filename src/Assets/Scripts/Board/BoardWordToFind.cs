@@ -10,7 +10,7 @@ public class BoardWordToFind
 	private List<BoardCreator.WordPosition.coordinates> position;
 	private bool hiddenWord;
 	private BoardWordToFindElement wordPanel;
-	private bool initializated;
+	private bool initialized;
 	private bool isArcadeActiveWord;
 	private bool isArcadeDummy;
 	private bool isRushActiveWord;
@@ -20,7 +20,7 @@ public class BoardWordToFind
 	}
 
 	public void initialSetup(BoardCreator.WordPosition configValues, UnityEngine.GameObject boardWordToFindPanelPrefab, string dummyValue = "", bool isArcadeDummyParam = false) {
-		initializated = true;
+		initialized = true;
 		UnityEngine.GameObject wordPanelGameObject = UnityEngine.Object.Instantiate(boardWordToFindPanelPrefab);
 		wordPanel = wordPanelGameObject.GetComponent<BoardWordToFindElement>();
 		
@@ -54,7 +54,7 @@ public class BoardWordToFind
 
 		found = false;
 
-		initializated = true;
+		initialized = true;
 		inverted = configValues.getInverted();
 		if (inverted) {
 			char[] charArray = configValues.getValue().ToCharArray();
@@ -83,8 +83,8 @@ public class BoardWordToFind
 		}
 	}
 
-	public bool isInitializated() {
-		if (initializated) {
+	public bool isInitialized() {
+		if (initialized) {
 			return true;
 		}
 		return false;
@@ -225,7 +225,7 @@ public class BoardWordToFind
 	public void setUpHiddenLetters() {
 		if (GameManager.instance.levelGetRatioHiddenLetters(GameManager.instance.levelGetCurrentLevelID()) > 0) {
 			int numLettersToHide = (int)(value.Length * (GameManager.instance.levelGetRatioHiddenLetters(GameManager.instance.levelGetCurrentLevelID()) / 100.0));
-			valueToShow = (string)value.Clone();
+			valueToShow = value;
 			for (int i = 0; i < numLettersToHide; i++) {
 				int index = UnityEngine.Random.Range(0, value.Length);
 				while (valueToShow[index] == '-') {
@@ -237,7 +237,7 @@ public class BoardWordToFind
 			}
 		}
 		else {
-			valueToShow = (string)value.Clone();
+			valueToShow = value;
 		}
 		setWordPanelValueToShow();
 	}

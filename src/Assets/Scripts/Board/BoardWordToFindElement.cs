@@ -220,8 +220,8 @@ public class BoardWordToFindElement : MonoBehaviour
 		if (!word.text.Contains("-")) {
 			return;
 		}
-		GameObject canvasGO = GameObject.FindGameObjectWithTag("UIManager");
-		UIManager canvasScript = (UIManager)canvasGO.GetComponent(typeof(UIManager));
-		canvasScript.onTapOnLaunchHiddenWordPopUp(wordToFind);
+		GameObject uiManagerObject = GameObject.FindGameObjectWithTag("UIManager");
+		UIManager uiManager = (UIManager)uiManagerObject.GetComponent(typeof(UIManager));
+		uiManager.onTapOnLaunchHiddenWordPopUp(wordToFind);
 	}
 }
