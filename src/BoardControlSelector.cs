@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class BoardControlSelector : MonoBehaviour, ICanvasRaycastFilter {
 	private float pos_ini_x;
 	private float pos_ini_y;
-    private Color32 finalSelector;
+    private Color32 foundColor;
     private RectTransform rectTrans;
     private bool found;
 
@@ -28,28 +28,28 @@ public class BoardControlSelector : MonoBehaviour, ICanvasRaycastFilter {
         switch (GameManager.instance.levelGetLevelType(GameManager.instance.levelGetCurrentLevelID()))
         {
             case Level.LevelType.normal:
-                finalSelector = GameManager.COLOR_NORMAL;
+                foundColor = GameManager.COLOR_NORMAL;
                 break;
             case Level.LevelType.rush:
-                finalSelector = GameManager.COLOR_RUSH;
+                foundColor = GameManager.COLOR_RUSH;
                 break;
             case Level.LevelType.shuffle:
-                finalSelector = GameManager.COLOR_SHUFFLE;
+                foundColor = GameManager.COLOR_SHUFFLE;
                 break;
             case Level.LevelType.ghost:
-                finalSelector = GameManager.COLOR_GHOST;
+                foundColor = GameManager.COLOR_GHOST;
                 break;
             case Level.LevelType.arcade:
-                finalSelector = GameManager.COLOR_ARCADE;
+                foundColor = GameManager.COLOR_ARCADE;
                 break;
             default:
-                finalSelector = GameManager.COLOR_BLUE;
+                foundColor = GameManager.COLOR_BLUE;
                 break;
         }
 
         if (found)
         {
-            GetComponent<Image>().color = finalSelector;
+            GetComponent<Image>().color = foundColor;
         }
         else
         {
@@ -70,7 +70,7 @@ public class BoardControlSelector : MonoBehaviour, ICanvasRaycastFilter {
         found = foundParam;
 
         if (found){
-            GetComponent<Image>().color = finalSelector;
+            GetComponent<Image>().color = foundColor;
         }else{
             Destroy(gameObject);
         }

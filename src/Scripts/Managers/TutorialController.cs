@@ -582,9 +582,9 @@ public class TutorialController : MonoBehaviour {
     {
     	GameManager.instance.debugEvents("Entra en paint balances");
 
-    	GameObject uiManagerRef = GameObject.FindGameObjectWithTag("MainMenuController");
-        MainMenuController uiManager = uiManagerRef.GetComponent(typeof(MainMenuController)) as MainMenuController;
-        uiManager.updateMainMenuBalances();
+    	GameObject mainMenuControllerObject = GameObject.FindGameObjectWithTag("MainMenuController");
+        MainMenuController mainMenuController = mainMenuControllerObject.GetComponent(typeof(MainMenuController)) as MainMenuController;
+        mainMenuController.updateMainMenuBalances();
     }
 
     private void removeQueueOfTutorials(TutorialStep tutorialToRemove)

@@ -139,7 +139,7 @@ public class BoardController : MonoBehaviour
         boardControllerPuzzle.onBeforeLevelStart();
 
         // launch tutorial if the player hasn't started
-        this.tutorialController();
+        this.launchTutorials();
 
         // set the level start message if the tutorial is not active
         if (!isTutorialRunning)
@@ -151,7 +151,7 @@ public class BoardController : MonoBehaviour
                 this.onSingleItemSaleLaunch();
             }else
             {
-                startLevelPanel = Instantiate(startLevelPanelPrefab) as GameObject;
+                startLevelPanel = Instantiate(startLevelPanelPrefab);
                 startLevelPanel.transform.SetParent(transform.parent.transform, false);
                 startLevelPanel.GetComponent<BoardLevelStartPopUp>().setUp();
                 startLevelPanel.GetComponent<UIElement>().Hide(true);
@@ -178,7 +178,7 @@ public class BoardController : MonoBehaviour
     /// <summary>
     /// launch tutorial
     /// </summary>
-    private void tutorialController()
+    private void launchTutorials()
     {
         // init tutorial
         this.tutorial.init();
@@ -434,7 +434,7 @@ public class BoardController : MonoBehaviour
         // check if the panel is in the currently scene
         if (this.startLevelPanel == null)
         {
-            this.startLevelPanel = Instantiate(this.startLevelPanelPrefab) as GameObject;
+            this.startLevelPanel = Instantiate(this.startLevelPanelPrefab);
             this.startLevelPanel.transform.SetParent(transform.parent.transform, false);
             this.startLevelPanel.GetComponent<BoardLevelStartPopUp>().setUp();
             this.startLevelPanel.GetComponent<UIElement>().Hide(true);
@@ -518,7 +518,7 @@ public class BoardController : MonoBehaviour
         }
         
 
-        this.completedLevelPanel = Instantiate(this.completedLevelPanelPrefab) as GameObject;
+        this.completedLevelPanel = Instantiate(this.completedLevelPanelPrefab);
         this.completedLevelPanel.transform.SetParent(transform.parent.transform, false);
         this.completedLevelPanel.GetComponent<BoardLevelCompletePopUp>().setUp(time,bestTime);
         this.completedLevelPanel.GetComponent<UIElement>().Hide(true);
@@ -548,7 +548,7 @@ public class BoardController : MonoBehaviour
         // check if is null
         if (this.continueLevelPanel == null)
         {
-            this.continueLevelPanel = Instantiate(this.continueLevelPanelPrefab) as GameObject;
+            this.continueLevelPanel = Instantiate(this.continueLevelPanelPrefab);
             this.continueLevelPanel.transform.SetParent(transform.parent.transform, false);
             this.continueLevelPanel.GetComponent<BoardLevelContinuePopUp>().setUp();
         }else
@@ -614,7 +614,7 @@ public class BoardController : MonoBehaviour
             SoundManager.SM.playLevelFailedSound();
         }
 
-        this.failedLevelPanel = Instantiate(this.failedLevelPanelPrefab) as GameObject;
+        this.failedLevelPanel = Instantiate(this.failedLevelPanelPrefab);
         this.failedLevelPanel.transform.SetParent(transform.parent.transform, false);
         this.failedLevelPanel.GetComponent<BoardLevelFailPopUp>().setUp();
         this.failedLevelPanel.GetComponent<UIElement>().Hide(true);
@@ -643,14 +643,14 @@ public class BoardController : MonoBehaviour
         // check if the panel is null
         if (this.hiddenWordPanel != null)
         {
-            if (!this.hiddenWordPanel.gameObject.activeSelf)
+            if (!this.hiddenWordPanel.activeSelf)
             {
-                this.hiddenWordPanel.gameObject.SetActive(true);
+                this.hiddenWordPanel.SetActive(true);
             }
              
         }else
         {
-            this.hiddenWordPanel = Instantiate(this.hiddenWordPanelPrefab) as GameObject;
+            this.hiddenWordPanel = Instantiate(this.hiddenWordPanelPrefab);
             this.hiddenWordPanel.transform.SetParent(transform.parent.transform, false);
             this.hiddenWordPanel.GetComponent<UIElement>().Hide(true);
         }
@@ -727,7 +727,7 @@ public class BoardController : MonoBehaviour
             this.continueShopMenu();
         }
 
-        this.pauseMenuPanel = Instantiate(this.pauseMenuPanelPrefab) as GameObject;
+        this.pauseMenuPanel = Instantiate(this.pauseMenuPanelPrefab);
         this.pauseMenuPanel.transform.SetParent(transform.parent.transform, false);
         this.pauseMenuPanel.GetComponent<UIElement>().Hide(true);
         this.pauseMenuPanel.GetComponent<BoardPausePopUp>().setUp();
@@ -791,7 +791,7 @@ public class BoardController : MonoBehaviour
         BoardTopInfoBar boardTopBar = (BoardTopInfoBar)boardTopBarTag.GetComponent(typeof(BoardTopInfoBar));
         boardTopBar.hardCurrencyBalanceOverrideSorting(true);
 
-        this.shopMenuPanel = Instantiate(this.shopMenuPanelPrefab) as GameObject;
+        this.shopMenuPanel = Instantiate(this.shopMenuPanelPrefab);
         this.shopMenuPanel.transform.SetParent(transform.parent.transform, false);
         this.shopMenuPanel.GetComponent<UIElement>().Hide(true);
         this.shopMenuPanel.GetComponent<BoardShopPopUp>().setUp();
@@ -817,7 +817,7 @@ public class BoardController : MonoBehaviour
             // show the level continue still open
             if (this.continueLevelPanel == null)
             {
-                this.continueLevelPanel = Instantiate(this.continueLevelPanelPrefab) as GameObject;
+                this.continueLevelPanel = Instantiate(this.continueLevelPanelPrefab);
                 this.continueLevelPanel.transform.SetParent(transform.parent.transform, false);
                 this.continueLevelPanel.GetComponent<BoardLevelContinuePopUp>().setUp();
             }else
@@ -876,7 +876,7 @@ public class BoardController : MonoBehaviour
         uiMan.setScreen("board-help");
 
         // launch help 
-        this.helpPanel = Instantiate(this.helpPanelPrefab) as GameObject;
+        this.helpPanel = Instantiate(this.helpPanelPrefab);
         this.helpPanel.transform.SetParent(transform.parent.transform, false);
         this.helpPanel.GetComponent<HelpViewPopUp>().setUp("softCurrency", this);
         this.helpPanel.GetComponent<UIElement>().Hide(true);
@@ -902,7 +902,7 @@ public class BoardController : MonoBehaviour
         uiMan.setScreen("board-help");
 
         // launch help 
-        this.helpPanel = Instantiate(this.helpPanelPrefab) as GameObject;
+        this.helpPanel = Instantiate(this.helpPanelPrefab);
         this.helpPanel.transform.SetParent(transform.parent.transform, false);
         this.helpPanel.GetComponent<HelpViewPopUp>().setUp("levelType", this);
         this.helpPanel.GetComponent<UIElement>().Hide(true);
@@ -928,7 +928,7 @@ public class BoardController : MonoBehaviour
         uiMan.setScreen("board-help");
 
         // launch help 
-        this.helpPanel = Instantiate(this.helpPanelPrefab) as GameObject;
+        this.helpPanel = Instantiate(this.helpPanelPrefab);
         this.helpPanel.transform.SetParent(transform.parent.transform, false);
         this.helpPanel.GetComponent<HelpViewPopUp>().setUp("variants", this);
         this.helpPanel.GetComponent<UIElement>().Hide(true);
@@ -957,7 +957,7 @@ public class BoardController : MonoBehaviour
         uiMan.setScreen("board-help");
 
         // launch help 
-        this.helpPanel = Instantiate(this.helpPanelPrefab) as GameObject;
+        this.helpPanel = Instantiate(this.helpPanelPrefab);
         this.helpPanel.transform.SetParent(transform.parent.transform, false);
         this.helpPanel.GetComponent<HelpViewPopUp>().setUp("shape", this);
         this.helpPanel.GetComponent<UIElement>().Hide(true);
@@ -980,7 +980,7 @@ public class BoardController : MonoBehaviour
         uiMan.setScreen("board-help");
 
         // launch help 
-        this.helpPanel = Instantiate(this.helpPanelPrefab) as GameObject;
+        this.helpPanel = Instantiate(this.helpPanelPrefab);
         this.helpPanel.transform.SetParent(transform.parent.transform, false);
         this.helpPanel.GetComponent<HelpViewPopUp>().setUp("powerUps", this);
 
@@ -1020,7 +1020,7 @@ public class BoardController : MonoBehaviour
         uiMan.setScreen("board-help");
 
         // launch help 
-        this.helpPanel = Instantiate(this.helpPanelPrefab) as GameObject;
+        this.helpPanel = Instantiate(this.helpPanelPrefab);
         this.helpPanel.transform.SetParent(transform.parent.transform, false);
         this.helpPanel.GetComponent<HelpViewPopUp>().setUp("hiddenObject", this);
         this.helpPanel.GetComponent<UIElement>().Hide(true);
@@ -1284,7 +1284,7 @@ public class BoardController : MonoBehaviour
         }
 
         // display rate us panel
-        this.rateUsPanel = Instantiate(this.rateUsPanelPrefab) as GameObject;
+        this.rateUsPanel = Instantiate(this.rateUsPanelPrefab);
         this.rateUsPanel.transform.SetParent(transform.parent.transform, false);
         this.rateUsPanel.GetComponent<UIElement>().Hide(true);
         this.rateUsPanel.GetComponent<UIElement>().Show(false);
@@ -1320,7 +1320,7 @@ public class BoardController : MonoBehaviour
         this.completedLevelPanel.GetComponent<UIElement>().Hide(false);
 
         // show daily roulette popup
-        this.dailyRewardPanel = Instantiate(this.dailyRewardPanelPrefab) as GameObject;
+        this.dailyRewardPanel = Instantiate(this.dailyRewardPanelPrefab);
         this.dailyRewardPanel.transform.SetParent(transform.parent.transform, false);
         this.dailyRewardPanel.GetComponent<SharedDailyRoulette>().setUp();
         this.dailyRewardPanel.GetComponent<UIElement>().Hide(true);
@@ -1349,7 +1349,7 @@ public class BoardController : MonoBehaviour
         //submit google analytics
         GameManager.instance.submitGoogleAnalytics(false, "SingleItemSale", "Open", "Board", 1);
 
-        this.singleItemSalePanel = Instantiate(this.singleItemSalePrefab) as GameObject;
+        this.singleItemSalePanel = Instantiate(this.singleItemSalePrefab);
         this.singleItemSalePanel.transform.SetParent(transform.parent.transform, false);
         this.singleItemSalePanel.GetComponent<SharedSpecialSalePanel>().setUp();
         this.singleItemSalePanel.GetComponent<UIElement>().Hide(true);
@@ -1367,7 +1367,7 @@ public class BoardController : MonoBehaviour
         Destroy(this.singleItemSalePanel);
 
         // launch the level start
-        this.startLevelPanel = Instantiate(this.startLevelPanelPrefab) as GameObject;
+        this.startLevelPanel = Instantiate(this.startLevelPanelPrefab);
         this.startLevelPanel.transform.SetParent(transform.parent.transform, false);
         this.startLevelPanel.GetComponent<BoardLevelStartPopUp>().setUp();
         this.startLevelPanel.GetComponent<UIElement>().Hide(true);
@@ -1409,7 +1409,7 @@ public class BoardController : MonoBehaviour
             this.questCompletedList.RemoveAt(0);
 
             // display the pop up
-            this.questCompletedPanel = Instantiate(this.questCompletedPanelPrefab) as GameObject;
+            this.questCompletedPanel = Instantiate(this.questCompletedPanelPrefab);
             this.questCompletedPanel.transform.SetParent(transform.parent.transform, false);
             this.questCompletedPanel.GetComponent<QuestCompletedPopUp>().setUp(this.questToShare);
             this.questCompletedPanel.GetComponent<UIElement>().Hide(true);
@@ -1428,7 +1428,7 @@ public class BoardController : MonoBehaviour
                 }else
                 {
                     this.shapeUnlockedPopUp = false;
-                    this.shapeUnlockedPanel = Instantiate(this.shapeUnlockedPanelPrefab) as GameObject;
+                    this.shapeUnlockedPanel = Instantiate(this.shapeUnlockedPanelPrefab);
                     this.shapeUnlockedPanel.transform.SetParent(transform.parent.transform, false);
                     this.shapeUnlockedPanel.GetComponent<BoardShapeUnlockedPopUp>().setUp();
                     this.shapeUnlockedPanel.GetComponent<UIElement>().Hide(true);
@@ -1446,9 +1446,9 @@ public class BoardController : MonoBehaviour
                     // update current screen
                     uiMan.setScreen("board-complete");
 
-                    if (!this.completedLevelPanel.gameObject.activeSelf)
+                    if (!this.completedLevelPanel.activeSelf)
                     {
-                        this.completedLevelPanel.gameObject.SetActive(true);
+                        this.completedLevelPanel.SetActive(true);
                     }
 
                     this.completedLevelPanel.GetComponent<UIElement>().Show(false);
@@ -1458,9 +1458,9 @@ public class BoardController : MonoBehaviour
                     uiMan.setScreen("board-continue");
 
                     // check if the container is active in the scene
-                    if (!this.continueLevelPanel.gameObject.activeSelf)
+                    if (!this.continueLevelPanel.activeSelf)
                     {
-                        this.continueLevelPanel.gameObject.SetActive(true);
+                        this.continueLevelPanel.SetActive(true);
                     }
                     this.continueLevelPanel.GetComponent<UIElement>().Show(false);
 
@@ -1469,9 +1469,9 @@ public class BoardController : MonoBehaviour
                     // update current screen
                     uiMan.setScreen("board-fail");
 
-                    if (!this.failedLevelPanel.gameObject.activeSelf)
+                    if (!this.failedLevelPanel.activeSelf)
                     {
-                        this.failedLevelPanel.gameObject.SetActive(true);
+                        this.failedLevelPanel.SetActive(true);
                     }
 
                     this.failedLevelPanel.GetComponent<UIElement>().Show(false);

@@ -25,7 +25,7 @@ public class BoardLetter : MonoBehaviour
 	private float timeForNextShapeAnimation;
 
 	//Values if we're using these powerups
-	private bool isBlinking, isHidden, isHidding;
+	private bool isBlinking, isHidden, isHiding;
 	private int jumpingRockID;
 	private bool isDoubleValueActive;
 	private float doubleValueTime, doubleValueTimer;
@@ -47,10 +47,10 @@ public class BoardLetter : MonoBehaviour
 			letterHintPowerUp ();
 		}
 
-		if (isHidding) {
+		if (isHiding) {
 			value.CrossFadeAlpha (ghostAlpha, 0.0f, true);
 
-			//This is in case the level ends and the letter was hidding. 
+			//This is in case the level ends and the letter was hiding. 
 			onTimePowerUpDeactivated();
 		}
 
@@ -60,7 +60,7 @@ public class BoardLetter : MonoBehaviour
 
 		if(isDoubleValueActive)
         {
-			BoardLetterDoubleValue.OnChangeLetterValueNow += new BoardLetterDoubleValue.ChangeLetterValueNow (onChangeLetterValue);
+			BoardLetterDoubleValue.OnChangeLetterValueNow += onChangeLetterValue;
 		}
 	}
 
@@ -68,10 +68,10 @@ public class BoardLetter : MonoBehaviour
 	private void OnDisable()
 	{
 		if (isDoubleValueActive) {
-			BoardLetterDoubleValue.OnChangeLetterValueNow -= new BoardLetterDoubleValue.ChangeLetterValueNow (onChangeLetterValue);
+			BoardLetterDoubleValue.OnChangeLetterValueNow -= onChangeLetterValue;
 		}
 
-		if (isHidding)
+		if (isHiding)
 			onTimePowerUpActivated ();
 		
 		if (value.text == "+")
@@ -85,21 +85,21 @@ public class BoardLetter : MonoBehaviour
 	private void OnDestroy()
 	{
 		if (isDoubleValueActive) {
-			BoardLetterDoubleValue.OnChangeLetterValueNow -= new BoardLetterDoubleValue.ChangeLetterValueNow (onChangeLetterValue);
+			BoardLetterDoubleValue.OnChangeLetterValueNow -= onChangeLetterValue;
 		}
 	}
 
 
 	private void Update()
 	{
-		if(isHidding)
+		if(isHiding)
         {
 			ghostAlpha = value.canvasRenderer.GetAlpha ();
 
 			if(ghostAlpha == 0)
             {
 				isHidden = true;
-				isHidding = false;
+				isHiding = false;
 
 				if(GameManager.instance.levelGetCurrentLevelInformation().getTimeForGhost() > 0)
                 {
@@ -156,7 +156,7 @@ public class BoardLetter : MonoBehaviour
 
 		isBlinking = false;
 		isHidden = false;
-		isHidding = false;
+		isHiding = false;
 		jumpingRockID = -1;
 		isDoubleValueActive = false;
 
@@ -279,7 +279,7 @@ public class BoardLetter : MonoBehaviour
 			value.CrossFadeAlpha (0f, 5f, false);
 		}
 		
-		if (isHidding) {
+		if (isHiding) {
 			value.canvasRenderer.SetAlpha (1f);
 			value.CrossFadeAlpha (0f, 5f + GameManager.instance.levelGetTimeForRush(GameManager.instance.levelGetCurrentLevelID()), false);
 		}
@@ -331,7 +331,7 @@ public class BoardLetter : MonoBehaviour
 
 	public void setupDoubleValue(float timer)
     {
-		BoardLetterDoubleValue.OnChangeLetterValueNow += new BoardLetterDoubleValue.ChangeLetterValueNow (onChangeLetterValue);
+		BoardLetterDoubleValue.OnChangeLetterValueNow += onChangeLetterValue;
 
 		isDoubleValueActive = true;
 		doubleValueTimer = timer;
@@ -348,7 +348,7 @@ public class BoardLetter : MonoBehaviour
 
 	public void setupDoubleValueFromFile(string valueToChangeParam, float timer)
 	{
-		BoardLetterDoubleValue.OnChangeLetterValueNow += new BoardLetterDoubleValue.ChangeLetterValueNow (onChangeLetterValue);
+		BoardLetterDoubleValue.OnChangeLetterValueNow += onChangeLetterValue;
 
 		isDoubleValueActive = true;
 		doubleValueTimer = timer;
@@ -364,7 +364,7 @@ public class BoardLetter : MonoBehaviour
 		if (!isDoubleValueActive)
 			return;
 		
-		BoardLetterDoubleValue.OnChangeLetterValueNow -= new BoardLetterDoubleValue.ChangeLetterValueNow (onChangeLetterValue);
+		BoardLetterDoubleValue.OnChangeLetterValueNow -= onChangeLetterValue;
 
 		isDoubleValueActive = false;
 		doubleValueTimer = 0;
@@ -434,7 +434,7 @@ public class BoardLetter : MonoBehaviour
 
 	public void setGhostActive(float ghostTime)
     {
-		isHidding = true;
+		isHiding = true;
 
 		value.CrossFadeAlpha (0f, ghostTime, false);
 	}
@@ -453,7 +453,7 @@ public class BoardLetter : MonoBehaviour
 	public void resetGhost()
     {
 		isHidden = false;
-		isHidding = false;
+		isHiding = false;
 
 		ghostAlpha = 1f;
 
@@ -509,8 +509,8 @@ public class BoardLetter : MonoBehaviour
 	{
 		yield return new WaitForSeconds(delay);
 
-		var emission = foundUIEffect.shape;
-		emission.radius = gameObject.GetComponent<RectTransform> ().sizeDelta.x / 2f;
+		var shape = foundUIEffect.shape;
+		shape.radius = gameObject.GetComponent<RectTransform> ().sizeDelta.x / 2f;
 
 		foundUIEffect.Play ();
 		letterAnim.Play ("LetterFoundAnimation", 0, 0);
@@ -522,7 +522,7 @@ public class BoardLetter : MonoBehaviour
 	//GHOST POWER UP
 	private void onTimePowerUpActivated()
     {
-		if(isHidding)
+		if(isHiding)
         {
 			value.CrossFadeAlpha (value.canvasRenderer.GetAlpha(), 0.0f, true);
 		}
@@ -532,15 +532,15 @@ public class BoardLetter : MonoBehaviour
 
 	private void onTimePowerUpDeactivated()
     {
-		if (isHidding) {
+		if (isHiding) {
 			int timeLimit = 1;
 
 			if (GameManager.instance.levelGetCurrentLevelInformation().getTimeLimit() > 0)
 				timeLimit = GameManager.instance.levelGetCurrentLevelInformation().getTimeForGhost();
 
-			float alphaLeft = timeLimit * 1f - (1f - ghostAlpha) * (timeLimit * 1f);
+			float fadeTimeLeft = timeLimit * 1f - (1f - ghostAlpha) * (timeLimit * 1f);
 
-			value.CrossFadeAlpha (0f, alphaLeft, false);
+			value.CrossFadeAlpha (0f, fadeTimeLeft, false);
 		}
 	}
 
