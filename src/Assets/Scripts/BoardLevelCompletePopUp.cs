@@ -178,13 +178,13 @@ public class BoardLevelCompletePopUp : MonoBehaviour
         if (GameManager.instance.playerIsRouletteDailyReady() && GameManager.instance.playerGetNumberOfBoardsPlayed() == 5)
         {
             var boardController = GameObject.FindGameObjectWithTag("Board");
-            BoardController levelController = (BoardController) boardController.GetComponent(typeof(BoardController)) as BoardController;
+            BoardController levelController = (BoardController) boardController.GetComponent(typeof(BoardController));
             levelController.onDailyRewardOpen();
         }
         else
         {
             var uiManager = GameObject.FindGameObjectWithTag("UIManager");
-            UIManager levelUIManager = (UIManager) uiManager.GetComponent(typeof(UIManager)) as UIManager;
+            UIManager levelUIManager = (UIManager) uiManager.GetComponent(typeof(UIManager));
             levelUIManager.onTapOnNextLevelCompleted();
         }     
     }
@@ -194,13 +194,13 @@ public class BoardLevelCompletePopUp : MonoBehaviour
         if (GameManager.instance.playerIsRouletteDailyReady() && GameManager.instance.playerGetNumberOfBoardsPlayed() == 5)
         {
             var boardController = GameObject.FindGameObjectWithTag("Board");
-            BoardController levelController = (BoardController) boardController.GetComponent(typeof(BoardController)) as BoardController;
+            BoardController levelController = (BoardController) boardController.GetComponent(typeof(BoardController));
             levelController.onDailyRewardOpen();
         }
         else
         {
             var uiManager = GameObject.FindGameObjectWithTag("UIManager");
-            UIManager levelUIManager = (UIManager) uiManager.GetComponent(typeof(UIManager)) as UIManager;
+            UIManager levelUIManager = (UIManager) uiManager.GetComponent(typeof(UIManager));
             levelUIManager.onTapOnReplayLevelCompleted();
         }    
 
@@ -209,21 +209,21 @@ public class BoardLevelCompletePopUp : MonoBehaviour
     public void onExitButtonClicked()
     {
         var uiManager = GameObject.FindGameObjectWithTag("UIManager");
-        UIManager levelUIManager = (UIManager) uiManager.GetComponent(typeof(UIManager)) as UIManager;
+        UIManager levelUIManager = (UIManager) uiManager.GetComponent(typeof(UIManager));
         levelUIManager.onTapOnQuitLevelCompleted();
     }
 
     public void onFacebookButtonClicked()
     {
         var uiManager = GameObject.FindGameObjectWithTag("UIManager");
-        UIManager levelUIManager = (UIManager) uiManager.GetComponent(typeof(UIManager)) as UIManager;
+        UIManager levelUIManager = (UIManager) uiManager.GetComponent(typeof(UIManager));
         levelUIManager.onTapOnFacebookShareOnLevelComplete();
     }
 
     public void onTwitterButtonClicked()
     {
         var uiManager = GameObject.FindGameObjectWithTag("UIManager");
-        UIManager levelUIManager = (UIManager) uiManager.GetComponent(typeof(UIManager)) as UIManager;
+        UIManager levelUIManager = (UIManager) uiManager.GetComponent(typeof(UIManager));
         levelUIManager.onTapOnTwitterShareOnLevelComplete();
     }
     

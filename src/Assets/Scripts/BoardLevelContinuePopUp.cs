@@ -115,13 +115,13 @@ public class BoardLevelContinuePopUp : MonoBehaviour
         if (canBePurchased())
         {
             var uiManager = GameObject.FindGameObjectWithTag("UIManager");
-            UIManager levelUIManager = (UIManager) uiManager.GetComponent(typeof(UIManager)) as UIManager;
+            UIManager levelUIManager = (UIManager) uiManager.GetComponent(typeof(UIManager));
             levelUIManager.OnTapOnGetContinueWithCoins();
         }
         else
         {
             var boardController = GameObject.FindGameObjectWithTag("Board");
-            BoardController levelController = (BoardController) boardController.GetComponent(typeof(BoardController)) as BoardController;
+            BoardController levelController = (BoardController) boardController.GetComponent(typeof(BoardController));
             levelController.launchShopMenu();
         }
     }
@@ -134,7 +134,7 @@ public class BoardLevelContinuePopUp : MonoBehaviour
     public void onCloseButtonClicked()
     {
         var uiManager = GameObject.FindGameObjectWithTag("UIManager");
-        UIManager levelUIManager = (UIManager) uiManager.GetComponent(typeof(UIManager)) as UIManager;
+        UIManager levelUIManager = (UIManager) uiManager.GetComponent(typeof(UIManager));
         levelUIManager.OnTapOnCloseContinue();
     }
     #endregion

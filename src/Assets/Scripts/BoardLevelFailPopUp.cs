@@ -85,14 +85,14 @@ public class BoardLevelFailPopUp : MonoBehaviour
     public void onReplayButtonClicked()
     {
         var uiManager = GameObject.FindGameObjectWithTag("UIManager");
-        UIManager levelUIManager = (UIManager) uiManager.GetComponent(typeof(UIManager)) as UIManager;
+        UIManager levelUIManager = (UIManager) uiManager.GetComponent(typeof(UIManager));
         levelUIManager.onTapOnReplayLevelFailed();
     }
 
     public void onCloseButtonClicked()
     {
         var uiManager = GameObject.FindGameObjectWithTag("UIManager");
-        UIManager levelUIManager = (UIManager) uiManager.GetComponent(typeof(UIManager)) as UIManager;
+        UIManager levelUIManager = (UIManager) uiManager.GetComponent(typeof(UIManager));
         levelUIManager.onTapOnQuitLevelFailed();
     }
     #endregion

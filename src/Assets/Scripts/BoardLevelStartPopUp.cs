@@ -295,7 +295,7 @@ public class BoardLevelStartPopUp : MonoBehaviour
     public void onPlayButtonPressed()
     {
         var uiManager = GameObject.FindGameObjectWithTag("UIManager");
-		UIManager levelUIManager = (UIManager) uiManager.GetComponent(typeof(UIManager)) as UIManager;
+		UIManager levelUIManager = (UIManager) uiManager.GetComponent(typeof(UIManager));
 
         // if this the first time we play, then we start the game
         if (this.levelStarted == false) 
@@ -313,7 +313,7 @@ public class BoardLevelStartPopUp : MonoBehaviour
     public void onRouletteButtonPressed()
     {
         var uiManager = GameObject.FindGameObjectWithTag("UIManager");
-		UIManager levelUIManager = (UIManager) uiManager.GetComponent(typeof(UIManager)) as UIManager;
+		UIManager levelUIManager = (UIManager) uiManager.GetComponent(typeof(UIManager));
 
         // if this the first time we play, then we start the game
         if (this.levelStarted == false) 
@@ -331,14 +331,14 @@ public class BoardLevelStartPopUp : MonoBehaviour
     public void onTypeAndShapeInfoButtonPressed()
     {
         var boardController = GameObject.FindGameObjectWithTag("Board");
-        BoardController levelController = (BoardController) boardController.GetComponent(typeof(BoardController)) as BoardController;
+        BoardController levelController = (BoardController) boardController.GetComponent(typeof(BoardController));
         levelController.onHelpOpenLevelTypeAndShape();
     }
 
     public void onVariantsInfoButtonPressed()
     {
         var boardController = GameObject.FindGameObjectWithTag("Board");
-        BoardController levelController = (BoardController) boardController.GetComponent(typeof(BoardController)) as BoardController;
+        BoardController levelController = (BoardController) boardController.GetComponent(typeof(BoardController));
         levelController.onHelpOpenVariants();
     }
     #endregion

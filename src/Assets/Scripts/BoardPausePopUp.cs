@@ -72,28 +72,28 @@ public class BoardPausePopUp : MonoBehaviour
     public void onCloseButtonPressed()
     {
         var uiManager = GameObject.FindGameObjectWithTag("UIManager");
-        UIManager levelUIManager = (UIManager) uiManager.GetComponent(typeof(UIManager)) as UIManager;
+        UIManager levelUIManager = (UIManager) uiManager.GetComponent(typeof(UIManager));
         levelUIManager.onTapOnContinuePause();
     }
 
     public void onQuitButtonPressed()
     {
         var uiManager = GameObject.FindGameObjectWithTag("UIManager");
-        UIManager levelUIManager = (UIManager) uiManager.GetComponent(typeof(UIManager)) as UIManager;
+        UIManager levelUIManager = (UIManager) uiManager.GetComponent(typeof(UIManager));
         levelUIManager.onTapOnQuitPause();
     }
 
     public void onReplayButtonPressed()
     {
         var uiManager = GameObject.FindGameObjectWithTag("UIManager");
-        UIManager levelUIManager = (UIManager) uiManager.GetComponent(typeof(UIManager)) as UIManager;
+        UIManager levelUIManager = (UIManager) uiManager.GetComponent(typeof(UIManager));
         levelUIManager.onTapOnReplayPause();
     }
 
     public void onSoundButtonPressed()
     {
         var uiManager = GameObject.FindGameObjectWithTag("UIManager");
-        UIManager levelUIManager = (UIManager) uiManager.GetComponent(typeof(UIManager)) as UIManager;
+        UIManager levelUIManager = (UIManager) uiManager.GetComponent(typeof(UIManager));
         levelUIManager.onTapOnSoundPause();
     }
     #endregion

@@ -30,7 +30,7 @@ public class HelpViewPopUp : MonoBehaviour
 			Destroy(twoComponentsPanel);
 			int k =3;
 			foreach (Transform child in threeComponentsPanel.transform) {
-				GameObject helpComponentObject = (GameObject) Instantiate(helpComponentPrefab);
+				GameObject helpComponentObject = Instantiate(helpComponentPrefab);
 				helpComponentObject.transform.SetParent(child,false);
 				RectTransform rt = child.GetComponent<RectTransform>();
 				RectTransform rtc = helpComponentObject.GetComponent<RectTransform>();
@@ -57,7 +57,7 @@ public class HelpViewPopUp : MonoBehaviour
 			Destroy(threeComponentsPanel);
 			int j = 2;
 			foreach (Transform child in twoComponentsPanel.transform) {
-				GameObject helpComponentObject = (GameObject) Instantiate(helpComponentPrefab);
+				GameObject helpComponentObject = Instantiate(helpComponentPrefab);
 				helpComponentObject.transform.SetParent(child,false);
 				RectTransform rt = child.GetComponent<RectTransform>();
 				RectTransform rtc = helpComponentObject.GetComponent<RectTransform>();
@@ -75,7 +75,7 @@ public class HelpViewPopUp : MonoBehaviour
 			Level lvlT = GameManager.instance.levelGetCurrentLevelInformation();
 			int m = 4;
 			foreach (Transform child in fourComponentsPanel.transform) {
-				GameObject helpComponentObject = (GameObject) Instantiate(helpComponentPrefab);
+				GameObject helpComponentObject = Instantiate(helpComponentPrefab);
 				helpComponentObject.transform.SetParent(child,false);
 				RectTransform rt = child.GetComponent<RectTransform>();
 				RectTransform rtc = helpComponentObject.GetComponent<RectTransform>();
@@ -116,27 +116,27 @@ public class HelpViewPopUp : MonoBehaviour
 				numberOfItems++;
 			}
 			int newCounter = 0;
-			Transform childV;
+			Transform variantsPanel;
 			if (numberOfItems <= 2){
 				Destroy(fourComponentsPanel);
 				Destroy(threeComponentsPanel);
 				newCounter = 2;
-				childV = twoComponentsPanel.transform;
+				variantsPanel = twoComponentsPanel.transform;
 			}
 			else if (numberOfItems == 3){
 				Destroy(fourComponentsPanel);
 				Destroy(twoComponentsPanel);
 				newCounter = 3;
-				childV = threeComponentsPanel.transform;
+				variantsPanel = threeComponentsPanel.transform;
 			}
 			else{
 				Destroy(twoComponentsPanel);
 				Destroy(threeComponentsPanel);
 				newCounter = 4;
-				childV = fourComponentsPanel.transform;
+				variantsPanel = fourComponentsPanel.transform;
 			}
-			foreach (Transform child in childV) {
-				GameObject helpComponentObject = (GameObject) Instantiate(helpComponentPrefab);
+			foreach (Transform child in variantsPanel) {
+				GameObject helpComponentObject = Instantiate(helpComponentPrefab);
 				helpComponentObject.transform.SetParent(child,false);
 				RectTransform rt = child.GetComponent<RectTransform>();
 				RectTransform rtc = helpComponentObject.GetComponent<RectTransform>();
@@ -250,26 +250,26 @@ public class HelpViewPopUp : MonoBehaviour
 			break;
 		case "powerUps":
 			System.Collections.Generic.List<PowerUp.PowerUpType> listOfType = boardController.powerUpGetListOfPowerUpTypes();
-			Transform childP;
+			Transform powerUpsPanel;
 			if (listOfType.Count == 2){
 				Destroy(threeComponentsPanel);
 				Destroy(fourComponentsPanel);
-				childP = twoComponentsPanel.transform;
+				powerUpsPanel = twoComponentsPanel.transform;
 			}
 			else if (listOfType.Count == 3){
 				Destroy(fourComponentsPanel);
 				Destroy(twoComponentsPanel);
-				childP = threeComponentsPanel.transform;
+				powerUpsPanel = threeComponentsPanel.transform;
 			}
 			else{
 				Destroy(twoComponentsPanel);
 				Destroy(threeComponentsPanel);
-				childP = fourComponentsPanel.transform;
+				powerUpsPanel = fourComponentsPanel.transform;
 			}
 			int o = listOfType.Count-1;
 
-			foreach (Transform child in childP) {
-				GameObject helpComponentObject = (GameObject) Instantiate(helpComponentPrefab);
+			foreach (Transform child in powerUpsPanel) {
+				GameObject helpComponentObject = Instantiate(helpComponentPrefab);
 				helpComponentObject.transform.SetParent(child,false);
 				RectTransform rt = child.GetComponent<RectTransform>();
 				RectTransform rtc = helpComponentObject.GetComponent<RectTransform>();
@@ -286,7 +286,7 @@ public class HelpViewPopUp : MonoBehaviour
 			Destroy(twoComponentsPanel);
 			int h = 3;
 			foreach (Transform child in threeComponentsPanel.transform) {
-				GameObject helpComponentObject = (GameObject) Instantiate(helpComponentPrefab);
+				GameObject helpComponentObject = Instantiate(helpComponentPrefab);
 				helpComponentObject.transform.SetParent(child,false);
 				RectTransform rt = child.GetComponent<RectTransform>();
 				RectTransform rtc = helpComponentObject.GetComponent<RectTransform>();
@@ -313,7 +313,7 @@ public class HelpViewPopUp : MonoBehaviour
 			Destroy(twoComponentsPanel);
 			int l =3;
 			foreach (Transform child in threeComponentsPanel.transform) {
-				GameObject helpComponentObject = (GameObject) Instantiate(helpComponentPrefab);
+				GameObject helpComponentObject = Instantiate(helpComponentPrefab);
 				helpComponentObject.transform.SetParent(child,false);
 				RectTransform rt = child.GetComponent<RectTransform>();
 				RectTransform rtc = helpComponentObject.GetComponent<RectTransform>();
@@ -330,7 +330,7 @@ public class HelpViewPopUp : MonoBehaviour
 			Destroy(twoComponentsPanel);
 			int k =3;
 			foreach (Transform child in threeComponentsPanel.transform) {
-				GameObject helpComponentObject = (GameObject) Instantiate(helpComponentPrefab);
+				GameObject helpComponentObject = Instantiate(helpComponentPrefab);
 				helpComponentObject.transform.SetParent(child,false);
 				RectTransform rt = child.GetComponent<RectTransform>();
 				RectTransform rtc = helpComponentObject.GetComponent<RectTransform>();
@@ -357,7 +357,7 @@ public class HelpViewPopUp : MonoBehaviour
 			Destroy(threeComponentsPanel);
 			int j = 2;
 			foreach (Transform child in twoComponentsPanel.transform) {
-				GameObject helpComponentObject = (GameObject) Instantiate(helpComponentPrefab);
+				GameObject helpComponentObject = Instantiate(helpComponentPrefab);
 				helpComponentObject.transform.SetParent(child,false);
 				RectTransform rt = child.GetComponent<RectTransform>();
 				RectTransform rtc = helpComponentObject.GetComponent<RectTransform>();

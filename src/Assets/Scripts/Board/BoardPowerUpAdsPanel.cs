@@ -33,8 +33,8 @@ public class BoardPowerUpAdsPanel : MonoBehaviour
     public void onPurchaseWithCoinsButton()
     {
         GameManager.instance.submitGoogleAnalytics(false, "PowerUpPanel", "Coins", powerUp.getUpPowerUpType().ToString(), 1);
-        GameObject gameObject = GameObject.FindGameObjectWithTag("BoardControllerPuzzle");
-        var boardController = (BoardControllerPuzzle) gameObject.GetComponent(typeof(BoardControllerPuzzle));
+        GameObject boardControllerPuzzleObject = GameObject.FindGameObjectWithTag("BoardControllerPuzzle");
+        var boardController = (BoardControllerPuzzle) boardControllerPuzzleObject.GetComponent(typeof(BoardControllerPuzzle));
         boardController.onAfterLevelPaused();
         powerUp.deactivateAdsPowerUp();
         powerUp.clickOnPowerUp();
@@ -66,8 +66,8 @@ public class BoardPowerUpAdsPanel : MonoBehaviour
         GameManager.instance.submitGoogleAnalytics(false, "PowerUpPanel", "Close", powerUp.getUpPowerUpType().ToString(), 1);
         this.GetComponent<UIElement>().Hide();
 
-        GameObject gameObject = GameObject.FindGameObjectWithTag("BoardControllerPuzzle");
-        var boardController = (BoardControllerPuzzle) gameObject.GetComponent(typeof(BoardControllerPuzzle));
+        GameObject boardControllerPuzzleObject = GameObject.FindGameObjectWithTag("BoardControllerPuzzle");
+        var boardController = (BoardControllerPuzzle) boardControllerPuzzleObject.GetComponent(typeof(BoardControllerPuzzle));
         boardController.powerUpFromAdsFailed();
     }
 }

@@ -15,7 +15,7 @@ public class BoardSelectedWordBar : MonoBehaviour
 
     private void Start()
     {
-        initialPosition = new Vector3(wordBar.localPosition.x, wordBar.localPosition.y, wordBar.localPosition.z);
+        initialPosition = wordBar.localPosition;
         wordText.text = System.String.Empty;
         value = System.String.Empty;
     }

@@ -124,22 +124,22 @@ public class BoardShapeUnlockedPopUp : MonoBehaviour
 
     public void onNextButtonPressed()
     {
-        GameObject gameObject = GameObject.FindGameObjectWithTag("UIManager");
-        var controller = (UIManager) gameObject.GetComponent(typeof(UIManager));
+        GameObject uiManagerObject = GameObject.FindGameObjectWithTag("UIManager");
+        var controller = (UIManager) uiManagerObject.GetComponent(typeof(UIManager));
         controller.onTapOnNextShapeUnlockedPopUp();
     }
 
     public void onFacebookButtonClicked()
     {
-        GameObject gameObject = GameObject.FindGameObjectWithTag("UIManager");
-        var controller = (UIManager) gameObject.GetComponent(typeof(UIManager));
+        GameObject uiManagerObject = GameObject.FindGameObjectWithTag("UIManager");
+        var controller = (UIManager) uiManagerObject.GetComponent(typeof(UIManager));
         controller.onTapOnFacebookShareOnShapeUnlocked();
     }
 
     public void onTwitterButtonClicked()
     {
-        GameObject gameObject = GameObject.FindGameObjectWithTag("UIManager");
-        var controller = (UIManager) gameObject.GetComponent(typeof(UIManager));
+        GameObject uiManagerObject = GameObject.FindGameObjectWithTag("UIManager");
+        var controller = (UIManager) uiManagerObject.GetComponent(typeof(UIManager));
         controller.onTapOnTwitterShareOnShapeUnlocked();
     }
 }

@@ -20,19 +20,19 @@ public class BoardShopPopUp : MonoBehaviour
     private void PopulateShopList()
     {
         List<StoreItem> storeItemList = GameManager.instance.storeGetActiveStoreItemsList();
-        int skippedItems = 0;
+        int shownItems = 0;
 
         if(GameManager.instance.storeIsSingleItemOfferRunning())
         {
             StoreItem storeItem = GameManager.instance.storeGetSingleItemStoreItem();
             if(storeItem != null)
             {
-                GameObject shopButton = (GameObject) Instantiate(shopButtonPrefab);
+                GameObject shopButton = Instantiate(shopButtonPrefab);
                 StoreItemButton storeItemButton = shopButton.GetComponentInChildren<StoreItemButton>();
-                storeItemButton.setUp(storeItem, skippedItems * 0.2f, true);
+                storeItemButton.setUp(storeItem, shownItems * 0.2f, true);
                 shopButton.transform.SetParent(contentPanelShop.GetComponent<Transform>(), false);
 
-                skippedItems++;
+                shownItems++;
             }
         }
 
@@ -43,12 +43,12 @@ public class BoardShopPopUp : MonoBehaviour
                 continue;
             }
 
-            GameObject shopButton = (GameObject) Instantiate(shopButtonPrefab);
+            GameObject shopButton = Instantiate(shopButtonPrefab);
             StoreItemButton storeItemButton = shopButton.GetComponentInChildren<StoreItemButton>();
-            storeItemButton.setUp(storeItem, skippedItems * 0.2f, false);
+            storeItemButton.setUp(storeItem, shownItems * 0.2f, false);
             shopButton.transform.SetParent(contentPanelShop.GetComponent<Transform>(), false);
 
-            skippedItems++;
+            shownItems++;
         }
     }
     private void EmptyContentPanelShop()
@@ -77,8 +77,8 @@ public class BoardShopPopUp : MonoBehaviour
 
     public void onCloseButtonPressed()
     {
-        GameObject gameObject = GameObject.FindGameObjectWithTag("UIManager");
-        var controller = (UIManager) gameObject.GetComponent(typeof(UIManager));
+        GameObject uiManagerObject = GameObject.FindGameObjectWithTag("UIManager");
+        var controller = (UIManager) uiManagerObject.GetComponent(typeof(UIManager));
         controller.onTapOnContinueShopPopUp();
     }
 }

@@ -267,15 +267,15 @@ public class BoardTopInfoBar : MonoBehaviour
     */
     public void onPauseButtonPressed()
     {
-        GameObject gameObject = GameObject.FindGameObjectWithTag("UIManager");
-        var controller = (UIManager) gameObject.GetComponent(typeof(UIManager));
+        GameObject uiManagerObject = GameObject.FindGameObjectWithTag("UIManager");
+        var controller = (UIManager) uiManagerObject.GetComponent(typeof(UIManager));
         controller.onTapOnLaunchPausePopUp();
     }
 
     public void onLevelAndShapeButtonPressed()
     {
-        GameObject gameObject = GameObject.FindGameObjectWithTag("UIManager");
-        var controller = (UIManager) gameObject.GetComponent(typeof(UIManager));
+        GameObject uiManagerObject = GameObject.FindGameObjectWithTag("UIManager");
+        var controller = (UIManager) uiManagerObject.GetComponent(typeof(UIManager));
         controller.onTapOnOpenStartLevelPopUp();
     }
 
@@ -284,8 +284,8 @@ public class BoardTopInfoBar : MonoBehaviour
     */
     public void onShopButtonPressed()
     {
-        GameObject gameObject = GameObject.FindGameObjectWithTag("UIManager");
-        var controller = (UIManager) gameObject.GetComponent(typeof(UIManager));
+        GameObject uiManagerObject = GameObject.FindGameObjectWithTag("UIManager");
+        var controller = (UIManager) uiManagerObject.GetComponent(typeof(UIManager));
         controller.onTapOnLaunchShopPopUp();
     }
 
