@@ -115,19 +115,19 @@ public class Progression{
 		});
 		packs.Reverse ();
 		string language = GameManager.instance.settingGetLanguage();
-		int firstLevelsOfPack = -1;
+		int lastPackWithProgressID = -1;
 		foreach (Pack pack in packs) {
-			if(this.levels.ContainsKey (pack.getPackID ()) && firstLevelsOfPack == -1){
-				firstLevelsOfPack = pack.getPackID ();
+			if(this.levels.ContainsKey (pack.getPackID ()) && lastPackWithProgressID == -1){
+				lastPackWithProgressID = pack.getPackID ();
 			}
-			if (firstLevelsOfPack != -1) {
+			if (lastPackWithProgressID != -1) {
 				List<Level> levels = pack.getLevels ();
 				levels.Sort (delegate(Level x, Level y) {
 					return x.getPosition().CompareTo(y.getPosition());
 				});
 				levels.Reverse ();
 				bool unlockLevel = true;
-				if (firstLevelsOfPack == pack.getPackID ()) {
+				if (lastPackWithProgressID == pack.getPackID ()) {
 					//we need to prevent the previous pack from being checked. So if we have more than one pack here, it means there is a bug in progression.
 					//if all the progression is missing in levels, we still want to rather avoid uncomplete packs from losing their progression.
 					unlockLevel = false; 
@@ -580,7 +580,7 @@ public class Progression{
 	/// <summary>
 	/// Resets the progresseion of unlocked quest.
 	/// </summary>
-	public void resetProgresseionOfUnlockedQuest(){
+	public void resetProgressionOfUnlockedQuest(){
 		foreach (progressionQuest progressQuest in this.quests) {
 			if (!progressQuest.progressCompleted && !progressQuest.rewardClaimed) {
 				progressQuest.progress = 0;

@@ -168,7 +168,7 @@ public class SharedDailyRoulette : MonoBehaviour {
 
 		alreadySpin = true;
 		GameManager.instance.submitGoogleAnalytics (true, "DailyRoulette", GameManager.instance.playerGetRouletteDailyDay ().ToString (), finalPrice.ToString(), 1);
-		GameManager.instance.questOnRoulettedUsed ();
+		GameManager.instance.questOnRouletteUsed ();
 		randomTime = Random.Range (3, 7);
 		float maxAngle = 360 * randomTime + (itemNumber * anglePerItem);
 		StartCoroutine (SpinTheWheel (randomTime, maxAngle));

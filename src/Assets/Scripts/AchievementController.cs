@@ -39,7 +39,7 @@ public class AchievementController
 	}
 
 	//Merge what the game services know (SKU, percentage and unlocked) into the local achievements
-	public void processAchivementsFromGameServices(List<AchievementLocal> achievementsFromGameServices)
+	public void processAchievementsFromGameServices(List<AchievementLocal> achievementsFromGameServices)
 	{
 		foreach (AchievementLocal platformAchievement in achievementsFromGameServices)
 		{
@@ -78,8 +78,7 @@ public class AchievementController
 			advanceAchievements("packsOpened", 1);
 	}
 
-	//wordHintPowerUps gets the time power ups used (BoardControllerPuzzle)
-	public void processAchievementsFromLevel(bool complete, Level.LevelType type, int time, int wordsFound, int letterHintPowerUps, int wordHintPowerUps, int shufflePowerUps, bool shapeUnlocked)
+	public void processAchievementsFromLevel(bool complete, Level.LevelType type, int time, int wordsFound, int letterHintPowerUps, int timePowerUps, int shufflePowerUps, bool shapeUnlocked)
 	{
 		if (complete)
 		{
@@ -89,7 +88,7 @@ public class AchievementController
 
 		advanceAchievements("wordsFound", wordsFound);
 		advanceAchievements("timePlayed", time);
-		advanceAchievements("powerUpsUsed", letterHintPowerUps + wordHintPowerUps + shufflePowerUps);
+		advanceAchievements("powerUpsUsed", letterHintPowerUps + timePowerUps + shufflePowerUps);
 
 		if (shapeUnlocked)
 			advanceAchievements("shapesUnlocked", 1);

@@ -19,12 +19,12 @@ public class Social {
 	private bool achievementsLoaded;
 
 	//Needed to avoid CoRoutine before starting social
-	private bool initialCouroutineReady;
+	private bool initialCoroutineReady;
 
 	public Social() {
 		this.isAvailable = false;
 		this.isAuthenticated = false;
-		this.initialCouroutineReady = false;
+		this.initialCoroutineReady = false;
 	}
 
 
@@ -55,7 +55,7 @@ public class Social {
 
 		this.loginToSocialService ();
 
-		while (this.initialCouroutineReady == false) {
+		while (this.initialCoroutineReady == false) {
 			GameManager.instance.debugEvents ("Social: Coroutine yield");
 			yield return new WaitForSeconds (0.5f);	
 		}
@@ -71,7 +71,7 @@ public class Social {
 		UnityEngine.Social.localUser.Authenticate(this.OnPlayerConnected);
 
 		Action<bool> callback = success => {
-			this.initialCouroutineReady = true;
+			this.initialCoroutineReady = true;
 		};
 
 		PlayGamesPlatform.Instance.Authenticate(callback, true);
@@ -90,7 +90,7 @@ public class Social {
 	**/
 	private void OnPlayerConnected(bool success) {
 
-		this.initialCouroutineReady = true;
+		this.initialCoroutineReady = true;
 
 		GameManager.instance.debugEvents("Social: Sign-In with result " + success);
 
@@ -117,7 +117,7 @@ public class Social {
 	 * This function is called when game center denied the authentication.
 	**/
 	private void OnPlayerDisconnected() {
-		this.initialCouroutineReady = true;
+		this.initialCoroutineReady = true;
 		this.isAuthenticated = false;
 		GameManager.instance.achievementsSetUpAuxiliarLists ();
 		GameManager.instance.debugEvents("Social: Sign-In Failed with error");
@@ -163,7 +163,7 @@ public class Social {
 		}
 
 		this.achievementsLoaded = true;
-		GameManager.instance.achievementsProcessAchievemetsFromGameService(socialAchievements);
+		GameManager.instance.achievementsProcessAchievementsFromGameService(socialAchievements);
 
 		GameManager.instance.achievementsSetUpAuxiliarLists ();
 	}

@@ -27,7 +27,7 @@ public class Timer : MonoBehaviour
         this.showupPowerUpActive = false;
         setStartingTimeForTimedLevel();
 
-        if (GameManager.instance.settingGetMaxVideoAdsPowerUpDay() > GameManager.instance.playerGetNumberOfVideoAdsForPowerUpsShwonToday())
+        if (GameManager.instance.settingGetMaxVideoAdsPowerUpDay() > GameManager.instance.playerGetNumberOfVideoAdsForPowerUpsShownToday())
         {
             this.freePowerUpCheck = true;
         } else {

@@ -104,7 +104,7 @@ public class BoardController : MonoBehaviour
 
         GameManager.instance.levelSetPlayedBoard(true);
 
-        GameManager.instance.playerIncremeaseNumberOfBoardsPlayed();
+        GameManager.instance.playerIncreaseNumberOfBoardsPlayed();
 
 
         // clean-up, just to make sure all panels are clear
@@ -164,7 +164,7 @@ public class BoardController : MonoBehaviour
         }
 
         // check hidden word free hint
-        this.hiddenWordFreeHintCounter = GameManager.instance.levelGetHiddeWordFreeHintNumberForLevel(level.getLevelID());
+        this.hiddenWordFreeHintCounter = GameManager.instance.levelGetHiddenWordFreeHintNumberForLevel(level.getLevelID());
         if (this.hiddenWordFreeHintCounter > 0)
         {
             this.boardControllerPuzzle.hiddenWordFreeHintEnabled();
@@ -1355,7 +1355,7 @@ public class BoardController : MonoBehaviour
         this.singleItemSalePanel.GetComponent<UIElement>().Hide(true);
         this.singleItemSalePanel.GetComponent<UIElement>().Show(false);
 
-        GameManager.instance.playerGetSingleItemShown(true);
+        GameManager.instance.playerSetSingleItemShown(true);
     }
 
     /// <summary>

@@ -670,8 +670,8 @@ public class GameManager : MonoBehaviour
     }
     public void loadAchievementsFromFile()
     {
-        TextAsset quesFile = Resources.Load<TextAsset>("ConfigFiles/Achievements");
-        AchievementLocal[] achievementsDataAux = JsonHelper.FromJson<AchievementLocal>(quesFile.text);
+        TextAsset achievementsFile = Resources.Load<TextAsset>("ConfigFiles/Achievements");
+        AchievementLocal[] achievementsDataAux = JsonHelper.FromJson<AchievementLocal>(achievementsFile.text);
         foreach (AchievementLocal newAchievement in achievementsDataAux)
         {
             achievements.addAchievement(newAchievement);
@@ -682,8 +682,8 @@ public class GameManager : MonoBehaviour
         inGameText = new Localization();
 
         TextAsset localeFile = Resources.Load<TextAsset>("Locale/Localization_" + setting.getLanguage());
-        Localization.LocalizationAux[] localizationEntyAux = JsonHelper.FromJson<Localization.LocalizationAux>(localeFile.text);
-        foreach (Localization.LocalizationAux newEntry in localizationEntyAux)
+        Localization.LocalizationAux[] localizationEntries = JsonHelper.FromJson<Localization.LocalizationAux>(localeFile.text);
+        foreach (Localization.LocalizationAux newEntry in localizationEntries)
         {
             inGameText.addLocalizationEntry(newEntry.getKey(), newEntry.getValue());
         }
@@ -805,7 +805,7 @@ public class GameManager : MonoBehaviour
     public void settingChangeSound(bool a)
     {
         setting.setSound(a);
-        questOnEnbaleDisableSound();
+        questOnEnableDisableSound();
     }
     public void settingChangeNotifications(bool a)
     {
@@ -890,7 +890,7 @@ public class GameManager : MonoBehaviour
 
     public int playerGetNumberOfBoardsPlayed() { return player.getNumberOfBoardsPlayed(); }
     public int playerGetNumberOfBoardsPlayedToday() { return player.getNumberOfBoardsPlayedToday(); }
-    public void playerIncremeaseNumberOfBoardsPlayed()
+    public void playerIncreaseNumberOfBoardsPlayed()
     {
         Answers.LogLevelStart();
         player.incrementNumberOfBoardsPlayed();
@@ -967,9 +967,9 @@ public class GameManager : MonoBehaviour
     public void playerIncrementStaticAdsClicked() { player.incrementStaticAdsClicked(1); }
 
     public int playerGetNumberOfVideoAdsWatched() { return player.getNumberOfVideoAdsWatched(); }
-    public int playerGetNumberOfVideoAdsForPowerUpsShwonToday() { return player.getVideoAdsPowerUpShownToday(); }
-    public int playerGetNumberOfVideoAdsForHiddenWordShwonToday() { return player.getVideoAdsHiddenWordShownToday(); }
-    public int playerGetNumberOfVideoAdsForContinueShwonToday() { return player.getVideoAdsContinueShownToday(); }
+    public int playerGetNumberOfVideoAdsForPowerUpsShownToday() { return player.getVideoAdsPowerUpShownToday(); }
+    public int playerGetNumberOfVideoAdsForHiddenWordShownToday() { return player.getVideoAdsHiddenWordShownToday(); }
+    public int playerGetNumberOfVideoAdsForContinueShownToday() { return player.getVideoAdsContinueShownToday(); }
     public void playerIncrementVideoAdsWatched() { player.incrementVideoAdsWatched(1); }
 
     public int playerGetNumberOfVideoAdsClicked() { return player.getNumberOfVideoAdsClicked(); }
@@ -990,8 +990,8 @@ public class GameManager : MonoBehaviour
     {
         if (playerGetRateUsPopUpCompleted() == false && player.getNumberOfBoardsPlayed() >= setting.getRateUsPopUpMinLevels())
         {
-            System.Nullable<System.DateTime> playerNextTimeForRateUsPopUp = player.getNextTimeForRateUsPopUp();
-            if (playerNextTimeForRateUsPopUp != null && playerNextTimeForRateUsPopUp.GetValueOrDefault() <= System.DateTime.UtcNow)
+            System.DateTime? playerNextTimeForRateUsPopUp = player.getNextTimeForRateUsPopUp();
+            if (playerNextTimeForRateUsPopUp != null && playerNextTimeForRateUsPopUp.Value <= System.DateTime.UtcNow)
                 return true;
         }
         return false;
@@ -1011,7 +1011,7 @@ public class GameManager : MonoBehaviour
     public System.DateTime playerGetNextTimeForSingleItemSale() { return player.getNextTimeForSingleItemSale(); }
     public void playerSetNextTimeForSingleItemSale(System.DateTime a) { player.setNextTimeForSingleItemSale(a); }
     public bool playerGetSingleItemShown() { return player.getSingleItemSaleShown(); }
-    public void playerGetSingleItemShown(bool a) { player.setSingleItemSaleShown(a); }
+    public void playerSetSingleItemShown(bool a) { player.setSingleItemSaleShown(a); }
     /*PACK METHODS*/
     private void packDeletePlayerPrefs()
     {
@@ -1083,12 +1083,12 @@ public class GameManager : MonoBehaviour
             return false;
         }
 
-        List<Level> packListAux = packAndLevelData[levelID / 1000].getLevels();
-        packListAux.Sort(delegate (Level x, Level y)
+        List<Level> levelListOfPack = packAndLevelData[levelID / 1000].getLevels();
+        levelListOfPack.Sort(delegate (Level x, Level y)
         {
             return (x.getPosition().CompareTo(y.getPosition()));
         });
-        if (levelID != packListAux[packListAux.Count - 1].getLevelID())
+        if (levelID != levelListOfPack[levelListOfPack.Count - 1].getLevelID())
         {
             return false;
         }
@@ -1603,16 +1603,16 @@ public class GameManager : MonoBehaviour
             return (x.getPosition().CompareTo(y.getPosition()));
         });
 
-        int indexOfMaxPackSeen = 0;
+        int lastUnlockedPackID = 0;
         foreach (Pack packAux in packListAux)
         {
             if (!packIsPackUnlocked(packAux.getPackID()))
                 continue;
 
-            indexOfMaxPackSeen = packAux.getPackID();
+            lastUnlockedPackID = packAux.getPackID();
         }
 
-        List<Level> levelListOfPack = packAndLevelData[indexOfMaxPackSeen].getLevels();
+        List<Level> levelListOfPack = packAndLevelData[lastUnlockedPackID].getLevels();
 
         //Ordenar la lista de niveles
         levelListOfPack.Sort(delegate (Level x, Level y)
@@ -1620,7 +1620,7 @@ public class GameManager : MonoBehaviour
             return (x.getPosition().CompareTo(y.getPosition()));
         });
 
-        int indexOfMaxLevelSeen = -1;
+        int lastCompletedLevelID = -1;
         foreach (Level levelAux in levelListOfPack)
         {
             if (levelAux == null)
@@ -1631,11 +1631,11 @@ public class GameManager : MonoBehaviour
             }
             else
             {
-                indexOfMaxLevelSeen = levelAux.getLevelID();
+                lastCompletedLevelID = levelAux.getLevelID();
             }
         }
 
-        return levelGetNextLevelOpeningPack(indexOfMaxLevelSeen);
+        return levelGetNextLevelOpeningPack(lastCompletedLevelID);
     }
     /*Other Utility*/
     public List<string> levelGetWordsForALevelFromDictionary(int levelID)
@@ -1678,7 +1678,7 @@ public class GameManager : MonoBehaviour
         return inGameText.getAlphabet();
     }
 
-    public int levelGetHiddeWordFreeHintNumberForLevel(int levelID)
+    public int levelGetHiddenWordFreeHintNumberForLevel(int levelID)
     {
         int iter = 0;
         foreach (string packAux in setting.getHiddenWordFreeHintsPackList().Split(';'))
@@ -1922,7 +1922,7 @@ public class GameManager : MonoBehaviour
     {
         if (packID == 0)
             return 0f;
-        return (((float)progression.getShapeStatusPerPack(packID.ToString("00")))) / (((float)packGetLevelsOfPack(packID).Count));
+        return (float)progression.getShapeStatusPerPack(packID.ToString("00")) / packGetLevelsOfPack(packID).Count;
     }
     public int progressionGetLevelBestTime(int levelID) { return progression.getBestTimeOfLevel(levelID); }
     public int progressionGetNumberOfShapes() { return progression.getNumberOfShapes(); }
@@ -1938,7 +1938,7 @@ public class GameManager : MonoBehaviour
     public List<string> progressionGetListOfQuestWithProgressionAndNotClaimedReward() { return progression.getListOfQuestWithProgressionAndNotClaimedReward(); }
     public DateTime progressionGetLastUnlockDateOfAQuest() { return progression.getLastUnlockDateOfAQuest(); }
     public int progressionGetLastUnlockIDOfAQuest() { return progression.getLastUnlockIDOfAQuest(); }
-    public void progressionResetProgresseionOfUnlockedQuest() { progression.resetProgresseionOfUnlockedQuest(); }
+    public void progressionResetProgressionOfUnlockedQuest() { progression.resetProgressionOfUnlockedQuest(); }
     /*QUEST METHODS*/
     private void questDeletePlayerPrefs()
     {
@@ -2025,7 +2025,7 @@ public class GameManager : MonoBehaviour
     {
         quests.processVideoAdWatched();
     }
-    public void questOnRoulettedUsed()
+    public void questOnRouletteUsed()
     {
         quests.processRouletteUsed();
     }
@@ -2037,7 +2037,7 @@ public class GameManager : MonoBehaviour
     {
         quests.processVisitToHelp();
     }
-    public void questOnEnbaleDisableSound()
+    public void questOnEnableDisableSound()
     {
         quests.processEnableDisableAudio();
     }
@@ -2061,7 +2061,7 @@ public class GameManager : MonoBehaviour
     {
         quests.processVisitInstagramPage();
     }
-    public void questOnShareOnSocialNetoworks()
+    public void questOnShareOnSocialNetworks()
     {
         quests.processShareOnSocialNetworks();
     }
@@ -2117,7 +2117,7 @@ public class GameManager : MonoBehaviour
 
             if (packAndLevelData.ContainsKey(int.Parse(keyArray[1]) / 1000))
             {
-                if (int.Parse(keyArray[1]) / 1000 == 99)
+                if (int.Parse(keyArray[1]) / 1000 == DEBUG_PACK_ID)
                 {
                     debugEvents("Debug");
                 }
@@ -2198,9 +2198,9 @@ public class GameManager : MonoBehaviour
 
         social.reportAchievementProgress(achievementSKU, steps);
     }
-    public void achievementsProcessAchievemetsFromGameService(List<AchievementLocal> achievementsFromGameService)
+    public void achievementsProcessAchievementsFromGameService(List<AchievementLocal> achievementsFromGameService)
     {
-        achievements.processAchivementsFromGameServices(achievementsFromGameService);
+        achievements.processAchievementsFromGameServices(achievementsFromGameService);
     }
     public void achievementsSetUpAuxiliarLists()
     {
@@ -2213,12 +2213,12 @@ public class GameManager : MonoBehaviour
 
         achievements.processAchievementsFromMainMenu(packOpen);
     }
-    public void achievementsOnLevelComplete(bool complete, Level.LevelType type, int time, int wordsFound, int letterHintPowerUps, int wordHintPowerUps, int shufflePowerUps, bool shapeUnlocked)
+    public void achievementsOnLevelComplete(bool complete, Level.LevelType type, int time, int wordsFound, int letterHintPowerUps, int timePowerUps, int shufflePowerUps, bool shapeUnlocked)
     {
         if (!socialGameServicesReady())//Para que de tiempo a cargar todos los datos
             return;
 
-        achievements.processAchievementsFromLevel(complete, type, time, wordsFound, letterHintPowerUps, wordHintPowerUps, shufflePowerUps, shapeUnlocked);
+        achievements.processAchievementsFromLevel(complete, type, time, wordsFound, letterHintPowerUps, timePowerUps, shufflePowerUps, shapeUnlocked);
     }
     public void achievementsShowAchievementsUI()
     {
@@ -2728,16 +2728,16 @@ public class GameManager : MonoBehaviour
         greyCurtain = Instantiate(greyCurtainPrefab);
         greyCurtain.transform.SetParent(GameObject.FindGameObjectWithTag("Canvas").transform, false);
 
-        SharedGreyCurtain greyCurtainPrefabScript = greyCurtain.GetComponent<SharedGreyCurtain>();
-        greyCurtainPrefabScript.onShowUp(continueButtonActive);
+        SharedGreyCurtain greyCurtainScript = greyCurtain.GetComponent<SharedGreyCurtain>();
+        greyCurtainScript.onShowUp(continueButtonActive);
     }
     public void onCloseGreyCurtain()
     {
         if (greyCurtain == null)
             return;
 
-        SharedGreyCurtain greyCurtainPrefabScript = greyCurtain.GetComponent<SharedGreyCurtain>();
-        greyCurtainPrefabScript.onCloseDown();
+        SharedGreyCurtain greyCurtainScript = greyCurtain.GetComponent<SharedGreyCurtain>();
+        greyCurtainScript.onCloseDown();
     }
     public void onDestroyGreyCurtain()
     {
@@ -2765,18 +2765,18 @@ public class GameManager : MonoBehaviour
     }
     public void submitGoogleAnalyticsTransaction(string transactionID, string itemID, float revenue, string currencyCode)
     {
-        googleAnalytics.LogItem(transactionID, itemID, itemID, "In-App", (double)revenue, 1, currencyCode);
-        googleAnalytics.LogTransaction(transactionID, itemID, (double)revenue, 0, 0, currencyCode);
+        googleAnalytics.LogItem(transactionID, itemID, itemID, "In-App", revenue, 1, currencyCode);
+        googleAnalytics.LogTransaction(transactionID, itemID, revenue, 0, 0, currencyCode);
 
         submitKochavaAnalyticsTransaction(transactionID, itemID, revenue, currencyCode);
     }
     //Debido a kochava dejas de ser un seguimiento google analytics y pasas a ser un seguimiento kochava valiendo los eventos solo en firebase
-    public void submitKochavaAnalyticsTransaction(string transactionID, string itemID, float revenue, string currencyCod)
+    public void submitKochavaAnalyticsTransaction(string transactionID, string itemID, float revenue, string currencyCode)
     {
         Tracker.SendEvent(new Kochava.Event(Kochava.EventType.Purchase)
         {
             price = revenue,
-            currency = currencyCod,
+            currency = currencyCode,
             name = itemID
         });
     }

@@ -330,37 +330,37 @@ public class UIManager : MonoBehaviour
     public void onTapOnFacebookShareOnLevelComplete()
     {
         socialSharing.FacebookShareLevelScore();
-        GameManager.instance.questOnShareOnSocialNetoworks();
+        GameManager.instance.questOnShareOnSocialNetworks();
     }
 
     public void onTapOnTwitterShareOnLevelComplete()
     {
         socialSharing.TwitterShareLevelScore();
-        GameManager.instance.questOnShareOnSocialNetoworks();
+        GameManager.instance.questOnShareOnSocialNetworks();
     }
 
     public void onTapOnFacebookShareOnShapeUnlocked()
     {
         socialSharing.FacebookShareShapeUnlocked();
-        GameManager.instance.questOnShareOnSocialNetoworks();
+        GameManager.instance.questOnShareOnSocialNetworks();
     }
 
     public void onTapOnTwitterShareOnShapeUnlocked()
     {
         socialSharing.TwitterShareShapeUnlocked();
-        GameManager.instance.questOnShareOnSocialNetoworks();
+        GameManager.instance.questOnShareOnSocialNetworks();
     }
 
     public void onTapOnFacebookShareOnQuestCompleted()
     {
         socialSharing.FacebookShareQuestCompleted(getQuestShared());
-        GameManager.instance.questOnShareOnSocialNetoworks();
+        GameManager.instance.questOnShareOnSocialNetworks();
     }
 
     public void onTapOnTwitterShareOnQuestCompleted()
     {
         socialSharing.TwitterShareQuestCompleted(getQuestShared());
-        GameManager.instance.questOnShareOnSocialNetoworks();
+        GameManager.instance.questOnShareOnSocialNetworks();
     }
     #endregion
 

@@ -808,7 +808,7 @@ public class MainMenuController : MonoBehaviour {
 				singleItemSalePanel.GetComponent<UIElement>().Hide(true);
 				singleItemSalePanel.GetComponent<UIElement>().Show(false);
 
-				GameManager.instance.playerGetSingleItemShown (true);
+				GameManager.instance.playerSetSingleItemShown (true);
 				break;
 			}
 		} else {
