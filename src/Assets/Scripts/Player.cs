@@ -819,8 +819,8 @@ public class Player
 	public void setLastConnectionDate(DateTime currentConnection)
 	{
 		//Check if difference between currentDate and lastDate
-		DateTime lastConnectionDateMinusOne = new DateTime(lastConnectionDate.Year, lastConnectionDate.Month, lastConnectionDate.Day, 23, 59, 59);
-		if((currentConnection - lastConnectionDateMinusOne).TotalDays > 0)
+		DateTime endOfLastConnectionDay = new DateTime(lastConnectionDate.Year, lastConnectionDate.Month, lastConnectionDate.Day, 23, 59, 59);
+		if((currentConnection - endOfLastConnectionDay).TotalDays > 0)
 		{
 			//Day - day: Reset ads and other counter(s)
 

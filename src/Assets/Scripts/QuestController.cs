@@ -36,10 +36,10 @@ public class QuestController
 		if (q == null)
 			return;
 		
-		foreach(Quest Q in this.quests){
-			if (Q.getQuestID () == q.getQuestID ()) {
-				Q.setQuest (q.questToString ());
-				Q.saveQuestToPlayerPrefs ();
+		foreach(Quest existingQuest in this.quests){
+			if (existingQuest.getQuestID () == q.getQuestID ()) {
+				existingQuest.setQuest (q.questToString ());
+				existingQuest.saveQuestToPlayerPrefs ();
 				return;
 			}
 		}
@@ -403,10 +403,10 @@ public class QuestController
 				}				
 				break;
 			}
-			// Ghosts Busted
-			case QuestType.POWER_UP_GHOST_BUSTED:
+			// Time Used
+			case QuestType.POWER_UP_TIME_USED:
 			{
-				if (type == default(PowerUp.PowerUpType))
+				if (type == PowerUp.PowerUpType.time)
 				{
 					q.incrementProgress(amount);
 				}				
@@ -421,8 +421,8 @@ public class QuestController
 				}				
 				break;
 			}
-			// Free Letter Used
-			case QuestType.POWER_UP_FREE_LETTER_USED:
+			// Freeze Used
+			case QuestType.POWER_UP_FREEZE_USED:
 			{
 				if (type == PowerUp.PowerUpType.freeze)
 				{
@@ -717,7 +717,7 @@ public class QuestController
 		if (GameManager.PLATFORM == "debug") {
 			if ((System.DateTime.UtcNow - this.lastUnlockedDate).TotalSeconds >= 10) {
 				this.lastUnlockedDate = System.DateTime.UtcNow;
-				GameManager.instance.progressionResetProgresseionOfUnlockedQuest ();
+				GameManager.instance.progressionResetProgressionOfUnlockedQuest ();
 	
 				bool foundedLastUnlockedQuest = false;
 				foreach (Quest q in this.quests) {
@@ -735,7 +735,7 @@ public class QuestController
 		} else if (this.lastUnlockedDate.Date != System.DateTime.UtcNow.Date)
 		{
 			this.lastUnlockedDate = System.DateTime.UtcNow;
-			GameManager.instance.progressionResetProgresseionOfUnlockedQuest();
+			GameManager.instance.progressionResetProgressionOfUnlockedQuest();
 
 			bool foundedLastUnlockedQuest = false;
 			foreach (Quest q in this.quests)

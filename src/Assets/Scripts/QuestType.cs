@@ -28,9 +28,9 @@ public static class QuestType
 	public const int POWER_UPS_USED = 23;
 	public const int POWER_UP_LETTER_HINTS_USED = 24;
 	public const int POWER_UP_SHUFFLE_USED = 25;
-	public const int POWER_UP_GHOST_BUSTED = 26;
+	public const int POWER_UP_TIME_USED = 26;
 	public const int POWER_UP_GHOST_BUSTER_USED = 27;
-	public const int POWER_UP_FREE_LETTER_USED = 28;
+	public const int POWER_UP_FREEZE_USED = 28;
 	public const int POWER_UP_CATCH_EM_USED = 29;
 	public const int POWER_UP_REVEAL_LETTERS_USED = 30;
 	public const int UNLOCK_SHAPE = 31;

@@ -86,12 +86,12 @@ public class Store : IStoreListener
 		item.setItem(itemData);         
         if (item == null)
             return;          
-        foreach (StoreItem store in storeItems)
+        foreach (StoreItem existing in storeItems)
         {
-            if (store.getStoreSku() == dataAux[0])
+            if (existing.getStoreSku() == dataAux[0])
             {
-                store.setItem(itemData);
-                store.saveStoreItemToPlayerPrefs();
+                existing.setItem(itemData);
+                existing.saveStoreItemToPlayerPrefs();
                 return;
             }
         }        
@@ -118,13 +118,13 @@ public class Store : IStoreListener
         // Create a builder, first passing in a suite of Unity provided stores.
         var module = StandardPurchasingModule.Instance();
 		var builder = ConfigurationBuilder.Instance(module);
-		foreach (StoreItem store in storeItems) 
+		foreach (StoreItem item in storeItems) 
 		{
-			if (store.getType () == "consumable") 
+			if (item.getType () == "consumable") 
 			{
-				builder.AddProduct (store.getStoreSku (), ProductType.Consumable);
+				builder.AddProduct (item.getStoreSku (), ProductType.Consumable);
 			} else {
-				builder.AddProduct (store.getStoreSku (), ProductType.NonConsumable);
+				builder.AddProduct (item.getStoreSku (), ProductType.NonConsumable);
 			}
 		}
 

@@ -199,19 +199,19 @@ public class QuestButton : MonoBehaviour {
 			return GameManager.instance.localeGetTextByKey ("txt_quest_4x_title").Replace ("%s", this.quest.getSteps ().ToString ()).Replace ("%t", "rush");
 		case QuestConst.QUEST_TYPE_SOLVE_ANY_GAMES_SHUFFLE_MADNESS_FANTASTIC:
 			return GameManager.instance.localeGetTextByKey ("txt_quest_4x_title").Replace ("%s", this.quest.getSteps ().ToString ()).Replace ("%t", "shuffle");
-		case QuestConst.QUEST_TYPE_USE_X_DIFFERENT_HINT_MODES_IN_A_LONG_SESSION:
+		case QuestConst.QUEST_TYPE_USE_X_POWER_UP_LETTER_HINT:
 			return GameManager.instance.localeGetTextByKey ("txt_quest_5x_title").Replace ("%s", this.quest.getSteps ().ToString ()).Replace ("%t", GameManager.instance.localeGetTextByKey ("txt_powerup_letterHint"));
-		case QuestConst.QUEST_TYPE_USE_X_DIFFERENT_HINT_MODES_IN_A_LONG_SESSION_TOO:
+		case QuestConst.QUEST_TYPE_USE_X_POWER_UP_SHUFFLE:
 			return GameManager.instance.localeGetTextByKey ("txt_quest_5x_title").Replace ("%s", this.quest.getSteps ().ToString ()).Replace ("%t", GameManager.instance.localeGetTextByKey ("txt_powerup_shuffle"));
-		case QuestConst.QUEST_TYPE_USE_X_DIFFERENT_HINT_MODES_IN_A_LONG_SESSION_YET:
+		case QuestConst.QUEST_TYPE_USE_X_POWER_UP_TIME:
 			return GameManager.instance.localeGetTextByKey ("txt_quest_5x_title").Replace ("%s", this.quest.getSteps ().ToString ()).Replace ("%t", GameManager.instance.localeGetTextByKey ("txt_powerup_time"));
-		case QuestConst.QUEST_TYPE_USE_X_DIFFERENT_HINT_MODES_IN_A_LONG_SESSION_AGAIN:
+		case QuestConst.QUEST_TYPE_USE_X_POWER_UP_GHOSTBUSTER:
 			return GameManager.instance.localeGetTextByKey ("txt_quest_5x_title").Replace ("%s", this.quest.getSteps ().ToString ()).Replace ("%t", GameManager.instance.localeGetTextByKey ("txt_powerup_ghostbuster"));
-		case QuestConst.QUEST_TYPE_USE_X_DIFFERENT_HINT_MODES_IN_A_LONG_SESSION_ONE_LAST_TIME:
+		case QuestConst.QUEST_TYPE_USE_X_POWER_UP_FREEZE:
 			return GameManager.instance.localeGetTextByKey ("txt_quest_5x_title").Replace ("%s", this.quest.getSteps ().ToString ()).Replace ("%t", GameManager.instance.localeGetTextByKey ("txt_powerup_freeze"));
-		case QuestConst.QUEST_TYPE_USE_X_DIFFERENT_HINT_MODES_IN_A_LONG_SESSION_NO_ONE_LAST_TIME:
+		case QuestConst.QUEST_TYPE_USE_X_POWER_UP_CATCHEM:
 			return GameManager.instance.localeGetTextByKey ("txt_quest_5x_title").Replace ("%s", this.quest.getSteps ().ToString ()).Replace ("%t", GameManager.instance.localeGetTextByKey ("txt_powerup_catchem"));
-		case QuestConst.QUEST_TYPE_USE_X_DIFFERENT_HINT_MODES_IN_A_LONG_SESSION_MORE_ONE_TIME:
+		case QuestConst.QUEST_TYPE_USE_X_POWER_UP_SHOWUP:
 			return GameManager.instance.localeGetTextByKey ("txt_quest_5x_title").Replace ("%s", this.quest.getSteps ().ToString ()).Replace ("%t", GameManager.instance.localeGetTextByKey ("txt_powerup_showup"));
 		default:
 			return GameManager.instance.localeGetTextByKey ("txt_quest_" + this.quest.getType().ToString() + "_title").Replace ("%s", this.quest.getSteps ().ToString ());

@@ -96,11 +96,11 @@ public class QuestCompletedPopUp : MonoBehaviour {
 			return GameManager.instance.localeGetTextByKey ("txt_quest_4x_title").Replace ("%s", this.quest.getSteps ().ToString ()).Replace ("%t", "rush");
 		case QuestConst.QUEST_TYPE_SOLVE_ANY_GAMES_SHUFFLE_MADNESS_FANTASTIC:
 			return GameManager.instance.localeGetTextByKey ("txt_quest_4x_title").Replace ("%s", this.quest.getSteps ().ToString ()).Replace ("%t", "shuffle");
-		case QuestConst.QUEST_TYPE_USE_X_DIFFERENT_HINT_MODES_IN_A_LONG_SESSION:
+		case QuestConst.QUEST_TYPE_USE_X_POWER_UP_LETTER_HINT:
 			return GameManager.instance.localeGetTextByKey ("txt_quest_5x_title").Replace ("%s", this.quest.getSteps ().ToString ()).Replace ("%t", GameManager.instance.localeGetTextByKey ("txt_powerup_hint"));
-		case QuestConst.QUEST_TYPE_USE_X_DIFFERENT_HINT_MODES_IN_A_LONG_SESSION_TOO:
+		case QuestConst.QUEST_TYPE_USE_X_POWER_UP_SHUFFLE:
 			return GameManager.instance.localeGetTextByKey ("txt_quest_5x_title").Replace ("%s", this.quest.getSteps ().ToString ()).Replace ("%t", GameManager.instance.localeGetTextByKey ("txt_powerup_shuffle"));
-		case QuestConst.QUEST_TYPE_USE_X_DIFFERENT_HINT_MODES_IN_A_LONG_SESSION_YET:
+		case QuestConst.QUEST_TYPE_USE_X_POWER_UP_TIME:
 			return GameManager.instance.localeGetTextByKey ("txt_quest_5x_title").Replace ("%s", this.quest.getSteps ().ToString ()).Replace ("%t", GameManager.instance.localeGetTextByKey ("txt_powerup_time"));
 		default:
 			return GameManager.instance.localeGetTextByKey ("txt_quest_" + this.quest.getType().ToString() + "_title").Replace ("%s", this.quest.getSteps ().ToString ());

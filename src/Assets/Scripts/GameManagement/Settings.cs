@@ -1232,6 +1232,4 @@ public class Settings
         // Set new Language
         setLanguage(newLanguage);
     }
-
-    private static Dictionary<string, int> vo;
 }

@@ -108,26 +108,26 @@ public class Level : IComparable<Level>
 
     public void setLevel (string levelData)
     {
-        string[] aux = levelData.Split(';');
+        string[] levelValues = levelData.Split(';');
         try
         {
-            setLevelID(int.Parse(aux[0]));
-            setTypeBoard(aux[1]);
-            setDirections(aux[2]);
-            setAmountOfWords(int.Parse(aux[3]));
-            setAmountOfHiddenWords(int.Parse(aux[4]));
-            setPX(int.Parse(aux[5]));
-            setPY(int.Parse(aux[6]));
-            setPosition(int.Parse(aux[7]));
-            setTimeLimit(int.Parse(aux[8]));
-            setTimeForRush(int.Parse(aux[9]));
-            setTimeForGhost(int.Parse(aux[10]));
-            setTimeForArcade(int.Parse(aux[11]));
-            setRatioOfHiddenLetters(int.Parse(aux[12]));
-            setRatioOfCrossingWords(int.Parse(aux[13]));
-            setRatioOfShapes(int.Parse(aux[14]));
-            setConfigOfJumpingStaplers(aux[15].Replace('_', ';'));
-            setConfigOfDoubleLetters(aux[16].Replace('_', ';'));
+            setLevelID(int.Parse(levelValues[0]));
+            setTypeBoard(levelValues[1]);
+            setDirections(levelValues[2]);
+            setAmountOfWords(int.Parse(levelValues[3]));
+            setAmountOfHiddenWords(int.Parse(levelValues[4]));
+            setPX(int.Parse(levelValues[5]));
+            setPY(int.Parse(levelValues[6]));
+            setPosition(int.Parse(levelValues[7]));
+            setTimeLimit(int.Parse(levelValues[8]));
+            setTimeForRush(int.Parse(levelValues[9]));
+            setTimeForGhost(int.Parse(levelValues[10]));
+            setTimeForArcade(int.Parse(levelValues[11]));
+            setRatioOfHiddenLetters(int.Parse(levelValues[12]));
+            setRatioOfCrossingWords(int.Parse(levelValues[13]));
+            setRatioOfShapes(int.Parse(levelValues[14]));
+            setConfigOfJumpingStaplers(levelValues[15].Replace('_', ';'));
+            setConfigOfDoubleLetters(levelValues[16].Replace('_', ';'));
         }
         catch (IndexOutOfRangeException)
         {
