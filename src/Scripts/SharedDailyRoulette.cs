@@ -48,7 +48,7 @@ public class SharedDailyRoulette : MonoBehaviour {
 	private int randomTime;
 	private int itemNumber;
 	private string winner;
-	private int finalPrice;
+	private int rewardAmount;
 
 
 	public void setUp () {
@@ -107,23 +107,23 @@ public class SharedDailyRoulette : MonoBehaviour {
 			rewardDay = 0;
 		}
 
-		int randomFor = Random.Range (0, 100);
-		if (randomFor < int.Parse(configProbabilities [0])) {
+		int roll = Random.Range (0, 100);
+		if (roll < int.Parse(configProbabilities [0])) {
 			itemNumber = Random.Range (0, 3) * 2;
 			winner = "one";
-			finalPrice = int.Parse (configRewards [0]) * int.Parse (configMultipliers [rewardDay]);
-		} else if (randomFor >= int.Parse(configProbabilities [0]) && randomFor < int.Parse(configProbabilities [0]) + int.Parse(configProbabilities [1])) {
+			rewardAmount = int.Parse (configRewards [0]) * int.Parse (configMultipliers [rewardDay]);
+		} else if (roll >= int.Parse(configProbabilities [0]) && roll < int.Parse(configProbabilities [0]) + int.Parse(configProbabilities [1])) {
 			if (Random.Range (0, 2) == 0) {
 				itemNumber = 1;
 			} else {
 				itemNumber = 3;
 			}
 			winner = "two";
-			finalPrice = int.Parse (configRewards [1]) * int.Parse (configMultipliers [rewardDay]);
+			rewardAmount = int.Parse (configRewards [1]) * int.Parse (configMultipliers [rewardDay]);
 		} else {
 			itemNumber = portions.Length - 1;
 			winner = "three";
-			finalPrice = int.Parse (configRewards [2]) * int.Parse (configMultipliers [rewardDay]);
+			rewardAmount = int.Parse (configRewards [2]) * int.Parse (configMultipliers [rewardDay]);
 		}
 			
 	}
@@ -167,7 +167,7 @@ public class SharedDailyRoulette : MonoBehaviour {
 		}
 
 		alreadySpin = true;
-		GameManager.instance.submitGoogleAnalytics (true, "DailyRoulette", GameManager.instance.playerGetRouletteDailyDay ().ToString (), finalPrice.ToString(), 1);
+		GameManager.instance.submitGoogleAnalytics (true, "DailyRoulette", GameManager.instance.playerGetRouletteDailyDay ().ToString (), rewardAmount.ToString(), 1);
 		GameManager.instance.questOnRouletteUsed ();
 		randomTime = Random.Range (3, 7);
 		float maxAngle = 360 * randomTime + (itemNumber * anglePerItem);
@@ -202,7 +202,7 @@ public class SharedDailyRoulette : MonoBehaviour {
 			adsClaimPanel.SetActive (false);
 			noAdsClaimPanel.SetActive (true);
 		}
-		rightRewardSecondPanelAmount.text = "x" + finalPrice.ToString ();
+		rightRewardSecondPanelAmount.text = "x" + rewardAmount.ToString ();
 		secondPanel.Show(false);
 	}
 
@@ -210,10 +210,10 @@ public class SharedDailyRoulette : MonoBehaviour {
 		int initialCoins = GameManager.instance.playerGetHardCurrencyBalance ();
 		animationCoins.SetActive(true);
 		coinsPanel.Play ("coins_balance-board");
-		DOTween.To(x=> coinsBalance.text = ((int)x).ToString(), (float)initialCoins, (float)(initialCoins+finalPrice), 2f);
-		GameManager.instance.playerAddHardCurrencyBalance (finalPrice);
-		GameManager.instance.submitFirebaseVirtualCurrencyEvent (true, "hardCurrency", "dailyReward", finalPrice);
-		GameManager.instance.submitUnityAnalyticsVirtualCurrencyEvent (true, "hardCurrency", "dailyReward", finalPrice);
+		DOTween.To(x=> coinsBalance.text = ((int)x).ToString(), initialCoins, initialCoins+rewardAmount, 2f);
+		GameManager.instance.playerAddHardCurrencyBalance (rewardAmount);
+		GameManager.instance.submitFirebaseVirtualCurrencyEvent (true, "hardCurrency", "dailyReward", rewardAmount);
+		GameManager.instance.submitUnityAnalyticsVirtualCurrencyEvent (true, "hardCurrency", "dailyReward", rewardAmount);
 		GameManager.instance.playerSetRouletteDailyDay ((currentDay + 1) % configMultipliers.Length);
 		GameManager.instance.playerSetRouletteDailyLastDay (System.DateTime.Today);
 		yield return new WaitForSeconds (2.5f);
@@ -237,7 +237,7 @@ public class SharedDailyRoulette : MonoBehaviour {
 			rightRewardThirdPanelIcon.sprite = Resources.Load<Sprite>("Sprites/Icons/img_coin_3_55");
 			leftRewardThirdPanelAmount.text = "x" + configRewards[2];
 		}
-		rightRewardThirdPanelAmount.text = "x" + finalPrice.ToString ();
+		rightRewardThirdPanelAmount.text = "x" + rewardAmount.ToString ();
 		if (isDoubledWithAds == false) {
 			doubledWithAds.SetActive (false);
 		} else {
@@ -263,7 +263,7 @@ public class SharedDailyRoulette : MonoBehaviour {
 		} else if (currentStage == 2) {
 			currentStage = 0;
 			if (isDoubledWithAds == true) {
-				finalPrice *= 2;
+				rewardAmount *= 2;
 			}
 			StartCoroutine(runAnimationsSecondPanel ());
 		} else if (currentStage == 3) {

@@ -9,9 +9,9 @@ public class SharedDailyRoulettePortion : MonoBehaviour {
 	public TextMeshProUGUI coinsReward = null;
 	public Image coins = null;
 
-	public void setUp(int numberOfCoins, int priceOrder) {
+	public void setUp(int numberOfCoins, int rewardTier) {
 		coinsReward.text = "x" + numberOfCoins.ToString ();
-		coins.sprite = Resources.Load<Sprite>("Sprites/Icons/img_coin_" + priceOrder.ToString() + "_55");
+		coins.sprite = Resources.Load<Sprite>("Sprites/Icons/img_coin_" + rewardTier.ToString() + "_55");
 	}
 
 }

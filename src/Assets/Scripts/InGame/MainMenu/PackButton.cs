@@ -37,7 +37,7 @@ public class PackButton : MonoBehaviour {
 
 		if (idleAnimTime <= 0f) {
 
-			switch (UnityEngine.Random.Range (0, 5) % 5) {
+			switch (UnityEngine.Random.Range (0, 5)) {
 			case 0:
 				packBoxElements.transform.DORotate (new Vector3 (0f, 0f, 5f), 0f);
 				break;
@@ -89,7 +89,7 @@ public class PackButton : MonoBehaviour {
 				priceLabel.text = GameManager.instance.packGetPackPrice (packID).ToString ();
 			}
 
-			switch (UnityEngine.Random.Range (0, 5) % 5) {
+			switch (UnityEngine.Random.Range (0, 5)) {
 			case 0:
 				packBoxElements.transform.Rotate (0f, 0f, 5f);
 				break;
