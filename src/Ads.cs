@@ -390,7 +390,7 @@ public class Ads : MonoBehaviour
         continueVideo = false;
     }
 
-    void RewardedVideoAdClickedEvent(IronSourcePlacement s)
+    void RewardedVideoAdClickedEvent(IronSourcePlacement placement)
     {
 
         GameManager.instance.debugEvents("Ads: Rewarded clicked");

@@ -14,14 +14,14 @@ public class SettingsManager : MonoBehaviour
 	void Start ()
 	{
 		var rectTransform = contentPanel.gameObject.transform as RectTransform;
-		var canvasSizeDelta = rectTransform.anchoredPosition;
-		canvasSizeDelta.y -= rectTransform.rect.height;
-		rectTransform.anchoredPosition = canvasSizeDelta;
+		var panelPosition = rectTransform.anchoredPosition;
+		panelPosition.y -= rectTransform.rect.height;
+		rectTransform.anchoredPosition = panelPosition;
 
 		var rectTransformLanguage = contentPanelLanguage.gameObject.transform as RectTransform;
-		var canvasSizeDeltaLanguage = rectTransformLanguage.anchoredPosition;
-		canvasSizeDeltaLanguage.x -= rectTransformLanguage.rect.width;
-		rectTransformLanguage.anchoredPosition = canvasSizeDeltaLanguage;
+		var languagePanelPosition = rectTransformLanguage.anchoredPosition;
+		languagePanelPosition.x -= rectTransformLanguage.rect.width;
+		rectTransformLanguage.anchoredPosition = languagePanelPosition;
 
 		assignLanguageFlags (GameManager.instance.settingGetLanguage ());
 
@@ -44,7 +44,7 @@ public class SettingsManager : MonoBehaviour
 		string[] listLanguages = GameManager.LANGUAGE_LIST.Split (';');
 		foreach (var item in listLanguages) {
 			if (item != lang) {
-				GameObject newLangButton = (GameObject) Instantiate (langButtonPrefab);
+				GameObject newLangButton = Instantiate (langButtonPrefab);
 				LanguageButton newLangButtonScript = newLangButton.GetComponent<LanguageButton> ();
 				newLangButtonScript.setLanguage (item);
 				newLangButton.GetComponent<Image> ().sprite = Resources.Load<Sprite> ("Sprites/Icons/img_flag_" + item);
@@ -75,9 +75,7 @@ public class SettingsManager : MonoBehaviour
 		}
 		bool isHidden = contentPanel.GetBool ("isHidden");
 		if (isHidden == false) {
-			if (isHidden == false) {
-				contentPanelLanguage.SetBool ("isHidden", true);
-			}
+			contentPanelLanguage.SetBool ("isHidden", true);
 			contentPanel.SetBool("isHidden", !isHidden);
 		}
 	}

@@ -74,8 +74,8 @@ public class QuestButton : MonoBehaviour {
 				emptyBar.gameObject.SetActive (false);
 				completedBar.gameObject.SetActive (false);
 
-				buttonNotYet.gameObject.SetActive (false);
-				buttonClaim.gameObject.SetActive (false);
+				buttonNotYet.SetActive (false);
+				buttonClaim.SetActive (false);
 
 				panelReward.SetActive (true);
 				setUpRewards ();
@@ -109,7 +109,7 @@ public class QuestButton : MonoBehaviour {
 
 					questProgress.text = quest.getSteps().ToString() + "/" + quest.getSteps().ToString();
 
-					buttonNotYet.gameObject.SetActive (false);
+					buttonNotYet.SetActive (false);
 
 					questButton.allowMultipleClicks = false;
 					questButton.EnableButton ();
@@ -132,7 +132,7 @@ public class QuestButton : MonoBehaviour {
 					emptyBar.GetComponent<Scrollbar> ().size = progress;
 					questProgress.text = quest.getProgress().ToString() + "/" + quest.getSteps().ToString();
 
-					buttonClaim.gameObject.SetActive (false);
+					buttonClaim.SetActive (false);
 
 
 					questButton.allowMultipleClicks = true;
@@ -250,12 +250,8 @@ public class QuestButton : MonoBehaviour {
 
 		if (quest == null) {
 
-			UIManager uiManager = null;
-
-			if (uiManager == null) {
-				var go = GameObject.FindGameObjectWithTag ("UIManager");
-				uiManager = (UIManager)go.GetComponent (typeof(UIManager));
-			}
+			var go = GameObject.FindGameObjectWithTag ("UIManager");
+			UIManager uiManager = (UIManager)go.GetComponent (typeof(UIManager));
 
 			uiManager.onTapOnQuestInfo();
 			return;

@@ -85,9 +85,9 @@ public class SharedSpecialSalePanel : MonoBehaviour {
 
 	public void onCloseButtonPressed() {
 		this.gameObject.GetComponent<DoozyUI.UIElement> ().Hide (false);
-		GameObject uiManager = GameObject.FindGameObjectWithTag ("UIManager");
-		UIManager dUI = (UIManager)uiManager.GetComponent (typeof(UIManager));
-		dUI.onTapOnCloseSingleItemSalePopUp (this.shopPackID);
+		GameObject uiManagerObject = GameObject.FindGameObjectWithTag ("UIManager");
+		UIManager uiManager = (UIManager)uiManagerObject.GetComponent (typeof(UIManager));
+		uiManager.onTapOnCloseSingleItemSalePopUp (this.shopPackID);
 	}
 
 }

@@ -62,7 +62,7 @@ public class SocialSharing {
 		string title = GameManager.instance.localeGetTextByKey ("txt_share_shape_unlocked_title");
 
 		string description = GameManager.instance.localeGetTextByKey ("txt_share_shape_unlocked_body");
-		description = description.Replace("%X%",((GameManager.instance.packGetPackShapeID (GameManager.instance.levelGetCurrentLevelID () / 1000))).ToString().Replace("000",string.Empty));
+		description = description.Replace("%X%",GameManager.instance.packGetPackShapeID (GameManager.instance.levelGetCurrentLevelID () / 1000).Replace("000",string.Empty));
 		string link = GameManager.instance.localeGetTextByKey ("txt_share_description");
 
 		string refLink = "http://game-studio.example/sharing_images/shape_unlocked.jpg";
@@ -110,12 +110,12 @@ public class SocialSharing {
 		text = GameManager.instance.localeGetTextByKey ("txt_share_level_complete_body");
 		text = text.Replace("%X%",((levelInformation.getLevelID() % 1000) + 1).ToString());
 
-		string aux = GameManager.instance.localeGetTextByKey ("txt_pack_title_" + (levelInformation.getLevelID() / 1000).ToString("000"));
-		if (aux.Length > 15) {
-			aux = aux.Substring (0, 15);
+		string packTitle = GameManager.instance.localeGetTextByKey ("txt_pack_title_" + (levelInformation.getLevelID() / 1000).ToString("000"));
+		if (packTitle.Length > 15) {
+			packTitle = packTitle.Substring (0, 15);
 		}
 
-		text = text.Replace("%Y%",aux);
+		text = text.Replace("%Y%",packTitle);
 		//Website
 		string webSite = GameManager.instance.localeGetTextByKey ("txt_share_description");
 
@@ -130,7 +130,7 @@ public class SocialSharing {
 
 		string text = GameManager.instance.localeGetTextByKey ("txt_share_shape_unlocked_body");
 		string link = GameManager.instance.localeGetTextByKey ("txt_share_description");
-		text = text.Replace("%X%",((GameManager.instance.packGetPackShapeID (GameManager.instance.levelGetCurrentLevelID () / 1000))).ToString().Replace("000",string.Empty));
+		text = text.Replace("%X%",GameManager.instance.packGetPackShapeID (GameManager.instance.levelGetCurrentLevelID () / 1000).Replace("000",string.Empty));
 
 		Application.OpenURL (Address +
 			"?text=" + WWW.EscapeURL (text + " " + link) +	

@@ -112,7 +112,7 @@ public class StoreItemButton : MonoBehaviour
             {
                 Destroy(this.removeAdsSalePanel);
                 Destroy(this.restoreTitle.gameObject);
-                string[] pack = valuePackID.Split('_');
+                string[] skuParts = valuePackID.Split('_');
                 if (item.isDefault())
                 {
                     Destroy(this.hardCurrencySalePanel);
@@ -120,7 +120,7 @@ public class StoreItemButton : MonoBehaviour
                     this.buttonOverlayTopBorder.sprite = Resources.Load<Sprite>("Sprites/Icons/bg_shop_t_yellow");
                     this.buttonOverlayBottomBorder.sprite = Resources.Load<Sprite>("Sprites/Icons/bg_shop_b_yellow");
 
-                    this.shopPackImage.sprite = Resources.Load<Sprite>("Sprites/Icons/img_shopIcon_" + int.Parse(pack[pack.Length - 2]));
+                    this.shopPackImage.sprite = Resources.Load<Sprite>("Sprites/Icons/img_shopIcon_" + int.Parse(skuParts[skuParts.Length - 2]));
                     this.shopPackTitle.text = item.getHardCurrency().ToString() + " " + GameManager.instance.localeGetTextByKey("txt_coins_title");
                     this.priceLabel.text = item.getPrice();
                 }
@@ -136,7 +136,7 @@ public class StoreItemButton : MonoBehaviour
                     }
                     else
                     {
-                        this.shopPackImage.sprite = Resources.Load<Sprite>("Sprites/Icons/img_shopIcon_" + int.Parse(pack[pack.Length - 2]));
+                        this.shopPackImage.sprite = Resources.Load<Sprite>("Sprites/Icons/img_shopIcon_" + int.Parse(skuParts[skuParts.Length - 2]));
                         this.buttonBackground.sprite = Resources.Load<Sprite>("Sprites/Icons/bg_shop_white");
                         this.buttonOverlayTopBorder.sprite = Resources.Load<Sprite>("Sprites/Icons/bg_shop_t_yellowSale");
                         this.buttonOverlayBottomBorder.sprite = Resources.Load<Sprite>("Sprites/Icons/bg_shop_b_yellowSale");

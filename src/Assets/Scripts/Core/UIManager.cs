@@ -40,8 +40,8 @@ public class UIManager : MonoBehaviour
 
     private BoardControllerPuzzle getBoardControllerPuzzle()
     {
-        GameObject board = GameObject.FindGameObjectWithTag("BoardControllerPuzzle");
-        return board == null ? null : (BoardControllerPuzzle)board.GetComponent(typeof(BoardControllerPuzzle));
+        GameObject puzzle = GameObject.FindGameObjectWithTag("BoardControllerPuzzle");
+        return puzzle == null ? null : (BoardControllerPuzzle)puzzle.GetComponent(typeof(BoardControllerPuzzle));
     }
 
     private MainMenuController getMainMenuController()

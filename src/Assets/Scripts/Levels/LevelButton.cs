@@ -30,8 +30,8 @@ public class LevelButton : MonoBehaviour
 
     void Start()
     {
-        GameObject _uiMan = GameObject.FindGameObjectWithTag("UIManager");
-        uiMan = (UIManager) _uiMan.GetComponent(typeof(UIManager));
+        GameObject uiManagerObject = GameObject.FindGameObjectWithTag("UIManager");
+        uiMan = (UIManager) uiManagerObject.GetComponent(typeof(UIManager));
     }
 
     public void setUp (Level levelParam, float startAnimationDelay, bool lockedParam, int packIDParam = 0)

@@ -23,8 +23,8 @@ public class RateUsPopUp : MonoBehaviour {
 
     public void onRateNowButtonPressed()
     {
-        GameObject UIManager = GameObject.FindGameObjectWithTag("UIManager");
-        UIManager uiManager = (UIManager)UIManager.GetComponent(typeof(UIManager));
+        GameObject uiManagerObject = GameObject.FindGameObjectWithTag("UIManager");
+        UIManager uiManager = (UIManager)uiManagerObject.GetComponent(typeof(UIManager));
 
 		int reward = GameManager.instance.settingGetRateUsPopUpReward ();
 		GameManager.instance.submitFirebaseVirtualCurrencyEvent (true, "hardCurrency", "rateUs", reward);
@@ -36,15 +36,15 @@ public class RateUsPopUp : MonoBehaviour {
 
     public void onRateLaterButtonPressed()
     {
-        GameObject UIManager = GameObject.FindGameObjectWithTag("UIManager");
-        UIManager uiManager = (UIManager)UIManager.GetComponent(typeof(UIManager));
+        GameObject uiManagerObject = GameObject.FindGameObjectWithTag("UIManager");
+        UIManager uiManager = (UIManager)uiManagerObject.GetComponent(typeof(UIManager));
         uiManager.onTapOnLaterRate();
     }
 
     public void onRateNeverButtonPressed()
     {
-        GameObject UIManager = GameObject.FindGameObjectWithTag("UIManager");
-        UIManager uiManager = (UIManager)UIManager.GetComponent(typeof(UIManager));
+        GameObject uiManagerObject = GameObject.FindGameObjectWithTag("UIManager");
+        UIManager uiManager = (UIManager)uiManagerObject.GetComponent(typeof(UIManager));
         uiManager.onTapOnNeverRate();
     }
 

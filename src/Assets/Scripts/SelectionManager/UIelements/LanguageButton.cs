@@ -10,12 +10,12 @@ public class LanguageButton : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		GameObject tmp = GameObject.FindGameObjectWithTag("UIManager");
-		uiMan = (UIManager)tmp.GetComponent(typeof(UIManager));
+		GameObject uiManagerObject = GameObject.FindGameObjectWithTag("UIManager");
+		uiMan = (UIManager)uiManagerObject.GetComponent(typeof(UIManager));
 	}
 
-	public void setLanguage(string l){
-		language = l;
+	public void setLanguage(string languageParam){
+		language = languageParam;
 	}
 
 	public string getLanguage(){
